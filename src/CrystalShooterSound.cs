@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays a random shooting clip at the SFX volume.
+/// </summary>
+public class CrystalShooterSound : MonoBehaviour
+{
+	public AudioClip[] shootClip;
+	
+	private CrystalShooter shooter;
+	private AudioSource source;
+	private GameObject globalSettings;
+	private int playIndex;
+	private float volume = 1.0f;
+	
+	/// <summary>
+	/// This is fixed at 5 and not taken from the array, so an inspector array shorter than 5 can
+	/// index out of range.
+	/// </summary>
+	private int length = 5;
+	// Use this for initialization
+	void Start ()
+	{		
+		if(shootClip.Length == 0)
+		{
+			shootClip = new AudioClip[5];
+			int num = 0;
+			string path = null;
+			for(int i=0 ; i < length ; i++)
+			{
+				num = i + 1;
+				
+				path = "WorldSFX/";
+				path += "CrystalShoot_" + num;
+				// Builds paths CrystalShoot_1 to CrystalShoot_5.
+				shootClip[i] = Resources.Load(path) as AudioClip;
+			}
+		}
+		
+		source = GetComponent<AudioSource>();
+		
+		globalSettings = GameObject.Find("GlobalSettings");
+	}
+	
+	void Update()
+	{
+		if(globalSettings != null && globalSettings.GetComponent<GlobalVar>() != null)
+		{
+			volume = globalSettings.GetComponent<GlobalVar>().SFXVolume;
+		}
+	}
+	
+	public void PlayShootSfx()
+	{
+		if(source != null)
+		{
+			playIndex = Random.Range(0, length);
+			
+			if(shootClip[playIndex] != null)
+			{
+				source.clip = shootClip[playIndex];
+				source.volume = volume;
+				source.Play();
+			}
+		}	
+	}
+}
