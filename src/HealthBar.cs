@@ -270,7 +270,7 @@ public class HealthBar : MonoBehaviour
 			AnimateBlink = false;
 			// This stops FadeTo tweens on this object only, while the blink runs on HealthSymbol.
 			iTween.Stop(this.gameObject, "FadeTo");
- 			DelayTween();
+ 			StartCoroutine(DelayTween());
 			
 		}
 		// The symbol is reset to opaque on every health check, which cancels any fade left from
