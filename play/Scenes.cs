@@ -1,0 +1,124 @@
+// The host's part of the game's first scenes: what the engine would load from the scene files,
+// built from the game's own classes with their inspector values. The tests build on it too.
+using UnityEngine;
+
+public static class Scenes {
+	public const string StartLevel = "Alpha_Level1";
+
+	public static void Register () {
+		Engine.AddScene("Opening", Opening);
+		Engine.AddScene("MainMenu", MainMenu);
+	}
+
+	public static GameObject Make (string name, Transform parent, Vector3 position) {
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent;
+		go.transform.localPosition = position;
+		return go;
+	}
+
+	// A screen picture: its position is in viewport units, its size is the pixel inset.
+	public static GUITexture Picture (string name, Transform parent, Vector3 position, float width, float height) {
+		GameObject go = Make(name, parent, position);
+		go.transform.localScale = new Vector3(0, 0, 1);
+		GUITexture g = go.AddComponent<GUITexture>();
+		g.texture = new Texture2D();
+		g.pixelInset = new Rect(-width / 2, -height / 2, width, height);
+		return g;
+	}
+
+	public static AudioClip Clip (string name) {
+		AudioClip clip = new AudioClip();
+		clip.name = name;
+		clip.length = 60;
+		return clip;
+	}
+
+	// Scene 0: the logo splash with its music; a key after the delay skips to the menu.
+	public static void Opening () {
+		Picture("blackscreen", null, new Vector3(0.5f, 0.5f, 5), 1280, 720);
+		Picture("digipenLogo", null, new Vector3(0.5f, 0.5f, 1), 400, 200);
+		Picture("teamLogo_circle", null, new Vector3(0.5f, 0.5f, 1), 300, 300).gameObject.AddComponent<CircleLogo>();
+		Picture("teamLogo", null, new Vector3(0.5f, 0.5f, 2), 300, 100).gameObject.AddComponent<LevelTransition>();
+		GameObject music = Make("GlobalOpening", null, Vector3.zero);
+		AudioSource source = music.AddComponent<AudioSource>();
+		source.clip = Clip("Opening");
+		source.playOnAwake = false;
+		music.AddComponent<GlobalOpening>().startdelay = 0.5f;
+		Make("InputSkip", null, Vector3.zero).AddComponent<InputSkipOpening>();
+	}
+
+	// Scene 1: the main menu, its four buttons and the screens they open.
+	public static void MainMenu () {
+		GameObject camera = Make("Camera", null, new Vector3(0, 0, -10));
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
+		Make("GlobalSettings", null, Vector3.zero).AddComponent<GlobalVar>();
+		Make("MenuSound", null, Vector3.zero).AddComponent<MenuSound>();
+		Picture("Moving", null, new Vector3(0.5f, 0.5f, 0), 1280, 720);
+		Picture("DarkenBG", null, new Vector3(0.5f, 10f, 0), 1280, 720);
+
+		GameObject move = Make("Move", null, Vector3.zero);
+		move.AddComponent<MenuIntro>();
+		Picture("CircleBig", move.transform, new Vector3(0.5f, 0.6f, 1), 300, 300);
+		Picture("CircleSmall", move.transform, new Vector3(0.5f, 0.6f, 1), 200, 200);
+		Picture("IrisWord", move.transform, new Vector3(0.5f, 0.6f, 1), 300, 100);
+		// The buttons wait below the screen until the intro reveals them.
+		GameObject buttons = Make("Buttons", null, new Vector3(-0.03f, -1f, 0));
+		Button("StartButton", buttons, 0.45f).ThisIsStartBtn = true;
+		Button("OptionsButton", buttons, 0.35f).ThisIsOptionsBtn = true;
+		Button("CreditsButton", buttons, 0.25f).ThisIsCreditsBtn = true;
+		Button("QuitButton", buttons, 0.15f).ThisIsQuitBtn = true;
+		Find<ButtonLogic>("StartButton").startLevelName = StartLevel;
+
+		GameObject options = Make("OptionsBG", null, new Vector3(1f, -1.5f, 0));
+		options.AddComponent<OptionsPage>();
+		ResButton(options, 0.3f, 0.6f).SmallResBtn = true;
+		ResButton(options, 0.5f, 0.6f).MediumResBtn = true;
+		ResButton(options, 0.7f, 0.6f).LargeResBtn = true;
+		ResButton(options, 0.4f, 0.5f).FullScreen_ON_Btn = true;
+		ResButton(options, 0.6f, 0.5f).FullScreen_OFF_Btn = true;
+		Make("MusicSlider", options.transform, Vector3.zero).AddComponent<VolumeControl>();
+		VolumeControl sfx = Make("SFXSlider", options.transform, Vector3.zero).AddComponent<VolumeControl>();
+		sfx.ControlSFX = true;
+		sfx.OffsetY = 50;
+
+		Make("CreditsBG", null, new Vector3(0, 11f, 0)).AddComponent<CreditsPage>();
+		Picture("BackButton", null, new Vector3(0.1f, -1f, 3), 150, 60).gameObject.AddComponent<BackButon>();
+
+		GameObject quit = Picture("ConfirmQuitText", null, new Vector3(0.5f, 0.5f, 4), 400, 100).gameObject;
+		quit.AddComponent<QuitSplash>();
+		Picture("YesButton", quit.transform, new Vector3(-0.1f, -0.15f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsYesBtn = true;
+		Picture("NoButton", quit.transform, new Vector3(0.1f, -0.15f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsNoBtn = true;
+	}
+
+	static ButtonLogic Button (string name, GameObject buttons, float y) {
+		return Picture(name, buttons.transform, new Vector3(0.53f, y, 2), 250, 60).gameObject.AddComponent<ButtonLogic>();
+	}
+
+	static ResButton ResButton (GameObject options, float x, float y) {
+		return Picture("ResButton", options.transform, new Vector3(x - 1f, y + 0.5f, 1), 120, 50).gameObject.AddComponent<ResButton>();
+	}
+
+	public static T Find<T> (string name) where T : Component {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	// The screen point at the centre of a picture.
+	public static Vector2 CentreOf (string name) {
+		GameObject go = GameObject.Find(name);
+		Vector3 p = go.transform.position;
+		Rect inset = go.GetComponent<GUITexture>().pixelInset;
+		return new Vector2(p.x * Screen.width + inset.x + inset.width / 2, p.y * Screen.height + inset.y + inset.height / 2);
+	}
+
+	public static void Click (string name) {
+		Vector2 p = CentreOf(name);
+		Engine.MouseTo(p.x, p.y);
+		Engine.Step();
+		Engine.MouseButton(true);
+		Engine.Step();
+		Engine.MouseButton(false);
+		Engine.Step();
+	}
+}
