@@ -15,7 +15,7 @@ public class EnemyWeakpoint : MonoBehaviour {
 	bool isWallFlesh;
 	private int takeDamage = 1;
 	GameObject bleed;
-	EnemyGhost.EnemyType enemyType = EnemyGhost.EnemyType.NONE;
+	EnemyGhost.EnemyType enemyType = EnemyGhost.EnemyType.BASIC;
 	Material initMat;
 
 	private GameObject player;
@@ -44,7 +44,7 @@ public class EnemyWeakpoint : MonoBehaviour {
 	{
 		switch(type)
 		{
-			case EnemyGhost.EnemyType.NONE:
+			case EnemyGhost.EnemyType.BASIC:
 			break;
 			case EnemyGhost.EnemyType.SWITCH_COLOR:
 			{
@@ -145,7 +145,7 @@ public class EnemyWeakpoint : MonoBehaviour {
 		    	
 		    	// Poison and stun replace the bleed and the damage, but the hit still knocks the
 		    	// parent back.
-		    	if (enemyType == EnemyGhost.EnemyType.NONE)
+		    	if (enemyType == EnemyGhost.EnemyType.BASIC)
 			    {
 					if(other.GetComponent<Bullet>().isPoisonActive)
 					{
