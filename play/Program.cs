@@ -30,7 +30,36 @@ public static class Program {
 		Engine.MouseButton(true);
 		Run(0.1f);
 		Engine.MouseButton(false);
-		Run(3f);
+		Run(1f);
+		Player("in the level");
+		Say("walk right");
+		Engine.SetAxis("Horizontal", 1);
+		Run(1f);
+		Engine.SetAxis("Horizontal", 0);
+		Player("after walking");
+		Say("jump");
+		Engine.SetButton("Jump", true);
+		Run(0.3f);
+		Engine.SetButton("Jump", false);
+		Player("in the air");
+		Run(1.5f);
+		Player("landed");
+		Say("aim up and right, hold Fire1 to charge, release");
+		Engine.MouseTo(1040, 600);
+		Engine.SetButton("Fire1", true);
+		Run(1.2f);
+		Engine.SetButton("Fire1", false);
+		Run(0.1f);
+		GameObject arrow = GameObject.Find("Bullet(Clone)");
+		Say(arrow == null ? "no arrow" : "arrow at " + arrow.transform.position + " flying " + arrow.rigidbody.velocity);
+		Run(1.5f);
+	}
+
+	static void Player (string when) {
+		GameObject player = GameObject.Find("Player");
+		Say("player " + when + ": position " + player.transform.position
+			+ ", grounded " + player.GetComponent<PlayerController>().Grounded
+			+ ", health " + player.GetComponent<PlayerProperties>().Health);
 	}
 
 	static void Tap (KeyCode key) {
@@ -48,7 +77,7 @@ public static class Program {
 
 	static void Say (string what) { Console.WriteLine(Time.time.ToString("F2").PadLeft(6) + "s  " + what); }
 
-	// Prints what changed in the frame: the level, the music, the menu buttons and the log.
+	// Prints what changed in the frame: the level, the music and sounds, the menu buttons and the log.
 	static void Watch () {
 		if (Application.loadedLevelName != level) {
 			level = Application.loadedLevelName;
@@ -60,7 +89,7 @@ public static class Program {
 			string state = source.isPlaying ? "playing at volume " + source.volume.ToString("F1") : "stopped";
 			string before;
 			if (music.TryGetValue(source, out before) && before == state) continue;
-			if (before != null || source.isPlaying) Say("music '" + source.clip.name + "' " + state);
+			if (before != null || source.isPlaying) Say(source.name + " audio '" + source.clip.name + "' " + state);
 			music[source] = state;
 		}
 		GameObject buttons = GameObject.Find("Buttons");

@@ -1,5 +1,6 @@
 // The host's part of the game's first scenes: what the engine would load from the scene files,
 // built from the game's own classes with their inspector values. The tests build on it too.
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes {
@@ -8,6 +9,10 @@ public static class Scenes {
 	public static void Register () {
 		Engine.AddScene("Opening", Opening);
 		Engine.AddScene("MainMenu", MainMenu);
+		Engine.AddScene(StartLevel, () => {
+			Level(100);
+			Arrows();
+		});
 	}
 
 	public static GameObject Make (string name, Transform parent, Vector3 position) {
@@ -90,6 +95,84 @@ public static class Scenes {
 		quit.AddComponent<QuitSplash>();
 		Picture("YesButton", quit.transform, new Vector3(-0.1f, -0.15f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsYesBtn = true;
 		Picture("NoButton", quit.transform, new Vector3(0.1f, -0.15f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsNoBtn = true;
+	}
+
+	static readonly string[] playerAnimations = {
+		"Appear", "Disappear", "Walk", "IdleJump", "IdleJumpHand", "SpiritShoot", "SpiritRelease", "Slide",
+		"Idle", "Climb", "Death", "BeingAttacked", "Summon", "IdleMoving", "Talking", "SittingDown", "Pain",
+		"Sit", "WalkJump", "WalkJumpHand", "Landing", "GraphicsRotate", "Chanting", "Glowing"
+	};
+
+	// A level's ground (top at y = 0 from x = -groundHalf to groundHalf), the player standing at x = 0
+	// with its scripts and a placeholder skeleton, the focus and camera that follow it, the health
+	// bar, and the level objects the player's scripts look for.
+	public static void Level (float groundHalf) {
+		Box("Ground", "Ground", new Vector3(0, -1, 0), new Vector3(groundHalf * 2, 2, 4), false);
+
+		GameObject skin = new GameObject("GUI_dialog_skin");
+		skin.AddComponent<GUITexture>();
+		Engine.AddResource("GUI_dialog_skin", skin);
+		new GameObject("GuiDialogHandler").AddComponent<GUIDialogHandler>();
+		new GameObject("PauseMenu").AddComponent<PauseMenu>();
+		new GameObject("Global").AddComponent<Global>();
+		GUITexture fade = new GameObject("FadeScreen").AddComponent<GUITexture>();
+		fade.color = new Color(0, 0, 0, 0);
+
+		GameObject player = new GameObject("Player");
+		player.tag = "Player";
+		player.transform.position = new Vector3(0, 1, 0);
+		player.AddComponent<CharacterController>();
+		player.AddComponent<AudioSource>();
+		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		string anims = string.Join(",", playerAnimations.Select(a => "\"" + a + "\": {}"));
+		data.skeletonJSON = new TextAsset { text = "{\"bones\": [{\"name\": \"root\"}, {\"name\": \"head\", \"parent\": \"root\"}, "
+			+ "{\"name\": \"left shoulder\", \"parent\": \"root\"}, {\"name\": \"right shoulder\", \"parent\": \"root\"}], "
+			+ "\"skins\": {\"Default\": {}}, \"animations\": {" + anims + "}}" };
+		player.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
+		player.AddComponent<PlayerController>();
+		player.AddComponent<PlayerProperties>();
+		player.AddComponent<PlayerSavePoint>();
+		player.AddComponent<PlayerAnimation>();
+		player.AddComponent<PlayerShoot>();
+		SoundPlayer sound = player.AddComponent<SoundPlayer>();
+		sound.SFXClips = Enumerable.Range(0, 11).Select(i => new AudioClip { name = "sfx" + i }).ToArray();
+		sound.sfxWalk = sound.sfxJump = sound.sfxLand = sound.sfxDraw = sound.sfxFailShoot = sound.sfxShoot = new AudioClip[0];
+
+		new GameObject("PlayerFocus").AddComponent<PlayerFocus>();
+		GameObject camera = new GameObject("MainCamera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 1, -10);
+		Camera cam = camera.AddComponent<Camera>();
+		cam.orthographic = true;
+		cam.orthographicSize = 10;
+		camera.AddComponent<SmoothCamera2D>();
+
+		GameObject healthBar = new GameObject("HealthBar");
+		foreach (string name in new[] { "Heart1", "Heart2", "Heart3", "Heart4", "Heart5", "HeartShape" }) {
+			GameObject heart = new GameObject(name);
+			heart.AddComponent<GUITexture>();
+			heart.transform.parent = healthBar.transform;
+		}
+		healthBar.AddComponent<HealthBar>();
+	}
+
+	// The player's arrow prefabs: the shot arrow and the weak drop of an early release.
+	public static void Arrows () {
+		GameObject bullet = new GameObject("Bullet", typeof(Rigidbody), typeof(MeshRenderer), typeof(Bullet));
+		bullet.tag = "Bullet";
+		bullet.rigidbody.useGravity = false;
+		Engine.AddResource("Bullet", bullet);
+		Engine.AddResource("BulletDrop", new GameObject("BulletDrop", typeof(Rigidbody), typeof(MeshRenderer), typeof(bulletDrop)));
+	}
+
+	public static GameObject Box (string name, string tag, Vector3 center, Vector3 size, bool trigger) {
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		go.transform.position = center;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = trigger;
+		return go;
 	}
 
 	static ButtonLogic Button (string name, GameObject buttons, float y) {

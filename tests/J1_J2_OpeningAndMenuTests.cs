@@ -46,7 +46,6 @@ public class J1_J2_OpeningAndMenuTests {
 
 	[Fact]
 	public void J2_MainMenu_HoverSwapsTextureAndStartLoadsTheLevel () {
-		Engine.AddScene(Scenes.StartLevel, () => { });
 		Engine.LoadScene("MainMenu");
 		Engine.Run(4.5f);
 		GUITexture start = Scenes.Find<GUITexture>("StartButton");

@@ -7,12 +7,6 @@ using Xunit;
 
 /// <summary>The objects of a level that the player's scripts look for, as a scene holds them.</summary>
 class PlayerWorld {
-	static readonly string[] animations = {
-		"Appear", "Disappear", "Walk", "IdleJump", "IdleJumpHand", "SpiritShoot", "SpiritRelease", "Slide",
-		"Idle", "Climb", "Death", "BeingAttacked", "Summon", "IdleMoving", "Talking", "SittingDown", "Pain",
-		"Sit", "WalkJump", "WalkJumpHand", "Landing", "GraphicsRotate", "Chanting", "Glowing"
-	};
-
 	public GameObject player, focus, camera, healthBar;
 	public Global global;
 	public PlayerController controller;
@@ -21,72 +15,24 @@ class PlayerWorld {
 	public PlayerAnimation animation;
 	public SoundPlayer sound;
 
-	// Ground top at y = 0 from x = -groundHalf to groundHalf; the player stands at x = 0.
 	public PlayerWorld (float groundHalf = 100) {
 		Engine.Reset();
 		GA.Clear();
-		Box("Ground", "Ground", new Vector3(0, -1, 0), new Vector3(groundHalf * 2, 2, 4), false);
-
-		GameObject skin = new GameObject("GUI_dialog_skin");
-		skin.AddComponent<GUITexture>();
-		Engine.AddResource("GUI_dialog_skin", skin);
-		new GameObject("GuiDialogHandler").AddComponent<GUIDialogHandler>();
-		new GameObject("PauseMenu").AddComponent<PauseMenu>();
-		global = new GameObject("Global").AddComponent<Global>();
-		GUITexture fade = new GameObject("FadeScreen").AddComponent<GUITexture>();
-		fade.color = new Color(0, 0, 0, 0);
-
-		player = new GameObject("Player");
-		player.tag = "Player";
-		player.transform.position = new Vector3(0, 1, 0);
-		player.AddComponent<CharacterController>();
-		player.AddComponent<AudioSource>();
-		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		data.skeletonJSON = new TextAsset { text = SkeletonJson() };
-		player.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
-		controller = player.AddComponent<PlayerController>();
-		properties = player.AddComponent<PlayerProperties>();
-		savePoint = player.AddComponent<PlayerSavePoint>();
-		animation = player.AddComponent<PlayerAnimation>();
-		player.AddComponent<PlayerShoot>();
-		sound = player.AddComponent<SoundPlayer>();
-		sound.SFXClips = Enumerable.Range(0, 11).Select(i => new AudioClip { name = "sfx" + i }).ToArray();
-		sound.sfxWalk = sound.sfxJump = sound.sfxLand = sound.sfxDraw = sound.sfxFailShoot = sound.sfxShoot = new AudioClip[0];
-
-		focus = new GameObject("PlayerFocus");
-		focus.AddComponent<PlayerFocus>();
-		camera = new GameObject("MainCamera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 1, -10);
-		Camera cam = camera.AddComponent<Camera>();
-		cam.orthographic = true;
-		cam.orthographicSize = 10;
-		camera.AddComponent<SmoothCamera2D>();
-
-		healthBar = new GameObject("HealthBar");
-		foreach (string name in new[] { "Heart1", "Heart2", "Heart3", "Heart4", "Heart5", "HeartShape" }) {
-			GameObject heart = new GameObject(name);
-			heart.AddComponent<GUITexture>();
-			heart.transform.parent = healthBar.transform;
-		}
-		healthBar.AddComponent<HealthBar>();
-	}
-
-	static string SkeletonJson () {
-		string anims = string.Join(",", animations.Select(a => "\"" + a + "\": {}"));
-		return "{\"bones\": [{\"name\": \"root\"}, {\"name\": \"head\", \"parent\": \"root\"}, "
-			+ "{\"name\": \"left shoulder\", \"parent\": \"root\"}, {\"name\": \"right shoulder\", \"parent\": \"root\"}], "
-			+ "\"skins\": {\"Default\": {}}, \"animations\": {" + anims + "}}";
+		Scenes.Level(groundHalf);
+		player = GameObject.Find("Player");
+		focus = GameObject.Find("PlayerFocus");
+		camera = GameObject.Find("MainCamera");
+		healthBar = GameObject.Find("HealthBar");
+		global = Scenes.Find<Global>("Global");
+		controller = player.GetComponent<PlayerController>();
+		properties = player.GetComponent<PlayerProperties>();
+		savePoint = player.GetComponent<PlayerSavePoint>();
+		animation = player.GetComponent<PlayerAnimation>();
+		sound = player.GetComponent<SoundPlayer>();
 	}
 
 	public static GameObject Box (string name, string tag, Vector3 center, Vector3 size, bool trigger) {
-		GameObject go = new GameObject(name);
-		go.tag = tag;
-		go.transform.position = center;
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = size;
-		box.isTrigger = trigger;
-		return go;
+		return Scenes.Box(name, tag, center, size, trigger);
 	}
 
 	public static GameObject Prefab (string path, params System.Type[] components) {
@@ -215,10 +161,7 @@ public class PlayerTests {
 	[Fact]
 	public void J11_ChargedFire1ShootsArrowTowardMouse_EarlyReleaseDrops () {
 		PlayerWorld w = new PlayerWorld();
-		GameObject bullet = PlayerWorld.Prefab("Bullet", typeof(Rigidbody), typeof(MeshRenderer), typeof(Bullet));
-		bullet.tag = "Bullet";
-		bullet.rigidbody.useGravity = false;
-		PlayerWorld.Prefab("BulletDrop", typeof(Rigidbody), typeof(MeshRenderer), typeof(bulletDrop));
+		Scenes.Arrows();
 		Engine.Run(0.2f);
 
 		// The mouse up and to the right of the player, who is in the middle of the screen.
