@@ -49,7 +49,7 @@ public class Level1_animation : MonoBehaviour {
 		if(bg1){
 			// When the 5 second fade finishes, iTween calls EnableNextAnimation on this object by
 			// name, so renaming that method silently stops the cutscene.
-			iTween.FadeTo(bg1.gameObject, iTween.Hash("alpha", 0.0f, "duration", 5.0f, "onCompleteTarget", this.gameObject, "oncomplete", "EnableNextAnimation" ));
+			iTween.FadeTo(bg1.gameObject, iTween.Hash("alpha", 0.0f, "time", 5.0f, "onCompleteTarget", this.gameObject, "oncomplete", "EnableNextAnimation" ));
 			if(MainCamera){
 				// grassFade is read by OpeningEffectAnimation to play its Fade animation once.
 				isFading = true;
@@ -189,7 +189,7 @@ public class Level1_animation : MonoBehaviour {
 					if(exclamMark1){
 						iTween.FadeTo(exclamMark1.gameObject, 1f, .05f);
 						iTween.PunchRotation(exclamMark1.gameObject, new Vector3(0, 0, 90f), .5f);
-						iTween.FadeTo(exclamMark1.gameObject, iTween.Hash("alpha", 0.0f, "duration", .2f, "delay", .5f));
+						iTween.FadeTo(exclamMark1.gameObject, iTween.Hash("alpha", 0.0f, "time", .2f, "delay", .5f));
 					}
 				
 					GameObject exclamMark2 = GameObject.Find("Exclam_Mark2");
@@ -197,7 +197,7 @@ public class Level1_animation : MonoBehaviour {
 					if(exclamMark2){
 						iTween.FadeTo(exclamMark2.gameObject, 1f, .05f);
 						iTween.PunchRotation(exclamMark2.gameObject, new Vector3(0, 0, 90f), .5f);
-						iTween.FadeTo(exclamMark2.gameObject, iTween.Hash("alpha", 0.0f, "duration", .2f, "delay", .5f, "onCompleteTarget", this.gameObject, "onComplete", "run"));
+						iTween.FadeTo(exclamMark2.gameObject, iTween.Hash("alpha", 0.0f, "time", .2f, "delay", .5f, "onCompleteTarget", this.gameObject, "onComplete", "run"));
 						
 					}
 					
