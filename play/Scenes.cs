@@ -32,6 +32,14 @@ public static class Scenes {
 		return g;
 	}
 
+	// A flat shape in front of the camera (not a screen picture: the mouse does not hit it).
+	public static GameObject Quad (string name, Vector3 position, Vector3 scale) {
+		GameObject go = Make(name, null, position);
+		go.transform.localScale = scale;
+		go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
 	public static AudioClip Clip (string name) {
 		AudioClip clip = new AudioClip();
 		clip.name = name;
@@ -57,17 +65,23 @@ public static class Scenes {
 	public static void MainMenu () {
 		GameObject camera = Make("Camera", null, new Vector3(0, 0, -10));
 		camera.AddComponent<Camera>();
-		camera.AddComponent<AudioSource>();
+		// The menu music, which the options' music slider turns up and down.
+		AudioSource music = camera.AddComponent<AudioSource>();
+		music.clip = Clip("MainMenu");
+		music.loop = true;
 		Make("GlobalSettings", null, Vector3.zero).AddComponent<GlobalVar>();
 		Make("MenuSound", null, Vector3.zero).AddComponent<MenuSound>();
-		Picture("Moving", null, new Vector3(0.5f, 0.5f, 0), 1280, 720);
-		Picture("DarkenBG", null, new Vector3(0.5f, 10f, 0), 1280, 720);
+		// Backdrops in front of the camera, under every screen picture: the vignette, and the darkening
+		// layer that the credits and the quit popup bring to (0, 0, -1).
+		Quad("Moving", Vector3.zero, new Vector3(16, 9, 1));
+		Quad("DarkenBG", new Vector3(0, 10f, 0), new Vector3(16, 9, 1));
 
-		GameObject move = Make("Move", null, Vector3.zero);
+		// The options and the credits send this group away and bring it back to (0, 0.3, 0).
+		GameObject move = Make("Move", null, new Vector3(0, 0.3f, 0));
 		move.AddComponent<MenuIntro>();
-		Picture("CircleBig", move.transform, new Vector3(0.5f, 0.6f, 1), 300, 300);
-		Picture("CircleSmall", move.transform, new Vector3(0.5f, 0.6f, 1), 200, 200);
-		Picture("IrisWord", move.transform, new Vector3(0.5f, 0.6f, 1), 300, 100);
+		Picture("CircleBig", move.transform, new Vector3(0.5f, 0.3f, 1), 300, 300);
+		Picture("CircleSmall", move.transform, new Vector3(0.5f, 0.3f, 1), 200, 200);
+		Picture("IrisWord", move.transform, new Vector3(0.5f, 0.3f, 1), 300, 100);
 		// The buttons wait below the screen until the intro reveals them.
 		GameObject buttons = Make("Buttons", null, new Vector3(-0.03f, -1f, 0));
 		Button("StartButton", buttons, 0.45f).ThisIsStartBtn = true;
@@ -76,25 +90,30 @@ public static class Scenes {
 		Button("QuitButton", buttons, 0.15f).ThisIsQuitBtn = true;
 		Find<ButtonLogic>("StartButton").startLevelName = StartLevel;
 
+		// The options page slides in to (1, -0.5, 0), which puts each button at its (x, y) on the
+		// screen, below the two volume sliders that VolumeControl draws from the screen's centre.
 		GameObject options = Make("OptionsBG", null, new Vector3(1f, -1.5f, 0));
 		options.AddComponent<OptionsPage>();
-		ResButton(options, 0.3f, 0.6f).SmallResBtn = true;
-		ResButton(options, 0.5f, 0.6f).MediumResBtn = true;
-		ResButton(options, 0.7f, 0.6f).LargeResBtn = true;
-		ResButton(options, 0.4f, 0.5f).FullScreen_ON_Btn = true;
-		ResButton(options, 0.6f, 0.5f).FullScreen_OFF_Btn = true;
+		ResButton("SmallResButton", options, 0.3f, 0.35f).SmallResBtn = true;
+		ResButton("MediumResButton", options, 0.5f, 0.35f).MediumResBtn = true;
+		ResButton("LargeResButton", options, 0.7f, 0.35f).LargeResBtn = true;
+		ResButton("FullScreenOnButton", options, 0.4f, 0.25f).FullScreen_ON_Btn = true;
+		ResButton("FullScreenOffButton", options, 0.6f, 0.25f).FullScreen_OFF_Btn = true;
 		Make("MusicSlider", options.transform, Vector3.zero).AddComponent<VolumeControl>();
 		VolumeControl sfx = Make("SFXSlider", options.transform, Vector3.zero).AddComponent<VolumeControl>();
 		sfx.ControlSFX = true;
 		sfx.OffsetY = 50;
 
-		Make("CreditsBG", null, new Vector3(0, 11f, 0)).AddComponent<CreditsPage>();
+		// The credits roll up from y 11 toward 12 and vanish once past CreditsEndPosY.
+		Quad("CreditsBG", new Vector3(0, 11f, 0), new Vector3(16, 9, 1)).AddComponent<CreditsPage>().CreditsEndPosY = 11.9f;
 		Picture("BackButton", null, new Vector3(0.1f, -1f, 3), 150, 60).gameObject.AddComponent<BackButon>();
 
-		GameObject quit = Picture("ConfirmQuitText", null, new Vector3(0.5f, 0.5f, 4), 400, 100).gameObject;
+		// The quit popup waits off screen; shown at (0, 0, -2) and scaled to (5, 0.3, 1), it puts Yes
+		// and No at (0.4, 0.2) and (0.6, 0.2) on the screen.
+		GameObject quit = Quad("ConfirmQuitText", new Vector3(0.5f, 0.5f, 4), Vector3.one);
 		quit.AddComponent<QuitSplash>();
-		Picture("YesButton", quit.transform, new Vector3(-0.1f, -0.15f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsYesBtn = true;
-		Picture("NoButton", quit.transform, new Vector3(0.1f, -0.15f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsNoBtn = true;
+		Picture("YesButton", quit.transform, new Vector3(0.08f, 2 / 3f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsYesBtn = true;
+		Picture("NoButton", quit.transform, new Vector3(0.12f, 2 / 3f, 0), 120, 50).gameObject.AddComponent<ConfirmButtons>().ThisIsNoBtn = true;
 	}
 
 	static readonly string[] playerAnimations = {
@@ -179,8 +198,8 @@ public static class Scenes {
 		return Picture(name, buttons.transform, new Vector3(0.53f, y, 2), 250, 60).gameObject.AddComponent<ButtonLogic>();
 	}
 
-	static ResButton ResButton (GameObject options, float x, float y) {
-		return Picture("ResButton", options.transform, new Vector3(x - 1f, y + 0.5f, 1), 120, 50).gameObject.AddComponent<ResButton>();
+	static ResButton ResButton (string name, GameObject options, float x, float y) {
+		return Picture(name, options.transform, new Vector3(x - 1f, y + 0.5f, 1), 120, 50).gameObject.AddComponent<ResButton>();
 	}
 
 	public static T Find<T> (string name) where T : Component {

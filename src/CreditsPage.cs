@@ -54,7 +54,7 @@ public class CreditsPage : MonoBehaviour {
 		// Stopping the named tween first lets credits restart from the top when the button is
 		// pressed mid-scroll.
 		iTween.StopByName(gameObject, "ScrollTween");
-		DelayStopTween();
+		StartCoroutine(DelayStopTween());
 		ResetToOriginalPos();
 		
 		Vector3 HideBGEndPos = new Vector3(0f, 10f, 0f);

@@ -77,7 +77,7 @@ public class VolumeControl : MonoBehaviour {
         }
 
         // BGM Handler and Player
-        globalBgm = GameObject.Find("GlobalBgmHandler");
+        globalBgm = GameObject.Find("GlobalBgmPlayer");
 
         //Slider GUIStyle Textures
         Tex2D_SliderBG = (Texture2D)Resources.Load("OptionsButtons/SliderBar", typeof (Texture2D));

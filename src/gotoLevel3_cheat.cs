@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class goToLevel3_cheat : MonoBehaviour {
+public class gotoLevel3_cheat : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
