@@ -164,9 +164,7 @@ public class FinalBossAnimationScript : MonoBehaviour {
             {
                 if (bossFightHandler.ismoving)
                 {
-                    // Appear is a coroutine, so calling it without StartCoroutine runs none of its
-                    // body; the flag is still cleared.
-                    Appear(10f);
+                    StartCoroutine(Appear(10f));
                     bossFightHandler.ismoving = false;
                 }
 
