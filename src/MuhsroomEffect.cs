@@ -134,9 +134,9 @@ public class MuhsroomEffect : MonoBehaviour {
 	
 	void ResetToNormalSpeed()
 	{
-		// Restores fixed speeds rather than the saved StartMoveSpeed and StartAttackSpeed.
-		gameObject.GetComponent<EnemyGroundMover>().attackMoveSpeed = 250;
-		gameObject.GetComponent<EnemyGroundMover>().moveSpeed = 200;
+		// Restores the speeds saved when the stun began.
+		gameObject.GetComponent<EnemyGroundMover>().attackMoveSpeed = StartAttackSpeed;
+		gameObject.GetComponent<EnemyGroundMover>().moveSpeed = StartMoveSpeed;
 	}
 
 	void CreatePoisonSplash(Transform Weakpoint)

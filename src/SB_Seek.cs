@@ -13,8 +13,8 @@ public class SB_Seek : MonoBehaviour {
 	private Vector3 desiredVelocity;
 	private Vector3 steerVelocity;
 	/// <summary>
-	/// Never assigned, so the target is always the player's position itself and targetOffset has no
-	/// effect.
+	/// Never assigned; steering goes to the player's position plus targetOffset, and only the gizmo
+	/// reads this.
 	/// </summary>
 	private Vector3 finalOffset;
 	private Vector3 initialPosition;
@@ -55,7 +55,7 @@ public class SB_Seek : MonoBehaviour {
 				}
 				else if(!player.GetComponent<PlayerProperties>().Dead){
 			
-					desiredVelocity = player.transform.position + finalOffset - transform.position;
+					desiredVelocity = player.transform.position + targetOffset - transform.position;
 					distance = desiredVelocity.magnitude;
 					desiredVelocity.Normalize();		
 
