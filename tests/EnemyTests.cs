@@ -10,7 +10,7 @@ public class EnemyTests {
 	static readonly string[] enemyAnimations = { "Moving", "Attack", "BeingAttacked", "Death", "Default", "Appear", "Disappear" };
 
 	// The level with the player's arrows (quick to charge) and the prefabs enemies load.
-	static PlayerWorld World () {
+	internal static PlayerWorld World () {
 		PlayerWorld w = new PlayerWorld();
 		PlayerShoot shoot = w.player.GetComponent<PlayerShoot>();
 		shoot.fullChargeDuration = 0.1f;
@@ -72,7 +72,7 @@ public class EnemyTests {
 
 	// A ghost as a level holds it: a trigger body with a rigidbody, its sound, skeleton and
 	// mushroom effect, the orb that reveals it and a weak point, under a group object.
-	static EnemyGhost Ghost (Vector3 at, int health) {
+	internal static EnemyGhost Ghost (Vector3 at, int health) {
 		GameObject group = new GameObject("Enemies");
 		GameObject go = PlayerWorld.Box("EnemyGhost", "Enemy", at, new Vector3(2, 2, 2), true);
 		go.transform.parent = group.transform;

@@ -273,24 +273,19 @@ public class PlayerTests {
 
 	[Fact]
 	public void J14_DroppedHealthOrbCollectedOnTouch_HealthRisesAndOrbFliesToBar () {
-		PlayerWorld w = new PlayerWorld();
-		GameObject orbPrefab = PlayerWorld.Prefab("Health_Orb", typeof(Rigidbody), typeof(SphereCollider), typeof(OrbHealthDrop));
-		orbPrefab.tag = "HealthDrop";
-		orbPrefab.GetComponent<SphereCollider>().isTrigger = true;
-		orbPrefab.GetComponent<SphereCollider>().radius = 0.3f;
-		PlayerWorld.Prefab("blue_glow", typeof(particle_glow_script));
+		PlayerWorld w = EnemyTests.World();
+		EnemyGhost ghost = EnemyTests.Ghost(new Vector3(6, 2.5f, 0), 1);
+		ghost.dropHealth = true;
+		ghost.numHealthDrop = 1;
 		w.properties.health = 6;
 		Engine.Run(0.2f);
 
-		// A killed ghost drops the orb from its eye as EnemyGhost.deductHealth does (EnemyGhost
-		// itself waits for the J18 mend): falling, with a push up.
-		GameObject orb = (GameObject)Object.Instantiate(orbPrefab, new Vector3(6, 3, 0), Quaternion.identity);
-		orb.rigidbody.useGravity = true;
-		orb.rigidbody.AddForce(Vector3.up * 55);
-		orb.GetComponent<OrbHealthDrop>().isActive = false;
+		// The ghost dies and drops the orb from its eye; it falls to the ground.
+		ghost.deductHealth(1);
+		GameObject orb = GameObject.FindGameObjectWithTag("HealthDrop");
 		Engine.Run(1.5f);
 		Assert.InRange(orb.transform.position.y, 0f, 0.5f);
-		PlayerWorld.Near(6, orb.transform.position.x, 0.01f);
+		PlayerWorld.Near(5.5f, orb.transform.position.x, 0.01f);
 
 		Engine.SetAxis("Horizontal", 1);
 		Assert.True(PlayerWorld.RunUntil(() => w.properties.health > 6, 1.5f));
