@@ -287,7 +287,7 @@ public class BoatPlatform : MonoBehaviour {
 		{
 			if(myTime < 1.0f)
 			{
-				myTime += Time.deltaTime;
+				myTime += Time.deltaTime * speedUpDuration;
 			}
 			
 			// This is the leftward mirror: both ends of the ramp are negated.

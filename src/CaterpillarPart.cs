@@ -79,7 +79,7 @@ public class CaterpillarPart : MonoBehaviour
 				// from counting twice.
 				other.collider.enabled = false;
 				other.GetComponent<Bullet>().DestroyBullet(0.5f);
-				iTween.RotateBy(this.gameObject,iTween.Hash("amount",rotateAmount,"duration",rotateDuration
+				iTween.RotateBy(this.gameObject,iTween.Hash("amount",rotateAmount,"time",rotateDuration
 									,"oncomplete","rotateComplete","easetype", iTween.EaseType.easeInExpo));
 				if(sfxScript!=null)
 				{

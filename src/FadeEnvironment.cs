@@ -51,7 +51,7 @@ public class FadeEnvironment : MonoBehaviour {
                 {
                     // Fades to 0 over 1 second after a 1 second delay, while its colliders become
                     // solid.
-                    iTween.FadeTo(t.gameObject, iTween.Hash("alpha", 0f, "duration", 1f, "delay", 1f));
+                    iTween.FadeTo(t.gameObject, iTween.Hash("alpha", 0f, "time", 1f, "delay", 1f));
                     t.gameObject.collider.isTrigger = false;
                 }
             }
