@@ -177,11 +177,21 @@ public static class Scenes {
 
 	// The player's arrow prefabs: the shot arrow and the weak drop of an early release.
 	public static void Arrows () {
-		GameObject bullet = new GameObject("Bullet", typeof(Rigidbody), typeof(MeshRenderer), typeof(Bullet));
-		bullet.tag = "Bullet";
-		bullet.rigidbody.useGravity = false;
-		Engine.AddResource("Bullet", bullet);
+		Arrow("Bullet", 1);
 		Engine.AddResource("BulletDrop", new GameObject("BulletDrop", typeof(Rigidbody), typeof(MeshRenderer), typeof(bulletDrop)));
+	}
+
+	// An arrow: a trigger box flying without gravity, dealing its damage.
+	public static GameObject Arrow (string path, int damage) {
+		GameObject arrow = new GameObject(path, typeof(Rigidbody), typeof(MeshRenderer), typeof(Bullet));
+		arrow.tag = "Bullet";
+		arrow.rigidbody.useGravity = false;
+		BoxCollider box = arrow.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(1, 0.2f, 1);
+		arrow.GetComponent<Bullet>().damage = damage;
+		Engine.AddResource(path, arrow);
+		return arrow;
 	}
 
 	public static GameObject Box (string name, string tag, Vector3 center, Vector3 size, bool trigger) {

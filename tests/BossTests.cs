@@ -42,14 +42,6 @@ public class BossTests {
 		Engine.Step();
 	}
 
-	static void ArrowPrefab () {
-		GameObject bullet = PlayerWorld.Prefab("Bullet", typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer), typeof(Bullet));
-		bullet.tag = "Bullet";
-		bullet.rigidbody.useGravity = false;
-		bullet.GetComponent<BoxCollider>().isTrigger = true;
-		bullet.GetComponent<BoxCollider>().size = new Vector3(0.5f, 0.2f, 0.2f);
-	}
-
 	// The player charges the bow with Fire1, the mouse on the target, releases and waits out the
 	// flight and the shot delay.
 	static void Shoot (GameObject target) {
@@ -121,7 +113,7 @@ public class BossTests {
 			dialogs.Write("Data/Level4_1.xml", 2, 1);
 			dialogs.Write("Data/Level4_2.xml", 2, 1);
 			PlayerWorld w = new PlayerWorld();
-			ArrowPrefab();
+			Scenes.Arrows();
 			PlayerWorld.Prefab("blue_burst");
 			PlayerWorld.Prefab("bleedParticle", typeof(ParticleSystem), typeof(Rigidbody)).rigidbody.useGravity = false;
 			GameObject minionPrefab = PlayerWorld.Prefab("Enemy/EnemyEyeMinion", typeof(Rigidbody), typeof(BoxCollider), typeof(EnemyGhost), typeof(EnemyEyeMinion));
@@ -229,7 +221,7 @@ public class BossTests {
 	[Fact]
 	public void J26_SecondEye_TriggerClosesPillarsAndStartsLegs_TwoWeakpointShotsKillIt () {
 		new PlayerWorld();
-		ArrowPrefab();
+		Scenes.Arrows();
 		PlayerWorld.Box("Trigger2ndEye", "Untagged", new Vector3(3, 1, 0), new Vector3(1, 4, 2), true).AddComponent<Trigger2ndEye>();
 		GameObject[] pillars = new GameObject[2];
 		for (int i = 0; i < 2; i++) {

@@ -16,9 +16,8 @@ public class EnemyTests {
 		shoot.fullChargeDuration = 0.1f;
 		shoot.powerChargeDuration = 0.2f;
 		shoot.shootDelay = 0.1f;
-		Arrow("Bullet", 1);
-		Arrow("PowerBullet", 2);
-		PlayerWorld.Prefab("BulletDrop", typeof(Rigidbody), typeof(MeshRenderer), typeof(bulletDrop));
+		Scenes.Arrows();
+		Scenes.Arrow("PowerBullet", 2);
 		PlayerWorld.Prefab("bleedParticle", typeof(ParticleSystem), typeof(Rigidbody)).rigidbody.useGravity = false;
 		PlayerWorld.Prefab("ElectricParticle", typeof(ParticleSystem), typeof(AudioSource));
 		PlayerWorld.Prefab("blue_burst", typeof(ParticleSystem));
@@ -32,15 +31,6 @@ public class EnemyTests {
 		bullet.rigidbody.useGravity = false;
 		bullet.GetComponent<SphereCollider>().isTrigger = true;
 		return w;
-	}
-
-	static void Arrow (string path, int damage) {
-		GameObject arrow = PlayerWorld.Prefab(path, typeof(Rigidbody), typeof(BoxCollider), typeof(MeshRenderer), typeof(Bullet));
-		arrow.tag = "Bullet";
-		arrow.rigidbody.useGravity = false;
-		arrow.GetComponent<BoxCollider>().isTrigger = true;
-		arrow.GetComponent<BoxCollider>().size = new Vector3(1, 0.2f, 1);
-		arrow.GetComponent<Bullet>().damage = damage;
 	}
 
 	// The player charges Fire1 with the mouse on the target and lets go; a power shot charges longer.

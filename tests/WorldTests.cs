@@ -13,10 +13,7 @@ public class WorldTests {
 	// (world sounds world0 to world9, poison drop sounds).
 	static PlayerWorld World (float groundHalf = 100) {
 		PlayerWorld w = new PlayerWorld(groundHalf);
-		GameObject bullet = Prefab("Bullet", typeof(Rigidbody), typeof(MeshRenderer), typeof(Bullet));
-		bullet.tag = "Bullet";
-		bullet.rigidbody.useGravity = false;
-		AddBox(bullet, Vector3.zero, new Vector3(1, 0.3f, 1), true);
+		Scenes.Arrows();
 		SoundEnvironment s = new GameObject("SoundWorld").AddComponent<SoundEnvironment>();
 		s.SFXClips = Enumerable.Range(0, 10).Select(i => new AudioClip { name = "world" + i }).ToArray();
 		s.PoisonDropSFXClips = new[] { new AudioClip { name = "drop" }, new AudioClip { name = "drop" } };

@@ -17,27 +17,19 @@ namespace UnityEngine {
 	public class TextAsset : Object {
 		public string text = "";
 	}
-	public class Shader : Object { }
 	public class Material : Object {
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Shader shader;
 		public Material () { }
-		public Material (Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader; }
+		public Material (Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 	}
-	public class Mesh : Object { }
-	public class Font : Object { }
 
 	public class GUIStyleState {
 		public Texture2D background;
-		public Color textColor = Color.white;
 	}
 	public class GUIStyle {
 		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
 		public float fixedWidth, fixedHeight;
-		public int fontSize;
-		public Font font;
-		public bool wordWrap;
 	}
 	public class GUISkin : Object {
 		public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle();
@@ -68,13 +60,10 @@ namespace UnityEngine {
 			}
 			set { mats[0] = value; instanced = true; }
 		}
-		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; instanced = false; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 	public class MeshFilter : Component {
-		public Mesh mesh, sharedMesh;
 	}
 
 	public class TextMesh : Component {
@@ -103,8 +92,8 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, panLevel = 1, minDistance = 1, maxDistance = 500;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
+		public float volume = 1, pitch = 1, panLevel = 1;
+		public bool loop, playOnAwake = true;
 		public AudioRolloffMode rolloffMode;
 		public float time;
 		bool playing;
@@ -140,27 +129,21 @@ namespace UnityEngine {
 	}
 
 	public class ParticleSystem : Component {
-		public float emissionRate = 10, startLifetime = 5, startSpeed = 5, startSize = 1, playbackSpeed = 1;
+		public float emissionRate = 10, startLifetime = 5;
 		public Color startColor = Color.white;
-		public bool loop = true, enableEmission = true, playOnAwake = true;
+		public bool loop = true, playOnAwake = true;
 		bool playing = true;
 		public bool isPlaying { get { return playing; } }
 		public void Play () { playing = true; }
 		public void Stop () { playing = false; }
 		public void Pause () { playing = false; }
 		public void Clear () { }
-		public void Emit (int count) { }
 	}
 
-	public class Light : Behaviour {
-		public Color color = Color.white;
-		public float intensity = 1;
-	}
 
 	public class Camera : Behaviour {
-		public float fieldOfView = 60, orthographicSize = 5, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+		public float fieldOfView = 60, orthographicSize = 5, nearClipPlane = 0.3f;
 		public bool orthographic;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main {
 			get {

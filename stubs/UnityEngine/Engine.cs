@@ -22,7 +22,6 @@ namespace UnityEngine {
 		static GameObject hovered, pressed;
 		internal static string levelName = "";
 		internal static int levelIndex = -1;
-		internal static float levelLoadTime;
 
 		/// <summary>Lines written by Debug.Log and print, and exceptions thrown in messages.</summary>
 		public static List<string> Log = new List<string>();
@@ -35,9 +34,9 @@ namespace UnityEngine {
 			objects.Clear(); scenes.Clear(); resources.Clear(); pendingAwake.Clear(); coroutines.Clear(); toDestroy.Clear();
 			Log.Clear(); Drawn.Clear();
 			pendingLoad = null; hovered = pressed = null; QuitRequested = false; inFrame = false;
-			levelName = ""; levelIndex = -1; levelLoadTime = 0;
+			levelName = ""; levelIndex = -1;
 			Input.Reset(); Time.Reset(); Screen.Reset(); Physics.Reset();
-			GUI.color = GUI.contentColor = GUI.backgroundColor = Color.white;
+			GUI.color = GUI.contentColor = Color.white;
 			GUI.skin = null;
 			AudioListener.volume = 1;
 		}
@@ -72,11 +71,9 @@ namespace UnityEngine {
 			inFrame = true;
 			try {
 				FlushAwake();
-				Time.unscaledDelta = dt;
 				Time.delta = dt * Time.scale;
 				Time.fixedDelta = Time.delta;
 				Time.now += Time.delta;
-				Time.realNow += dt;
 				Time.frames++;
 				RunStarts();
 				if (Time.delta > 0) {
@@ -112,7 +109,6 @@ namespace UnityEngine {
 			hovered = pressed = null;
 			levelName = name;
 			levelIndex = index;
-			levelLoadTime = Time.now;
 			bool was = inFrame;
 			inFrame = false;
 			scenes[index].Value();

@@ -10,7 +10,7 @@ namespace UnityEngine {
 	}
 
 	public static class GUI {
-		public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
+		public static Color color = Color.white, contentColor = Color.white;
 		public static GUISkin skin;
 		public static int depth;
 
@@ -23,7 +23,6 @@ namespace UnityEngine {
 		public static void Box (Rect r, string text) { Engine.Drawn.Add(text); }
 		public static void Box (Rect r, string text, string style) { Box(r, text); }
 		public static void Box (Rect r, string text, GUIStyle style) { Box(r, text); }
-		public static void DrawTexture (Rect r, Texture image) { }
 
 		public static bool Button (Rect r, string text) {
 			Engine.Drawn.Add(text);

@@ -38,7 +38,6 @@ namespace UnityEngine {
 		public static bool GetKey (KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown (KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
 		public static bool GetKeyUp (KeyCode key) { return !keys.Contains(key) && keysBefore.Contains(key); }
-		public static bool anyKey { get { return keys.Count > 0 || buttons.Count > 0 || mouseDown; } }
 		public static bool anyKeyDown {
 			get {
 				foreach (KeyCode k in keys) if (!keysBefore.Contains(k)) return true;
@@ -57,23 +56,18 @@ namespace UnityEngine {
 		}
 
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton (int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown && !mouseDownBefore; }
 		public static bool GetMouseButtonUp (int button) { return button == 0 && !mouseDown && mouseDownBefore; }
 	}
 
 	public static class Time {
-		internal static float scale = 1, delta, fixedDelta = 0.02f, now, realNow, unscaledDelta;
+		internal static float scale = 1, delta, fixedDelta = 0.02f, now;
 		internal static int frames;
 		public static float deltaTime { get { return delta; } }
 		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		public static float time { get { return now; } }
-		public static float realtimeSinceStartup { get { return realNow; } }
-		public static float timeSinceLevelLoad { get { return now - Engine.levelLoadTime; } }
-		public static int frameCount { get { return frames; } }
 		public static float timeScale { get { return scale; } set { scale = value; } }
-		internal static void Reset () { scale = 1; delta = 0; now = 0; realNow = 0; unscaledDelta = 0; frames = 0; }
+		internal static void Reset () { scale = 1; delta = 0; now = 0; frames = 0; }
 	}
 
 	public static class Screen {
@@ -128,7 +122,6 @@ namespace UnityEngine {
 		public static void LogError (object message, Object context) { LogError(message); }
 		public static void DrawRay (Vector3 start, Vector3 dir) { }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
 	}
 
 	// Editor only: draws nothing.
@@ -138,6 +131,5 @@ namespace UnityEngine {
 		public static void DrawWireCube (Vector3 center, Vector3 size) { }
 		public static void DrawIcon (Vector3 center, string name) { }
 		public static void DrawIcon (Vector3 center, string name, bool allowScaling) { }
-		public static void DrawLine (Vector3 from, Vector3 to) { }
 	}
 }

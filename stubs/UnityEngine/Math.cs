@@ -44,12 +44,6 @@ namespace UnityEngine {
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 LerpUnclamped (Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDelta) {
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -110,20 +104,6 @@ namespace UnityEngine {
 
 		public static Quaternion Inverse (Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-			if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-			float wa = 1 - t, wb = t;
-			if (dot < 0.9995f) {
-				float th = (float)Math.Acos(dot), s = (float)Math.Sin(th);
-				wa = (float)Math.Sin((1 - t) * th) / s;
-				wb = (float)Math.Sin(t * th) / s;
-			}
-			Quaternion r = new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-			float m = (float)Math.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
-			return new Quaternion(r.x / m, r.y / m, r.z / m, r.w / m);
-		}
 
 		public static Quaternion operator * (Quaternion a, Quaternion b) {
 			return new Quaternion(
@@ -225,11 +205,8 @@ namespace UnityEngine {
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt(f); }
 		public static float Pow (float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int RoundToInt (float f) { return (int)Math.Round(f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor(f); }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp(v, 0, 1); }
@@ -240,7 +217,6 @@ namespace UnityEngine {
 			return d > 180 ? d - 360 : d;
 		}
 		public static float LerpAngle (float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
-		public static bool Approximately (float a, float b) { return Math.Abs(a - b) < 1e-6f * Math.Max(1, Math.Max(Math.Abs(a), Math.Abs(b))); }
 
 		// A critically damped spring toward the target.
 		public static float SmoothDamp (float current, float target, ref float velocity, float smoothTime) {
@@ -264,7 +240,6 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random rng = new System.Random(1);
-		public static void InitState (int seed) { rng = new System.Random(seed); }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range (float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range (int min, int max) { return max <= min ? min : rng.Next(min, max); }

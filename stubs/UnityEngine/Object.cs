@@ -8,7 +8,6 @@ using System.Reflection;
 namespace UnityEngine {
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum HideFlags { None }
 
 	public class Object {
 		static int nextId = 1;
@@ -17,8 +16,6 @@ namespace UnityEngine {
 		string objectName;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public HideFlags hideFlags;
-		public int GetInstanceID () { return id; }
 
 		static bool IsNull (Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator == (Object a, Object b) {
@@ -33,7 +30,6 @@ namespace UnityEngine {
 
 		public static void Destroy (Object obj) { Destroy(obj, 0); }
 		public static void Destroy (Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate (Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad (Object obj) {
 			GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
 			if (go != null) go.transform.root.gameObject.keep = true;
@@ -51,10 +47,6 @@ namespace UnityEngine {
 				foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
 			}
 			return found.ToArray();
-		}
-		public static Object FindObjectOfType (Type type) {
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 	}
 
@@ -82,12 +74,10 @@ namespace UnityEngine {
 			this.name = name;
 			Engine.Register(this);
 		}
-		internal void SetTransform (Transform t) { ownTransform = t; }
 
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return ownTransform; } }
 
-		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy {
 			get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -96,10 +86,6 @@ namespace UnityEngine {
 			if (activeSelfFlag == value) return;
 			activeSelfFlag = value;
 			Engine.ActiveChanged(this, value);
-		}
-		public void SetActiveRecursively (bool value) {
-			SetActive(value);
-			foreach (Transform child in transform) child.gameObject.SetActiveRecursively(value);
 		}
 
 		public bool CompareTag (string t) { return tag == t; }
@@ -160,10 +146,6 @@ namespace UnityEngine {
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) {
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transform) child.gameObject.BroadcastMessage(methodName, value, options);
-		}
 
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -196,7 +178,6 @@ namespace UnityEngine {
 			GameObject[] all = FindGameObjectsWithTag(tag);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag(tag); }
 	}
 
 	public class Component : Object {
@@ -220,7 +201,6 @@ namespace UnityEngine {
 		public void SendMessage (string methodName) { owner.SendMessage(methodName); }
 		public void SendMessage (string methodName, object value) { owner.SendMessage(methodName, value); }
 		public void SendMessage (string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
 
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public Collider collider { get { return owner.collider; } }
@@ -246,7 +226,6 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		internal bool useGUILayout = true;
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine (string methodName) { return StartCoroutine(methodName, null); }
@@ -263,7 +242,6 @@ namespace UnityEngine {
 		public void StopAllCoroutines () { Engine.StopCoroutines(this, null); }
 
 		public void Invoke (string methodName, float time) { StartCoroutine(Engine.InvokeLater(this, methodName, time, -1)); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { StartCoroutine(Engine.InvokeLater(this, methodName, time, repeatRate)); }
 
 		public static void print (object message) { Debug.Log(message); }
 	}
@@ -287,8 +265,6 @@ namespace UnityEngine {
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -301,7 +277,4 @@ namespace UnityEngine {
 		public RequireComponent (Type type, Type type2) { types = new Type[] { type, type2 }; }
 	}
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute {
-		public AddComponentMenu (string menuName) { }
-	}
 }

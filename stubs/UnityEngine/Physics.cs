@@ -53,7 +53,6 @@ namespace UnityEngine {
 			}
 		}
 	}
-	public class MeshCollider : Collider { }
 
 	public class CharacterController : Collider {
 		public Vector3 center;
@@ -90,16 +89,12 @@ namespace UnityEngine {
 			lastVelocity = dt > 0 ? (transform.position - start) / dt : Vector3.zero;
 			return flags;
 		}
-		public bool SimpleMove (Vector3 speed) {
-			Move((speed + Physics.gravity * Time.deltaTime) * Time.deltaTime);
-			return grounded;
-		}
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
+		public Vector3 velocity;
+		public float mass = 1, drag;
+		public bool useGravity = true, isKinematic;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public void AddForce (Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -116,8 +111,6 @@ namespace UnityEngine {
 		}
 		public void MovePosition (Vector3 p) { transform.position = p; }
 		public void MoveRotation (Quaternion r) { transform.rotation = r; }
-		public void Sleep () { velocity = Vector3.zero; }
-		public void WakeUp () { }
 	}
 
 	public class ContactPoint {

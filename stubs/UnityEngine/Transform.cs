@@ -17,7 +17,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale {
 			get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
@@ -61,8 +60,6 @@ namespace UnityEngine {
 			}
 		}
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int i) { return children[i]; }
 		public Transform Find (string name) {
 			Transform t = this;
 			foreach (string part in name.Split('/')) {
@@ -74,7 +71,6 @@ namespace UnityEngine {
 			return t;
 		}
 		public Transform FindChild (string name) { return Find(name); }
-		public void DetachChildren () { foreach (Transform c in children.ToArray()) c.parent = null; }
 		public IEnumerator GetEnumerator () { return children.ToArray().GetEnumerator(); }
 
 		public void Translate (Vector3 t) { Translate(t, Space.Self); }
@@ -93,13 +89,5 @@ namespace UnityEngine {
 			if (space == Space.Self) localRot = localRot * q;
 			else rotation = q * rotation;
 		}
-		public void LookAt (Vector3 target) {
-			Vector3 d = (target - position).normalized;
-			if (d == Vector3.zero) return;
-			float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg;
-			float pitch = -Mathf.Atan2(d.y, Mathf.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
-			rotation = Quaternion.Euler(pitch, yaw, 0);
-		}
-		public void LookAt (Transform target) { LookAt(target.position); }
 	}
 }
