@@ -51,7 +51,7 @@ public class J32_SpinePlaybackTests {
 	}
 
 	[Fact]
-	public void AnimationNamePosesABoneAlongKeysAndCurveAndLoops () {
+	public void J32_AnimationNamePosesABoneAlongKeysAndCurveAndLoops () {
 		Engine.Reset();
 		SkeletonAnimation actor = Actor(ArmJson);
 		actor.useAnimationName = true;
@@ -71,7 +71,7 @@ public class J32_SpinePlaybackTests {
 	}
 
 	[Fact]
-	public void ChangingAnimationBlendsOverItsMixOnly () {
+	public void J32_ChangingAnimationBlendsOverItsMixOnly () {
 		Engine.Reset();
 		SkeletonAnimation actor = Actor(ArmJson);
 		actor.skeletonDataAsset.GetAnimationStateData().SetMix("low", "high", 0.5f);
@@ -92,7 +92,7 @@ public class J32_SpinePlaybackTests {
 	}
 
 	[Fact]
-	public void AddAnimationQueuesAndUnknownNamesThrow () {
+	public void J32_AddAnimationQueuesAndUnknownNamesThrow () {
 		Engine.Reset();
 		SkeletonAnimation actor = Actor(ArmJson);
 		Engine.Step(0.25f);
@@ -116,7 +116,7 @@ public class J32_SpinePlaybackTests {
 	}
 
 	[Fact]
-	public void AtlasPagesGetTheMaterialOfTheirTexture () {
+	public void J32_AtlasPagesGetTheMaterialOfTheirTexture () {
 		Engine.Reset();
 		Material small = new Material { mainTexture = new Texture2D(64, 32) { name = "hero" } };
 		Material big = new Material { mainTexture = new Texture2D(128, 128) { name = "hero2" } };
@@ -134,7 +134,7 @@ public class J32_SpinePlaybackTests {
 	}
 
 	[Fact]
-	public void ClickingGoblinsSwapsSkinAndHandItems () {
+	public void J32_ClickingGoblinsSwapsSkinAndHandItems () {
 		Engine.Reset();
 		SkeletonAnimation goblins = Actor(@"{
 			""bones"": [ { ""name"": ""root"" } ],
@@ -159,7 +159,7 @@ public class J32_SpinePlaybackTests {
 	}
 
 	[Fact]
-	public void ClickingSpineboyJumpsThenWalksAgain () {
+	public void J32_ClickingSpineboyJumpsThenWalksAgain () {
 		Engine.Reset();
 		SkeletonAnimation spineboy = Actor(@"{
 			""bones"": [ { ""name"": ""root"" }, { ""name"": ""hip"", ""parent"": ""root"" } ],
