@@ -35,7 +35,7 @@ namespace UnityEngine {
 			Log.Clear(); Drawn.Clear();
 			pendingLoad = null; hovered = pressed = null; QuitRequested = false; inFrame = false;
 			levelName = ""; levelIndex = -1;
-			Input.Reset(); Time.Reset(); Screen.Reset(); Physics.Reset();
+			Input.Reset(); Time.Reset(); Screen.Reset(); Physics.Reset(); Random.Reset();
 			GUI.color = GUI.contentColor = Color.white;
 			GUI.skin = null;
 			AudioListener.volume = 1;
