@@ -142,12 +142,7 @@ public static class Scenes {
 		player.transform.position = new Vector3(0, 1, 0);
 		player.AddComponent<CharacterController>();
 		player.AddComponent<AudioSource>();
-		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		string anims = string.Join(",", playerAnimations.Select(a => "\"" + a + "\": {}"));
-		data.skeletonJSON = new TextAsset { text = "{\"bones\": [{\"name\": \"root\"}, {\"name\": \"head\", \"parent\": \"root\"}, "
-			+ "{\"name\": \"left shoulder\", \"parent\": \"root\"}, {\"name\": \"right shoulder\", \"parent\": \"root\"}], "
-			+ "\"skins\": {\"Default\": {}}, \"animations\": {" + anims + "}}" };
-		player.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
+		Skeleton(player, SkeletonJson(new[] { "root", "head", "left shoulder", "right shoulder" }, new[] { "Default" }, 0, playerAnimations));
 		player.AddComponent<PlayerController>();
 		player.AddComponent<PlayerProperties>();
 		player.AddComponent<PlayerSavePoint>();
@@ -173,6 +168,25 @@ public static class Scenes {
 			heart.transform.parent = healthBar.transform;
 		}
 		healthBar.AddComponent<HealthBar>();
+	}
+
+	// A placeholder Spine skeleton on the object, read from a short Spine JSON text.
+	public static SkeletonAnimation Skeleton (GameObject go, string json) {
+		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+		data.skeletonJSON = new TextAsset { text = json };
+		SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
+		skeleton.skeletonDataAsset = data;
+		return skeleton;
+	}
+
+	// The JSON of a skeleton with these bones (the first holds the others), skins and animations;
+	// each animation lasts the given seconds (a still key on the first bone at both ends), or none.
+	public static string SkeletonJson (string[] bones, string[] skins, float seconds, params string[] animations) {
+		string root = bones[0];
+		string keys = seconds > 0 ? "\"bones\": {\"" + root + "\": {\"rotate\": [{\"time\": 0, \"angle\": 0}, {\"time\": " + seconds + ", \"angle\": 0}]}}" : "";
+		return "{\"bones\": [" + string.Join(", ", bones.Select(b => b == root ? "{\"name\": \"" + b + "\"}" : "{\"name\": \"" + b + "\", \"parent\": \"" + root + "\"}")) + "], "
+			+ "\"skins\": {" + string.Join(", ", skins.Select(s => "\"" + s + "\": {}")) + "}, "
+			+ "\"animations\": {" + string.Join(", ", animations.Select(a => "\"" + a + "\": {" + keys + "}")) + "}}";
 	}
 
 	// The player's arrow prefabs: the shot arrow and the weak drop of an early release.

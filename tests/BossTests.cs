@@ -72,11 +72,7 @@ public class BossTests {
 
 	// A skeleton whose animations each last one second.
 	static GameObject Actor (GameObject go, params string[] animations) {
-		string anims = string.Join(",", animations.Select(a =>
-			"\"" + a + "\": {\"bones\": {\"root\": {\"rotate\": [{\"time\": 0, \"angle\": 0}, {\"time\": 1, \"angle\": 0}]}}}"));
-		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		data.skeletonJSON = new TextAsset { text = "{\"bones\": [{\"name\": \"root\"}], \"skins\": {\"default\": {}}, \"animations\": {" + anims + "}}" };
-		go.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
+		Scenes.Skeleton(go, Scenes.SkeletonJson(new[] { "root" }, new[] { "default" }, 1, animations));
 		return go;
 	}
 

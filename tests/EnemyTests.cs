@@ -44,12 +44,7 @@ public class EnemyTests {
 	}
 
 	static SkeletonAnimation WithSkeleton (GameObject go) {
-		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		string anims = string.Join(",", enemyAnimations.Select(a => "\"" + a + "\": {}"));
-		data.skeletonJSON = new TextAsset { text = "{\"bones\": [{\"name\": \"root\"}], \"animations\": {" + anims + "}}" };
-		SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
-		skeleton.skeletonDataAsset = data;
-		return skeleton;
+		return Scenes.Skeleton(go, Scenes.SkeletonJson(new[] { "root" }, new string[0], 0, enemyAnimations));
 	}
 
 	static GameObject Child (GameObject parent, string name, string tag, Vector3 local, float size) {

@@ -26,11 +26,7 @@ public class J32_SpinePlaybackTests {
 	}";
 
 	static SkeletonAnimation Actor (string json) {
-		GameObject go = new GameObject("actor");
-		SkeletonAnimation actor = go.AddComponent<SkeletonAnimation>();
-		actor.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		actor.skeletonDataAsset.skeletonJSON = new TextAsset { name = "actor", text = json };
-		return actor;
+		return Scenes.Skeleton(new GameObject("actor"), json);
 	}
 
 	static void Click (GameObject target) {

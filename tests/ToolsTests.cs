@@ -24,9 +24,7 @@ public class ToolsTests {
 
 	static GameObject Skeleton (string name, string json) {
 		GameObject go = new GameObject(name);
-		SkeletonAnimation anim = go.AddComponent<SkeletonAnimation>();
-		anim.skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		anim.skeletonDataAsset.skeletonJSON = new TextAsset { name = name, text = json };
+		Scenes.Skeleton(go, json);
 		return go;
 	}
 

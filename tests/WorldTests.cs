@@ -65,13 +65,8 @@ public class WorldTests {
 
 	// A Spine skeleton with these one-second animations (and the skins "default" and "S1").
 	static GameObject Skeleton (string name, params string[] animations) {
-		SkeletonDataAsset data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-		string anims = string.Join(",", animations.Select(a => "\"" + a + "\": {\"bones\": {\"root\": {\"rotate\": ["
-			+ "{\"time\": 0, \"angle\": 0}, {\"time\": 1, \"angle\": 0}]}}}"));
-		data.skeletonJSON = new TextAsset { text = "{\"bones\": [{\"name\": \"root\"}], \"skins\": {\"default\": {}, \"S1\": {}}, "
-			+ "\"animations\": {" + anims + "}}" };
 		GameObject go = new GameObject(name);
-		go.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
+		Scenes.Skeleton(go, Scenes.SkeletonJson(new[] { "root" }, new[] { "default", "S1" }, 1, animations));
 		return go;
 	}
 
