@@ -242,6 +242,12 @@ public static class Scenes {
 		Vector2 p = CentreOf(name);
 		Engine.MouseTo(p.x, p.y);
 		Engine.Step();
+		ClickAt(p.x, p.y);
+	}
+
+	// Presses and releases the mouse button at that screen point, a frame each.
+	public static void ClickAt (float x, float y) {
+		Engine.MouseTo(x, y);
 		Engine.MouseButton(true);
 		Engine.Step();
 		Engine.MouseButton(false);

@@ -32,11 +32,7 @@ public class BossTests {
 	// Clicks the dialog's next button (GUI rect 10,10,100,90) until the dialog ends.
 	static void ReadDialog () {
 		for (int i = 0; i < 20 && Dialog.Activate; i++) {
-			Engine.MouseTo(60, Screen.height - 55);
-			Engine.MouseButton(true);
-			Engine.Step();
-			Engine.MouseButton(false);
-			Engine.Step();
+			Scenes.ClickAt(60, Screen.height - 55);
 		}
 		Assert.True(Dialog.IsEnded);
 		Engine.Step();

@@ -35,11 +35,7 @@ public class J32_SpinePlaybackTests {
 		camera.AddComponent<Camera>();
 		camera.transform.position = new Vector3(0, 0, -10);
 		target.AddComponent<BoxCollider>();
-		Engine.MouseTo(Screen.width / 2f, Screen.height / 2f);
-		Engine.MouseButton(true);
-		Engine.Step();
-		Engine.MouseButton(false);
-		Engine.Step();
+		Scenes.ClickAt(Screen.width / 2f, Screen.height / 2f);
 	}
 
 	static string Shown (Skeleton skeleton) {

@@ -28,11 +28,7 @@ public class StoryTests : System.IDisposable {
 
 	// The Next button: (10, 10, 100, 90) from the top left of the 1280x720 layout.
 	static void ClickNext () {
-		Engine.MouseTo(60, 720 - 55);
-		Engine.MouseButton(true);
-		Engine.Step();
-		Engine.MouseButton(false);
-		Engine.Step();
+		Scenes.ClickAt(60, 720 - 55);
 	}
 
 	static bool Voiced (GameObject handler, string clip) {
