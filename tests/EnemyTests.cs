@@ -176,7 +176,7 @@ public class EnemyTests {
 	public void J18_SequenceWeakpointsCountOnlyInOrder_SwitchColourDropsItsHighlightWhenHit () {
 		PlayerWorld w = World();
 		Engine.AddResource("redOrb", new Material { name = "redOrb" });
-		EnemyGhost sequence = Ghost(new Vector3(7, 2.5f, 0), 3), colour = Ghost(new Vector3(7, 6, 0), 2);
+		EnemyGhost sequence = Ghost(new Vector3(7, 2.5f, 0), 3), colour = Ghost(new Vector3(-7, 2.5f, 0), 2);
 		sequence.enemyType = EnemyGhost.EnemyType.SEQUENCE;
 		colour.enemyType = EnemyGhost.EnemyType.SWITCH_COLOR;
 		sequence.appearOnStart = colour.appearOnStart = true;
@@ -203,8 +203,10 @@ public class EnemyTests {
 		Assert.True(sequence.isDead);
 
 		Assert.Equal("redOrb", red.renderer.material.name);
+		// Shot leftwards, the ghost is knocked away to the left.
 		Shoot(red.transform.position);
 		Assert.Equal(1, colour.health);
+		Assert.True(colour.transform.position.x < -7.1f);
 		Assert.NotEqual("redOrb", red.renderer.material.name);
 		PlayerWorld.NoExceptions();
 	}
