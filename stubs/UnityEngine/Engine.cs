@@ -114,7 +114,7 @@ namespace UnityEngine {
 			scenes[index].Value();
 			inFrame = was;
 			FlushAwake();
-			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "OnLevelWasLoaded", index, false);
+			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "OnLevelWasLoaded", index);
 		}
 
 		static void EndFrame () {
@@ -174,8 +174,8 @@ namespace UnityEngine {
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || mb.awoken) return;
 			mb.awoken = true;
-			Invoke(mb, "Awake", null, false);
-			if (mb.enabled && !mb.destroyed) Invoke(mb, "OnEnable", null, false);
+			Invoke(mb, "Awake", null);
+			if (mb.enabled && !mb.destroyed) Invoke(mb, "OnEnable", null);
 		}
 
 		internal static void ActiveChanged (GameObject go, bool active) {
@@ -184,9 +184,9 @@ namespace UnityEngine {
 				if (!mb.enabled || mb.gameObject.activeInHierarchy != active) continue;
 				if (active) {
 					if (!mb.awoken) Wake(mb);
-					else Invoke(mb, "OnEnable", null, false);
+					else Invoke(mb, "OnEnable", null);
 				} else {
-					Invoke(mb, "OnDisable", null, false);
+					Invoke(mb, "OnDisable", null);
 					StopCoroutines(mb, null);
 				}
 			}
@@ -196,7 +196,7 @@ namespace UnityEngine {
 			MonoBehaviour mb = b as MonoBehaviour;
 			if (mb == null || b.gameObject.isAsset || !b.gameObject.activeInHierarchy) return;
 			if (enabled && !mb.awoken) Wake(mb);
-			else Invoke(mb, enabled ? "OnEnable" : "OnDisable", null, false);
+			else Invoke(mb, enabled ? "OnEnable" : "OnDisable", null);
 		}
 
 		internal static void ScheduleDestroy (Object obj, float t) { toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.now + t)); }
@@ -223,8 +223,8 @@ namespace UnityEngine {
 		static void DestroyComponent (Component c) {
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && mb.awoken && !c.gameObject.isAsset) {
-				if (mb.enabled && c.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", null, false);
-				Invoke(mb, "OnDestroy", null, false);
+				if (mb.enabled && c.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", null);
+				Invoke(mb, "OnDestroy", null);
 				StopCoroutines(mb, null);
 			}
 			c.destroyed = true;
@@ -348,7 +348,7 @@ namespace UnityEngine {
 
 		// Calls the method of that name if the script has one; an IEnumerator result runs as a
 		// coroutine. An exception is logged, as Unity logs it, and the frame goes on.
-		internal static bool Invoke (MonoBehaviour mb, string name, object arg, bool sent) {
+		internal static bool Invoke (MonoBehaviour mb, string name, object arg) {
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null) return false;
 			try {
@@ -375,12 +375,12 @@ namespace UnityEngine {
 			if (go.destroyed || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray()) {
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && mb.isActiveAndEnabled) Invoke(mb, name, arg, false);
+				if (mb != null && mb.isActiveAndEnabled) Invoke(mb, name, arg);
 			}
 		}
 
 		static void Broadcast (string name) {
-			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Invoke(mb, name, null, false);
+			foreach (MonoBehaviour mb in Behaviours()) if (mb.started && mb.isActiveAndEnabled) Invoke(mb, name, null);
 		}
 
 		static void RunStarts () {
@@ -390,7 +390,7 @@ namespace UnityEngine {
 				foreach (MonoBehaviour mb in Behaviours()) {
 					if (mb.started || !mb.awoken) continue;
 					mb.started = again = true;
-					Invoke(mb, "Start", null, false);
+					Invoke(mb, "Start", null);
 				}
 			}
 		}
@@ -480,15 +480,6 @@ namespace UnityEngine {
 					co.resumeTime = Time.now + ((WaitForSeconds)y).seconds;
 				}
 				return;
-			}
-		}
-
-		internal static IEnumerator InvokeLater (MonoBehaviour mb, string name, float time, float repeat) {
-			yield return new WaitForSeconds(time);
-			Invoke(mb, name, null, true);
-			while (repeat >= 0) {
-				yield return new WaitForSeconds(repeat);
-				Invoke(mb, name, null, true);
 			}
 		}
 	}

@@ -141,7 +141,7 @@ namespace UnityEngine {
 			foreach (Component c in components.ToArray()) {
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb == null || mb.destroyed) continue;
-				if (Engine.Invoke(mb, methodName, value, true)) received = true;
+				if (Engine.Invoke(mb, methodName, value)) received = true;
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
@@ -241,7 +241,6 @@ namespace UnityEngine {
 		public void StopCoroutine (string methodName) { Engine.StopCoroutines(this, methodName); }
 		public void StopAllCoroutines () { Engine.StopCoroutines(this, null); }
 
-		public void Invoke (string methodName, float time) { StartCoroutine(Engine.InvokeLater(this, methodName, time, -1)); }
 
 		public static void print (object message) { Debug.Log(message); }
 	}
