@@ -237,6 +237,8 @@ public class EnemyTests {
 		mover.attackRange = 2;
 		mover.returnHomeRange = 4.5f;
 		mover.enemyState = EnemyGroundMover.EnemyState.moveRight;
+		// Another stands still, its gravity piling up against the 2-unit ground.
+		EnemyGroundMover still = Place<CharacterController>(new Vector3(-20, 1, 0)).gameObject.AddComponent<EnemyGroundMover>();
 
 		// Patrol: right, jumping at the jump node, to the far node, then back left to the near one.
 		float minX = 10, maxX = 10, maxY = 1;
@@ -265,6 +267,8 @@ public class EnemyTests {
 		Assert.True(PlayerWorld.RunUntil(() => go.transform.position.x > 10, 3));
 		Assert.Equal(3, mover.moveSpeed);
 		Assert.True(PlayerWorld.RunUntil(() => mover.enemyState == EnemyGroundMover.EnemyState.moveLeft, 2));
+		Engine.Run(30 - Time.time);
+		PlayerWorld.Near(1, still.transform.position.y, 0.001f);
 		PlayerWorld.NoExceptions();
 	}
 

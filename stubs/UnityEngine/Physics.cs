@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine (not Unity): plain physics. Rigidbodies move by their velocity and
 // gravity, colliders are boxes in world space, overlaps give trigger and collision messages, and the
-// character controller is pushed back out of solid colliders. No solver, no other response.
+// character controller stops at the first solid collider in its way. No solver, no other response.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -64,7 +64,9 @@ namespace UnityEngine {
 		public Vector3 velocity { get { return lastVelocity; } }
 		public CollisionFlags collisionFlags;
 
-		// Moves along each axis in turn and backs out of whatever solid collider it then overlaps.
+		// Moves along each axis in turn and stops at the first face of a solid collider that the box
+		// crosses on the way. A box less than the engine's skin width (0.08) past a face, as when the
+		// solid moved into it, stops at that face; one deeper goes on.
 		public CollisionFlags Move (Vector3 motion) {
 			Vector3 start = transform.position;
 			CollisionFlags flags = CollisionFlags.None;
@@ -72,16 +74,16 @@ namespace UnityEngine {
 				if (motion[axis] == 0) continue;
 				Vector3 step = Vector3.zero;
 				step[axis] = motion[axis];
-				transform.position += step;
+				Bounds me = bounds, swept = new Bounds(me.center + step / 2, me.size + new Vector3(Mathf.Abs(step.x), Mathf.Abs(step.y), Mathf.Abs(step.z)));
 				foreach (Collider other in Physics.SolidsAgainst(this)) {
-					Bounds me = bounds, it = other.bounds;
-					if (!Physics.Overlap(me, it, 1e-4f)) continue;
-					Vector3 back = Vector3.zero;
-					back[axis] = motion[axis] > 0 ? it.min[axis] - me.max[axis] : it.max[axis] - me.min[axis];
-					transform.position += back;
+					Bounds it = other.bounds;
+					float gap = motion[axis] > 0 ? it.min[axis] - me.max[axis] : me.min[axis] - it.max[axis];
+					if (!Physics.Overlap(swept, it, 1e-4f) || gap < -0.08f || gap > Mathf.Abs(step[axis])) continue;
+					step[axis] = motion[axis] > 0 ? gap : -gap;
 					if (axis == 1) flags |= motion.y < 0 ? CollisionFlags.Below : CollisionFlags.Above;
 					else flags |= CollisionFlags.Sides;
 				}
+				transform.position += step;
 			}
 			grounded = (flags & CollisionFlags.Below) != 0;
 			collisionFlags = flags;
