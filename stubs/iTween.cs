@@ -7,9 +7,9 @@
 // - Keys are matched ignoring case; "time" defaults to 1 s and the easing to easeOutExpo. A tween
 //   of zero time and no delay takes its end value at once, in the call.
 // - Start values are taken when the tween begins (after its delay).
-// - By/Add tweens, shakes and punches add to what else moves the object, so they stack. A To/From
-//   tween that begins ends the running To/From tween of the same kind on that object (for
-//   ValueTo the one with the same onupdate, for AudioTo the one on the same AudioSource).
+// - A tween that begins on an object where one of the same method is running is dropped when every
+//   argument is equal, and ends the running one when any differs, so a script may call a tween
+//   every frame. ValueTo tweens never end each other. Tweens of other methods run side by side.
 // - MoveBy/MoveAdd move along the object's own axes; RotateBy's amount is in whole turns, RotateAdd's
 //   in degrees; ScaleBy multiplies the scale.
 // - On the end: looptype none sets the end value, destroys the tween and sends oncomplete; "loop"
@@ -26,12 +26,11 @@ public class iTween : MonoBehaviour {
 		easeOutQuint, easeOutSine, easeOutBack, easeOutElastic
 	}
 
-	// Every tween started and not yet ended, for Stop and for the To/From rule.
+	// Every tween started and not yet ended, for Stop and for the rule on repeated tweens.
 	static readonly List<iTween> tweens = new List<iTween>();
 
 	string method;		// "MoveTo", "FadeFrom", ...
 	string type;		// "move", "rotate", "scale", "fade", "value", "audio", "shake", "punch"
-	bool adds;			// By/Add, shake and punch
 	string tweenName;
 	float time;
 	float wait;
@@ -64,7 +63,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void MoveTo(GameObject target, Hashtable args) {
-		Launch(target, args, "MoveTo", "move", false);
+		Launch(target, args, "MoveTo", "move");
 	}
 
 	public static void MoveBy(GameObject target, Vector3 amount, float time) {
@@ -72,7 +71,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void MoveBy(GameObject target, Hashtable args) {
-		Launch(target, args, "MoveBy", "move", true);
+		Launch(target, args, "MoveBy", "move");
 	}
 
 	public static void MoveAdd(GameObject target, Vector3 amount, float time) {
@@ -80,11 +79,11 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void MoveAdd(GameObject target, Hashtable args) {
-		Launch(target, args, "MoveAdd", "move", true);
+		Launch(target, args, "MoveAdd", "move");
 	}
 
 	public static void RotateTo(GameObject target, Hashtable args) {
-		Launch(target, args, "RotateTo", "rotate", false);
+		Launch(target, args, "RotateTo", "rotate");
 	}
 
 	public static void RotateBy(GameObject target, Vector3 amount, float time) {
@@ -92,7 +91,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void RotateBy(GameObject target, Hashtable args) {
-		Launch(target, args, "RotateBy", "rotate", true);
+		Launch(target, args, "RotateBy", "rotate");
 	}
 
 	public static void RotateAdd(GameObject target, Vector3 amount, float time) {
@@ -100,11 +99,11 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void RotateAdd(GameObject target, Hashtable args) {
-		Launch(target, args, "RotateAdd", "rotate", true);
+		Launch(target, args, "RotateAdd", "rotate");
 	}
 
 	public static void RotateFrom(GameObject target, Hashtable args) {
-		Launch(target, args, "RotateFrom", "rotate", false);
+		Launch(target, args, "RotateFrom", "rotate");
 	}
 
 	public static void ScaleTo(GameObject target, Vector3 scale, float time) {
@@ -112,11 +111,11 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void ScaleTo(GameObject target, Hashtable args) {
-		Launch(target, args, "ScaleTo", "scale", false);
+		Launch(target, args, "ScaleTo", "scale");
 	}
 
 	public static void ScaleBy(GameObject target, Hashtable args) {
-		Launch(target, args, "ScaleBy", "scale", true);
+		Launch(target, args, "ScaleBy", "scale");
 	}
 
 	public static void ScaleFrom(GameObject target, Vector3 scale, float time) {
@@ -124,7 +123,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void ScaleFrom(GameObject target, Hashtable args) {
-		Launch(target, args, "ScaleFrom", "scale", false);
+		Launch(target, args, "ScaleFrom", "scale");
 	}
 
 	public static void FadeTo(GameObject target, float alpha, float time) {
@@ -132,19 +131,19 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void FadeTo(GameObject target, Hashtable args) {
-		Launch(target, args, "FadeTo", "fade", false);
+		Launch(target, args, "FadeTo", "fade");
 	}
 
 	public static void FadeFrom(GameObject target, Hashtable args) {
-		Launch(target, args, "FadeFrom", "fade", false);
+		Launch(target, args, "FadeFrom", "fade");
 	}
 
 	public static void ValueTo(GameObject target, Hashtable args) {
-		Launch(target, args, "ValueTo", "value", false);
+		Launch(target, args, "ValueTo", "value");
 	}
 
 	public static void AudioTo(GameObject target, Hashtable args) {
-		Launch(target, args, "AudioTo", "audio", false);
+		Launch(target, args, "AudioTo", "audio");
 	}
 
 	public static void ShakePosition(GameObject target, Vector3 amount, float time) {
@@ -152,7 +151,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void ShakePosition(GameObject target, Hashtable args) {
-		Launch(target, args, "ShakePosition", "shake", true);
+		Launch(target, args, "ShakePosition", "shake");
 	}
 
 	public static void PunchRotation(GameObject target, Vector3 amount, float time) {
@@ -160,7 +159,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void PunchRotation(GameObject target, Hashtable args) {
-		Launch(target, args, "PunchRotation", "punch", true);
+		Launch(target, args, "PunchRotation", "punch");
 	}
 
 	/// <summary>Ends every tween of that object, started or waiting out its delay.</summary>
@@ -192,9 +191,9 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	static void Launch(GameObject target, Hashtable args, string method, string type, bool adds) {
+	static void Launch(GameObject target, Hashtable args, string method, string type) {
 		iTween tween = target.AddComponent<iTween>();
-		tween.Init(args, method, type, adds);
+		tween.Init(args, method, type);
 	}
 
 	static List<iTween> TweensOf(GameObject target) {
@@ -202,10 +201,9 @@ public class iTween : MonoBehaviour {
 		return tweens.FindAll(t => t.gameObject == target);
 	}
 
-	void Init(Hashtable hash, string method, string type, bool adds) {
+	void Init(Hashtable hash, string method, string type) {
 		this.method = method;
 		this.type = type;
-		this.adds = adds;
 		args = new Hashtable();
 		foreach (DictionaryEntry entry in hash) {
 			args[entry.Key.ToString().ToLowerInvariant()] = entry.Value;
@@ -271,9 +269,14 @@ public class iTween : MonoBehaviour {
 	void Begin() {
 		running = true;
 		foreach (iTween other in TweensOf(gameObject)) {
-			if (other != this && other.running && Replaces(other)) {
-				other.Kill();
+			if (other == this || !other.running || other.method != method || type == "value") {
+				continue;
 			}
+			if (SameArgs(other)) {
+				Kill();
+				return;
+			}
+			other.Kill();
 		}
 		TakeStartValues();
 		if (time <= 0f) {
@@ -283,15 +286,14 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	bool Replaces(iTween other) {
-		if (adds || other.adds || other.type != type) {
+	bool SameArgs(iTween other) {
+		if (other.args.Count != args.Count) {
 			return false;
 		}
-		if (type == "value") {
-			return other.onUpdate == onUpdate && other.onUpdateTarget == onUpdateTarget;
-		}
-		if (type == "audio") {
-			return other.source == source;
+		foreach (DictionaryEntry entry in args) {
+			if (!object.Equals(entry.Value, other.args[entry.Key])) {
+				return false;
+			}
 		}
 		return true;
 	}

@@ -425,6 +425,9 @@ public class BossTests {
 		miniBoss.AddComponent<EnemyHangerBigMovement>();
 		GameObject stick = new GameObject("EnemyStickToGround");
 		Named<LevelTeleporter>("LevelTeleporter").nextLevelName = "Ending";
+		// A corner shooter held on attack: one move down and back, one crystal.
+		CrystalShooterCorner corner = Scenes.Make("CrystalShooterCorner", null, new Vector3(-40, 10, 0)).AddComponent<CrystalShooterCorner>();
+		corner.attack = true;
 		Engine.Run(0.2f);
 		Assert.Equal("FullMoving", Track(anim));
 		Assert.Equal(-50, valerius.transform.position.y);
@@ -435,6 +438,8 @@ public class BossTests {
 		Assert.True(PlayerWorld.RunUntil(() => Dialog.Activate, 1f));
 		Engine.SetAxis("Horizontal", 0);
 		Engine.Run(2.1f);
+		Assert.Equal(new Vector3(-40, 10, 0), corner.transform.position);
+		Assert.Single(Object.FindObjectsOfType(typeof(Crystal)));
 		Assert.Equal(fight.ValeriusInitPos, valerius.transform.position);
 		Assert.Equal("Valerius_Appear", valerius.audio.played[0]);
 		Assert.Equal("Talking", Track(anim, "animSecState"));
