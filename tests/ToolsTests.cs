@@ -95,6 +95,9 @@ public class ToolsTests {
 		GameObject[] leaked = Enumerable.Range(0, 10).Select(i => new GameObject("leak")).ToArray();
 		Engine.Step();
 		Assert.Contains("UnityEngine.GameObject: 14", Engine.Drawn.Take(2));
+		leaked[0].SetActive(false); // switched off, it is not found
+		Engine.Step();
+		Assert.Contains("UnityEngine.GameObject: 13", Engine.Drawn.Take(2));
 		foreach (GameObject go in leaked) Object.Destroy(go); // gone at the end of the next frame
 		Engine.Step();
 		Engine.Step();

@@ -43,6 +43,7 @@ namespace UnityEngine {
 		public static Object[] FindObjectsOfType (Type type) {
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.SceneObjects()) {
+				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
 			}
