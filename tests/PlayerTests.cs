@@ -263,8 +263,9 @@ public class PlayerTests {
 		Assert.Equal(new Vector3(5, 1, 0), w.Position);
 		Assert.Equal(10, w.properties.health);
 		Assert.Equal(1, w.global.TotalPlayerDeath);
-		Assert.True(w.Played("sfx8"));
+		Assert.False(w.Played("sfx8")); // the respawn sound follows a second later
 		Engine.Run(1.1f);
+		Assert.True(w.Played("sfx8"));
 		Assert.True(w.Alpha("FadeScreen") < 0.01f);
 		Assert.True(w.controller.Grounded);
 		PlayerWorld.Near(5, w.Position.x, 0.001f);

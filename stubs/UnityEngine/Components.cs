@@ -97,25 +97,26 @@ namespace UnityEngine {
 		public AudioRolloffMode rolloffMode;
 		public float time;
 		bool playing;
+		float startIn = -1;	// seconds until a delayed play starts; none when negative
 		// What was played, most recent last: the clip's name, for one-shots too.
 		public readonly List<string> played = new List<string>();
 
 		public bool isPlaying { get { return playing && clip != null && !destroyed; } }
 		public void Play () {
+			startIn = -1;
 			if (clip == null) return;
 			playing = true;
 			time = 0;
 			played.Add(clip.name);
 		}
-		public void Play (ulong delay) { Play(); }
-		public void PlayDelayed (float delay) { Play(); }
+		public void PlayDelayed (float delay) { Stop(); startIn = delay; }
 		public void PlayOneShot (AudioClip oneShot) { if (oneShot != null) played.Add(oneShot.name); }
 		public void PlayOneShot (AudioClip oneShot, float volumeScale) { PlayOneShot(oneShot); }
-		public void Stop () { playing = false; }
-		public void Pause () { playing = false; }
+		public void Stop () { playing = false; startIn = -1; }
 
-		// A clip that does not loop ends after its length.
+		// A delayed play starts once its delay has passed; a clip that does not loop ends after its length.
 		internal void Advance (float dt) {
+			if (startIn >= 0 && (startIn -= dt) <= 0) Play();
 			if (!isPlaying) return;
 			time += dt * pitch;
 			if (time >= clip.length) {
