@@ -1,8 +1,5 @@
 // J25 to J27: the bosses. Each test builds the arena beside a PlayerWorld, walks the player in, shoots
-// or drives the flags the fight reads, and checks the stages in order. The dialogs are placeholder
-// files written into the game's data folder and removed after.
-using System.Collections.Generic;
-using System.IO;
+// or drives the flags the fight reads, and checks the stages in order, on the shipped dialog files.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -11,21 +8,6 @@ using Xunit;
 public class BossTests {
 
 	// ---- host helpers ----
-
-	// Placeholder dialog files: GUIDialogHandler drops "Data/" (five characters) from the path and
-	// reads the rest under Application.dataPath.
-	sealed class DialogFiles : System.IDisposable {
-		readonly List<string> files = new List<string>();
-		public void Write (string dialogPath, int lines, float duration) {
-			Directory.CreateDirectory(Application.dataPath);
-			string file = Path.Combine(Application.dataPath, dialogPath.Substring(5));
-			string items = string.Concat(Enumerable.Range(1, lines).Select(i =>
-				"<Dialog name=\"Valerius\" description=\"line " + i + "\" duration=\"" + duration.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\" />"));
-			File.WriteAllText(file, "<?xml version=\"1.0\"?><DialogCollection><Dialogs>" + items + "</Dialogs></DialogCollection>");
-			files.Add(file);
-		}
-		public void Dispose () { foreach (string f in files) File.Delete(f); }
-	}
 
 	static GUIDialogHandler Dialog { get { return GameObject.Find("GuiDialogHandler").GetComponent<GUIDialogHandler>(); } }
 
@@ -101,111 +83,107 @@ public class BossTests {
 
 	[Fact]
 	public void J25_FemaleEye_TriggerClosesArena_PatrolSpawnsMinions_DeathReopens_ShotBossDropsEye () {
-		using (DialogFiles dialogs = new DialogFiles()) {
-			dialogs.Write("Data/Level4_1.xml", 2, 1);
-			dialogs.Write("Data/Level4_2.xml", 2, 1);
-			PlayerWorld w = new PlayerWorld();
-			Scenes.Arrows();
-			PlayerWorld.Prefab("blue_burst");
-			PlayerWorld.Prefab("bleedParticle", typeof(ParticleSystem), typeof(Rigidbody)).rigidbody.useGravity = false;
-			GameObject minionPrefab = PlayerWorld.Prefab("Enemy/EnemyEyeMinion", typeof(Rigidbody), typeof(BoxCollider), typeof(EnemyGhost), typeof(EnemyEyeMinion));
-			minionPrefab.tag = "Enemy";
-			minionPrefab.GetComponent<BoxCollider>().isTrigger = true;
+		PlayerWorld w = new PlayerWorld();
+		Scenes.Arrows();
+		PlayerWorld.Prefab("blue_burst");
+		PlayerWorld.Prefab("bleedParticle", typeof(ParticleSystem), typeof(Rigidbody)).rigidbody.useGravity = false;
+		GameObject minionPrefab = PlayerWorld.Prefab("Enemy/EnemyEyeMinion", typeof(Rigidbody), typeof(BoxCollider), typeof(EnemyGhost), typeof(EnemyEyeMinion));
+		minionPrefab.tag = "Enemy";
+		minionPrefab.GetComponent<BoxCollider>().isTrigger = true;
 
-			PlayerWorld.Box("TriggerFemaleEye", "Untagged", new Vector3(3, 1, 0), new Vector3(1, 4, 2), true).AddComponent<TriggerFemaleEye>();
-			DialogTrigger("TriggerDialog_firstDialog", "Data/Level4_1.xml");
-			new GameObject("TriggerDialog_secondDialog").AddComponent<TriggerDialog>();
-			GameObject[] pillars = new GameObject[2], spawners = new GameObject[2];
-			for (int i = 0; i < 2; i++) {
-				pillars[i] = PlayerWorld.Box("Pillar" + i, "Pillar", new Vector3(1 + 22 * i, 9, 0), new Vector3(1, 8, 2), false);
-				pillars[i].AddComponent<PillarFemaleEye>().moveAmount = new Vector3(0, -6, 0);
-				spawners[i] = PlayerWorld.Box(i == 0 ? "EnemyMinionSpawnerLeft" : "EnemyMinionSpawnerRight", "Spawner", new Vector3(7 + 10 * i, 7, 0), new Vector3(1, 2, 2), true);
-				spawners[i].AddComponent<EnemyMinionSpawner>().spawnOffset = new Vector3(0, 1, 0);
-			}
-			GameObject boss = PlayerWorld.Box("EnemyFemaleEyeBoss", "Enemy", new Vector3(12, 1.5f, 0), new Vector3(2, 2, 1), true);
-			boss.AddComponent<Rigidbody>().useGravity = false;
-			EnemyGhost ghost = boss.AddComponent<EnemyGhost>();
-			ghost.isBoss = true;
-			EnemyFemaleEyeBoss femaleEye = boss.AddComponent<EnemyFemaleEyeBoss>();
-			femaleEye.moveSpeed = 3;
-			femaleEye.cinematicPosition = new Vector3(12, 4, 0);
-			Child(boss, "EnemyOrb", "Untagged", new Vector3(12, 2.2f, 0), new Vector3(0.5f, 0.5f, 0.5f), typeof(MeshRenderer), typeof(EnemyOrb));
-			GameObject weak = Child(boss, "Weakpoint", "Weakpoint", new Vector3(12, 1.5f, 0), new Vector3(1.5f, 1.5f, 1), typeof(MeshRenderer), typeof(EnemyWeakpoint));
-			GameObject eye = new GameObject("FemaleEye", typeof(Rigidbody), typeof(MeshRenderer));
-			eye.rigidbody.useGravity = false;
-			GameObject dyingPlace = new GameObject("DyingPlace");
-			dyingPlace.transform.position = new Vector3(12, 5, 0);
-			dyingPlace.AddComponent<DropEye>().eye = eye;
-			System.Func<GameObject[]> minions = () => GameObject.FindGameObjectsWithTag("Enemy").Where(g => g.GetComponent<EnemyEyeMinion>() != null).ToArray();
-			Engine.Run(0.2f);
-
-			// Walking in closes the pillars and lowers the spawners; the intro dialog holds the
-			// player while the boss waits with its eye shown.
-			Engine.SetAxis("Horizontal", 1);
-			Assert.True(PlayerWorld.RunUntil(() => Dialog.Activate, 1f));
-			Engine.SetAxis("Horizontal", 0);
-			Assert.Equal("Data/Level4_1.xml", Dialog.DialogPath);
-			Assert.True(w.properties.CinematicMode);
-			Engine.Run(1.1f);
-			for (int i = 0; i < 2; i++) {
-				PlayerWorld.Near(3, pillars[i].transform.position.y, 0.01f);
-				PlayerWorld.Near(1, spawners[i].transform.position.y, 0.01f);
-			}
-			Assert.True(femaleEye.showEye);
-			PlayerWorld.Near(12, boss.transform.position.x, 0.01f);
-
-			// The dialog's end releases the player and starts the patrol: left spawner first, a
-			// minion as the boss passes, back, then the right spawner and a second minion.
-			ReadDialog();
-			Assert.False(w.properties.CinematicMode);
-			Assert.True(PlayerWorld.RunUntil(() => minions().Length == 1, 3f));
-			Assert.True(boss.rigidbody.velocity.x < 0);
-			Assert.True(minions()[0].rigidbody.velocity.x < 0);
-			Assert.True(PlayerWorld.RunUntil(() => boss.rigidbody.velocity.x > 0, 1f));
-			Assert.True(PlayerWorld.RunUntil(() => minions().Length == 2, 5f));
-
-			// The player's death reopens the arena, puts the boss back and clears the minions.
-			w.properties.Die();
-			Engine.Step();
-			Engine.Step();
-			Assert.Empty(minions());
-			Assert.Equal(new Vector3(12, 1.5f, 0), boss.transform.position);
-			Assert.True(PlayerWorld.RunUntil(() => !w.properties.Dead, 1.5f));
-			Engine.Run(1.1f);
-			for (int i = 0; i < 2; i++) {
-				PlayerWorld.Near(9, pillars[i].transform.position.y, 0.01f);
-				PlayerWorld.Near(7, spawners[i].transform.position.y, 0.01f);
-			}
-
-			// Walking in again closes the arena, and once the pillars are shut the boss patrols
-			// again, without a second intro.
-			Engine.SetAxis("Horizontal", 1);
-			Assert.True(PlayerWorld.RunUntil(() => pillars[0].transform.position.y < 8.9f, 1.5f));
-			Engine.SetAxis("Horizontal", 0);
-			Assert.True(PlayerWorld.RunUntil(() => boss.rigidbody.velocity.x < 0, 1.5f));
-			Assert.False(Dialog.Activate);
-
-			// Arrows into the weak point kill it: the minions go, the boss moves to its cinematic
-			// place and the defeat dialog opens.
-			Assert.True(PlayerWorld.RunUntil(() => minions().Length == 1, 3f));
-			Shoot(weak);
-			Assert.True(ghost.isDead);
-			Assert.Empty(minions());
-			Assert.Equal("Data/Level4_2.xml", Dialog.DialogPath);
-			Assert.True(w.properties.CinematicMode);
-			PlayerWorld.Near(4, boss.transform.position.y, 0.01f);
-			Assert.Equal(0, eye.renderer.material.color.a);
-
-			// Its end drops the eye at the dying place and releases the player.
-			ReadDialog();
-			Engine.Run(1.1f);
-			Assert.False(w.properties.CinematicMode);
-			PlayerWorld.Near(12, eye.transform.position.x, 0.01f);
-			Assert.True(eye.transform.position.y < 5 && eye.rigidbody.velocity.y < 0);
-			Assert.Equal(1, eye.renderer.material.color.a);
-			Assert.False(ghost.isBoss);
-			PlayerWorld.NoExceptions();
+		PlayerWorld.Box("TriggerFemaleEye", "Untagged", new Vector3(3, 1, 0), new Vector3(1, 4, 2), true).AddComponent<TriggerFemaleEye>();
+		DialogTrigger("TriggerDialog_firstDialog", "Data/Level4_1.xml");
+		new GameObject("TriggerDialog_secondDialog").AddComponent<TriggerDialog>();
+		GameObject[] pillars = new GameObject[2], spawners = new GameObject[2];
+		for (int i = 0; i < 2; i++) {
+			pillars[i] = PlayerWorld.Box("Pillar" + i, "Pillar", new Vector3(1 + 22 * i, 9, 0), new Vector3(1, 8, 2), false);
+			pillars[i].AddComponent<PillarFemaleEye>().moveAmount = new Vector3(0, -6, 0);
+			spawners[i] = PlayerWorld.Box(i == 0 ? "EnemyMinionSpawnerLeft" : "EnemyMinionSpawnerRight", "Spawner", new Vector3(7 + 10 * i, 7, 0), new Vector3(1, 2, 2), true);
+			spawners[i].AddComponent<EnemyMinionSpawner>().spawnOffset = new Vector3(0, 1, 0);
 		}
+		GameObject boss = PlayerWorld.Box("EnemyFemaleEyeBoss", "Enemy", new Vector3(12, 1.5f, 0), new Vector3(2, 2, 1), true);
+		boss.AddComponent<Rigidbody>().useGravity = false;
+		EnemyGhost ghost = boss.AddComponent<EnemyGhost>();
+		ghost.isBoss = true;
+		EnemyFemaleEyeBoss femaleEye = boss.AddComponent<EnemyFemaleEyeBoss>();
+		femaleEye.moveSpeed = 3;
+		femaleEye.cinematicPosition = new Vector3(12, 4, 0);
+		Child(boss, "EnemyOrb", "Untagged", new Vector3(12, 2.2f, 0), new Vector3(0.5f, 0.5f, 0.5f), typeof(MeshRenderer), typeof(EnemyOrb));
+		GameObject weak = Child(boss, "Weakpoint", "Weakpoint", new Vector3(12, 1.5f, 0), new Vector3(1.5f, 1.5f, 1), typeof(MeshRenderer), typeof(EnemyWeakpoint));
+		GameObject eye = new GameObject("FemaleEye", typeof(Rigidbody), typeof(MeshRenderer));
+		eye.rigidbody.useGravity = false;
+		GameObject dyingPlace = new GameObject("DyingPlace");
+		dyingPlace.transform.position = new Vector3(12, 5, 0);
+		dyingPlace.AddComponent<DropEye>().eye = eye;
+		System.Func<GameObject[]> minions = () => GameObject.FindGameObjectsWithTag("Enemy").Where(g => g.GetComponent<EnemyEyeMinion>() != null).ToArray();
+		Engine.Run(0.2f);
+
+		// Walking in closes the pillars and lowers the spawners; the intro dialog holds the
+		// player while the boss waits with its eye shown.
+		Engine.SetAxis("Horizontal", 1);
+		Assert.True(PlayerWorld.RunUntil(() => Dialog.Activate, 1f));
+		Engine.SetAxis("Horizontal", 0);
+		Assert.Equal("Data/Level4_1.xml", Dialog.DialogPath);
+		Assert.True(w.properties.CinematicMode);
+		Engine.Run(1.1f);
+		for (int i = 0; i < 2; i++) {
+			PlayerWorld.Near(3, pillars[i].transform.position.y, 0.01f);
+			PlayerWorld.Near(1, spawners[i].transform.position.y, 0.01f);
+		}
+		Assert.True(femaleEye.showEye);
+		PlayerWorld.Near(12, boss.transform.position.x, 0.01f);
+
+		// The dialog's end releases the player and starts the patrol: left spawner first, a
+		// minion as the boss passes, back, then the right spawner and a second minion.
+		ReadDialog();
+		Assert.False(w.properties.CinematicMode);
+		Assert.True(PlayerWorld.RunUntil(() => minions().Length == 1, 3f));
+		Assert.True(boss.rigidbody.velocity.x < 0);
+		Assert.True(minions()[0].rigidbody.velocity.x < 0);
+		Assert.True(PlayerWorld.RunUntil(() => boss.rigidbody.velocity.x > 0, 1f));
+		Assert.True(PlayerWorld.RunUntil(() => minions().Length == 2, 5f));
+
+		// The player's death reopens the arena, puts the boss back and clears the minions.
+		w.properties.Die();
+		Engine.Step();
+		Engine.Step();
+		Assert.Empty(minions());
+		Assert.Equal(new Vector3(12, 1.5f, 0), boss.transform.position);
+		Assert.True(PlayerWorld.RunUntil(() => !w.properties.Dead, 1.5f));
+		Engine.Run(1.1f);
+		for (int i = 0; i < 2; i++) {
+			PlayerWorld.Near(9, pillars[i].transform.position.y, 0.01f);
+			PlayerWorld.Near(7, spawners[i].transform.position.y, 0.01f);
+		}
+
+		// Walking in again closes the arena, and once the pillars are shut the boss patrols
+		// again, without a second intro.
+		Engine.SetAxis("Horizontal", 1);
+		Assert.True(PlayerWorld.RunUntil(() => pillars[0].transform.position.y < 8.9f, 1.5f));
+		Engine.SetAxis("Horizontal", 0);
+		Assert.True(PlayerWorld.RunUntil(() => boss.rigidbody.velocity.x < 0, 1.5f));
+		Assert.False(Dialog.Activate);
+
+		// Arrows into the weak point kill it: the minions go, the boss moves to its cinematic
+		// place and the defeat dialog opens.
+		Assert.True(PlayerWorld.RunUntil(() => minions().Length == 1, 3f));
+		Shoot(weak);
+		Assert.True(ghost.isDead);
+		Assert.Empty(minions());
+		Assert.Equal("Data/Level4_2.xml", Dialog.DialogPath);
+		Assert.True(w.properties.CinematicMode);
+		PlayerWorld.Near(4, boss.transform.position.y, 0.01f);
+		Assert.Equal(0, eye.renderer.material.color.a);
+
+		// Its end drops the eye at the dying place and releases the player.
+		ReadDialog();
+		Engine.Run(1.1f);
+		Assert.False(w.properties.CinematicMode);
+		PlayerWorld.Near(12, eye.transform.position.x, 0.01f);
+		Assert.True(eye.transform.position.y < 5 && eye.rigidbody.velocity.y < 0);
+		Assert.Equal(1, eye.renderer.material.color.a);
+		Assert.False(ghost.isBoss);
+		PlayerWorld.NoExceptions();
 	}
 
 	// ---- J26 ----
@@ -266,16 +244,8 @@ public class BossTests {
 
 	[Fact]
 	public void J27_Valerius_BossFight1StagesThenAnimation7Fight () {
-		using (DialogFiles dialogs = new DialogFiles()) {
-			dialogs.Write("data/Level5_1.xml", 2, 1);
-			dialogs.Write("Data/Level5_2.xml", 2, 0.5f);
-			dialogs.Write("data/Level5_3.xml", 7, 0.5f);
-			dialogs.Write("data/Level7_1.xml", 1, 1);
-			dialogs.Write("data/Level7_3.xml", 1, 1);
-			dialogs.Write("data/Level7_2.xml", 1, 1);
-			ValeriusFirstFight();
-			ValeriusLastFight();
-		}
+		ValeriusFirstFight();
+		ValeriusLastFight();
 	}
 
 	// BossFight1: the eye given, the full form, the crystal attack on the player, the rescue, the
@@ -337,7 +307,7 @@ public class BossTests {
 		// the crystal onto the player, who bleeds.
 		Assert.True(PlayerWorld.RunUntil(() => Dialog.Activate, 3.2f));
 		Assert.Equal("Data/Level5_2.xml", Dialog.DialogPath);
-		Assert.True(PlayerWorld.RunUntil(() => GameObject.Find("black_crystal_1(Clone)") != null, 1.5f));
+		Assert.True(PlayerWorld.RunUntil(() => GameObject.Find("black_crystal_1(Clone)") != null, 2.5f));
 		Assert.False(w.properties.CinematicMode);
 		Assert.True(PlayerWorld.RunUntil(() => w.MainTrack == "Pain", 1f));
 		Assert.True(PlayerWorld.RunUntil(() => blood.isPlaying, 0.6f));
@@ -351,12 +321,12 @@ public class BossTests {
 		Assert.Equal(w.Position + fight.RoshielyaPosOffSet, roshielya.transform.position);
 		Assert.True(crossParticle.isPlaying);
 		Assert.True(PlayerWorld.RunUntil(() => fight.RoshielyaAppear, 0.6f));
-		Assert.True(PlayerWorld.RunUntil(() => fight.RoshielyaSave, 3.5f));
+		Assert.True(PlayerWorld.RunUntil(() => fight.RoshielyaSave, 12.5f));
 		Assert.Equal(2, portal.transform.position.x);
 
 		// Its end is the rescue: the player vanishes, Valerius attacks the backup crystal, and the
 		// next level loads.
-		Assert.True(PlayerWorld.RunUntil(() => Dialog.IsEnded, 1f));
+		Assert.True(PlayerWorld.RunUntil(() => Dialog.IsEnded, 2.1f));
 		float x = roshielya.transform.position.x;
 		Assert.True(PlayerWorld.RunUntil(() => w.MainTrack == "Disappear", 1.2f));
 		Assert.True(roshielya.transform.position.x < x - 1);

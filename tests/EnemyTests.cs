@@ -548,7 +548,6 @@ public class EnemyTests {
 		wall.AddComponent<Rigidbody>().useGravity = false;
 		wall.AddComponent<EnemyGhost>().appearOnStart = false;
 		EnemyWallChaser chaser = wall.AddComponent<EnemyWallChaser>();
-		chaser.isActive = chaser.dialogEnded = true;
 		chaser.slowSpeed = 1; chaser.normalSpeed = 3; chaser.fastSpeed = 6;
 		chaser.slowDistance = 4; chaser.normalDistance = 8; chaser.fastDistance = 12;
 		chaser.playerDeathOffset = new Vector3(-8, 0, 0);
@@ -557,6 +556,13 @@ public class EnemyTests {
 		PlayerWorld.Box("WallChaserEndTrigger", "Untagged", new Vector3(30, 3, 0), new Vector3(1, 10, 4), true);
 		System.Func<float> speed = () => wall.rigidbody.velocity.x;
 		System.Func<float> gap = () => Vector3.Distance(w.Position, wall.transform.position);
+		// The shot orb opens the level's dialog; its end lets the wall go.
+		new GameObject("OrbTrigger_chaser").AddComponent<OrbTrigger>().isActive = true;
+		new GameObject("TriggerDialog").AddComponent<TriggerDialog>().cinematic = true;
+		new GameObject("ChaserAnimation").AddComponent<chaserAnimationScript>();
+		Assert.True(PlayerWorld.RunUntil(() => w.properties.CinematicMode, 0.3f));
+		Assert.False(chaser.isActive);
+		Assert.True(PlayerWorld.RunUntil(() => chaser.isActive && chaser.dialogEnded && !w.properties.CinematicMode, 2.1f));
 
 		// Slow for the first three seconds, then fast while the player is far ahead.
 		Engine.Run(1);

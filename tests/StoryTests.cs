@@ -1,31 +1,11 @@
 // J15 to J17: dialogs, cutscenes and skip, the level teleporter. Each test is the host: it builds
-// the level's few objects on PlayerWorld, brings the dialog files the level needs (placeholders
-// written into the game's data folder, removed after), runs frames with the player's input and
-// checks what the game did.
-using System.Collections.Generic;
-using System.IO;
+// the level's few objects on PlayerWorld, runs frames with the player's input on the shipped dialog
+// files and checks what the game did.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class StoryTests : System.IDisposable {
-	readonly List<string> written = new List<string>();
-
-	// A level's dialog file, as its scene brings it, in DialogContainer's format.
-	void DialogFile (string name, params Dialog[] lines) {
-		string path = Path.Combine(Application.dataPath, name);
-		new DialogContainer { Dialogs = lines }.Save(path);
-		written.Add(path);
-	}
-
-	public void Dispose () {
-		foreach (string path in written) File.Delete(path);
-	}
-
-	static Dialog Line (string name, string description, float duration) {
-		return new Dialog { name = name, description = description, duration = duration };
-	}
-
+public class StoryTests {
 	// The Next button: (10, 10, 100, 90) from the top left of the 1280x720 layout.
 	static void ClickNext () {
 		Scenes.ClickAt(60, 720 - 55);
@@ -111,11 +91,10 @@ public class StoryTests : System.IDisposable {
 		public GUICinematicskip skip;
 		public GlobalBgmPlayer music;
 
-		public Level3 (StoryTests test) {
+		public Level3 () {
 			w = new PlayerWorld(30);
 			GameObject.Find("Ground").transform.position = new Vector3(-220, -18.77f, 0);
 			w.player.transform.position = new Vector3(-232, -16.77f, 0);
-			test.DialogFile("Level3_1.xml", Line("Iris", "The way is open.", 1), Line("Siri", "Let's go!", 1));
 			Engine.AddScene("Alpha_Level4", () => { });
 
 			GameObject puzzle = new GameObject("ThreePuzzle");
@@ -136,7 +115,7 @@ public class StoryTests : System.IDisposable {
 			Assert.True(PlayerWorld.RunUntil(() => w.properties.CinematicMode, 0.2f));
 			Assert.Equal("Data/Level3_1.xml", GameObject.Find("GuiDialogHandler").GetComponent<GUIDialogHandler>().DialogPath);
 			Engine.Step();
-			Assert.Contains("The way is open.", Engine.Drawn);
+			Assert.Contains("Line 1.", Engine.Drawn);
 			Assert.True(skip.getInput);
 			Assert.Equal("Second", music.SourceMain.clip.name);
 		}
@@ -144,7 +123,7 @@ public class StoryTests : System.IDisposable {
 
 	[Fact]
 	public void J16_SolvedPuzzlePlaysLevel3Dialog_ThenWalkOutIntoTeleporter () {
-		Level3 l = new Level3(this);
+		Level3 l = new Level3();
 		float x = l.w.Position.x;
 		Engine.Run(0.5f);
 		Assert.True(l.skip.guiTexture.color.a > 0.5f);
@@ -160,11 +139,33 @@ public class StoryTests : System.IDisposable {
 		Assert.True(PlayerWorld.RunUntil(() => Application.loadedLevelName == "Alpha_Level4", 4f));
 		Assert.DoesNotContain(GA.Events, e => e.EventName.StartsWith("Player Total"));
 		PlayerWorld.NoExceptions();
+
+		// Level 13's end: AnimationLevel13 walks the player into dialog 9_2, then plays 9_3, the
+		// chant, 9_4 and the teleporter's next level.
+		PlayerWorld w = new PlayerWorld();
+		Engine.AddScene("MainMenu", () => { });
+		Scenes.Skeleton(new GameObject("Siri"), Scenes.SkeletonJson(new[] { "root" }, new[] { "default" }, 1, "Default", "Beginning", "Holding",
+			"Wondering", "Captured", "SittingDown", "Sit", "IdleMoving", "Walk", "Talking", "Praying")).gameObject.AddComponent<SiriAnimationScript>();
+		foreach (string n in new[] { "9_2", "9_3", "9_4" }) {
+			TriggerDialog t = (n == "9_2" ? PlayerWorld.Box("TriggerDialog_9_2", "Dialog", new Vector3(3, 1, 0), new Vector3(1, 4, 2), true) : new GameObject("TriggerDialog_" + n)).AddComponent<TriggerDialog>();
+			t.dialogPath = "Data/Level" + n + ".xml";
+			t.cinematic = true;
+		}
+		PlayerWorld.Box("Wall", "Untagged", new Vector3(6, 1, 0), new Vector3(1, 4, 2), false);
+		new GameObject("LevelTeleporter").AddComponent<LevelTeleporter>().nextLevelName = "MainMenu";
+		new GameObject("AnimationLevel13").AddComponent<AnimationLevel13>();
+		GUIDialogHandler dialog = GameObject.Find("GuiDialogHandler").GetComponent<GUIDialogHandler>();
+		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_2.xml" && dialog.Activate, 2f));
+		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_3.xml" && dialog.Activate, 10.1f));
+		Assert.True(PlayerWorld.RunUntil(() => w.MainTrack == "Chanting", 4.1f));
+		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_4.xml" && dialog.Activate, 3.1f));
+		Assert.True(PlayerWorld.RunUntil(() => Application.loadedLevelName == "MainMenu", 6f));
+		PlayerWorld.NoExceptions();
 	}
 
 	[Fact]
 	public void J16_SkipWithS_FadesScreenAndMusic_LoadsSkipLevel () {
-		Level3 l = new Level3(this);
+		Level3 l = new Level3();
 		Engine.Run(0.3f);
 		Engine.Press(KeyCode.S);
 		Engine.Step();
