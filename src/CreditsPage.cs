@@ -82,6 +82,7 @@ public class CreditsPage : MonoBehaviour {
 
 	public void VanishCredits()
 	{
+		iTween.StopByName(gameObject, "ScrollTween");
 		iTween.FadeTo(gameObject, 0f, 1.0f);
 		
 		Vector3 BGendPos = new Vector3(0f, 0.3f, 0f);

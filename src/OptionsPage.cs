@@ -85,6 +85,8 @@ public class OptionsPage : MonoBehaviour {
 	public void HideOptions()
 	{
 		HideVolumeSlider();
+		GUITimer = 0f;
+		ActivateTimer = false;
 		
 		Vector3 BGendPos = new Vector3(0f, 0.3f, 0f);
 		Vector3 OptionsEndPos = new Vector3(-16f, -0.5f, 0f);

@@ -138,6 +138,12 @@ public class FrontEndTests {
 		Engine.Run(3f);
 		Assert.True(GameObject.Find("OptionsBG").transform.position.x < -15);
 		PlayerWorld.Near(-0.03f, Y("Buttons"), 0.001f);
+		// Closed before its sliders showed, the page draws none later over the menu.
+		Scenes.Click("OptionsButton");
+		Keys(KeyCode.Escape);
+		Engine.Run(3f);
+		Slide(0.9f, 100);
+		PlayerWorld.Near(0.25f, music.volume, 0.001f);
 		PlayerWorld.NoExceptions();
 	}
 
@@ -168,6 +174,10 @@ public class FrontEndTests {
 		Engine.Run(3f);
 		Assert.True(credits.color.a < 0.01f);
 		PlayerWorld.Near(-0.03f, Y("Buttons"), 0.001f);
+		// Back stopped the roll: it does not end later over the options page.
+		Scenes.Click("OptionsButton");
+		Engine.Run(40f);
+		Assert.True(Y("Buttons") < -0.9f);
 		PlayerWorld.NoExceptions();
 	}
 
