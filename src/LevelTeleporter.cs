@@ -63,16 +63,6 @@ public class LevelTeleporter : MonoBehaviour {
 		
 		iTween.FadeTo(fadeScreen, 1.0f, delay);
 		
-		// Total death, jump and shoot counts go to GameAnalytics only when leaving for the main
-		// menu.
-		if(nextLevelName == "MainMenu"){
-			GameObject globalObject = GameObject.Find ("Global");
-			if(globalObject != null && globalObject.GetComponent<Global>() != null){
-				GA.API.Design.NewEvent("Player Total Death Count", globalObject.GetComponent<Global>().TotalPlayerDeath);
-				GA.API.Design.NewEvent("Player Total Jump Count", globalObject.GetComponent<Global>().TotalPlayerJump);
-				GA.API.Design.NewEvent("Player Total Shoot Count", globalObject.GetComponent<Global>().TotalPlayerShoot);
-			}	
-		}
 
 		
 		
@@ -89,12 +79,22 @@ public class LevelTeleporter : MonoBehaviour {
 
 		yield return new WaitForSeconds(delay);
 		
+		// Total death, jump and shoot counts go to GameAnalytics only when leaving for the main
+		// menu.
+		if(nextLevelName == "MainMenu"){
+			GameObject globalObject = GameObject.Find ("Global");
+			if(globalObject != null && globalObject.GetComponent<Global>() != null){
+				GA.API.Design.NewEvent("Player Total Death Count", globalObject.GetComponent<Global>().TotalPlayerDeath);
+				GA.API.Design.NewEvent("Player Total Jump Count", globalObject.GetComponent<Global>().TotalPlayerJump);
+				GA.API.Design.NewEvent("Player Total Shoot Count", globalObject.GetComponent<Global>().TotalPlayerShoot);
+			}	
+		}
+		
 		Application.LoadLevel(nextLevelName);
 	}
 	
 	void OnTriggerEnter(Collider other){
-		// Stops the end-of-level particles on any trigger contact, not only the player.
-		if(endOfLevel){
+		if(endOfLevel && other.CompareTag("Player")){
 			endOfLevel.particleSystem.loop = false;
 			endOfLevel.particleSystem.startLifetime = 0.5f;
 			endOfLevel.particleSystem.emissionRate = 0;
@@ -105,10 +105,8 @@ public class LevelTeleporter : MonoBehaviour {
 					other.GetComponent<PlayerProperties>().CinematicMode = true;	
 				}
 				StartCoroutine(nextLevel());
+				activated = true;	
 			}
-			// Set for any collider, so a non-player touching first keeps this teleporter from ever
-			// firing.
-			activated = true;	
 		}
 	}
 	
@@ -123,8 +121,8 @@ public class LevelTeleporter : MonoBehaviour {
 					other.GetComponent<PlayerProperties>().CinematicMode = true;	
 				}
 				StartCoroutine(nextLevel());
+				activated = true;	
 			}
-			activated = true;	
 		}
 	}
 }

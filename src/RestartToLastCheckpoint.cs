@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Kills the player and fades back to the save point the first time TriggerPlayer sees them.
+/// Kills the player and fades back to the save point each time TriggerPlayer sees them.
 /// </summary>
 public class RestartToLastCheckpoint : MonoBehaviour {
 	
@@ -28,9 +28,15 @@ public class RestartToLastCheckpoint : MonoBehaviour {
 					player.GetComponent<PlayerProperties>().Dead = true;
 				}
 				StartCoroutine(player.GetComponent<PlayerSavePoint>().FadeToSavePoint());
-				// Set once so the fade is not restarted every frame.
+				// Set until the player is back, so the fade is not restarted every frame while it runs.
 				activated = true;				
 			}
+		}
+		else if(activated && !player.GetComponent<PlayerProperties>().Dead)
+		{
+			// Back at the save point: the next fall is seen afresh.
+			activated = false;
+			triggerPlayer.detectPlayer = false;
 		}
 	}
 }

@@ -268,6 +268,12 @@ public class PlayerTests {
 		Assert.True(w.Alpha("FadeScreen") < 0.01f);
 		Assert.True(w.controller.Grounded);
 		PlayerWorld.Near(5, w.Position.x, 0.001f);
+
+		// A second fall fades back there again.
+		Engine.SetAxis("Horizontal", 1);
+		Assert.True(PlayerWorld.RunUntil(() => w.properties.Dead, 3f));
+		Assert.True(PlayerWorld.RunUntil(() => !w.properties.Dead, 1.5f));
+		Assert.Equal(new Vector3(5, 1, 0), w.Position);
 		PlayerWorld.NoExceptions();
 	}
 

@@ -190,21 +190,26 @@ public class StoryTests : System.IDisposable {
 		new GameObject("TrackerPlayer").AddComponent<TrackPlayer>();
 		GameObject teleporter = PlayerWorld.Box("LevelTeleporter", "Untagged", new Vector3(6, 1, 0), new Vector3(2, 4, 1), true);
 		teleporter.AddComponent<LevelTeleporter>().nextLevelName = "MainMenu";
+		GameObject particles = teleporter.GetComponent<LevelTeleporter>().endOfLevel = new GameObject("EndOfLevel", typeof(ParticleSystem));
 		GlobalBgmPlayer music = Music();
 		// Counted over the earlier levels.
 		w.global.TotalPlayerDeath = 3;
 		w.global.TotalPlayerJump = 20;
 		w.global.TotalPlayerShoot = 12;
+		// An arrow through the portal neither ends the level nor stops its particles.
+		Object.Instantiate(Scenes.Arrow("Bullet", 1), new Vector3(6, 1, 0), Quaternion.identity);
+		Engine.Step();
+		Assert.Equal(10, particles.particleSystem.emissionRate);
 
 		Engine.SetAxis("Horizontal", 1);
 		Assert.True(PlayerWorld.RunUntil(() => w.properties.CinematicMode, 1.5f));
+		Assert.Equal(0, particles.particleSystem.emissionRate);
 		System.Func<string, float> sent = name => GA.Events.Single(e => e.EventName == name).Value.Value;
 		Assert.Equal(0, sent("Player shoot count"));
 		Assert.Equal(0, sent("Player death count"));
 		PlayerWorld.Near(Time.time, sent("Player time taken on level"), 0.05f);
-		Assert.Equal(3, sent("Player Total Death Count"));
-		Assert.Equal(20, sent("Player Total Jump Count"));
-		Assert.Equal(12, sent("Player Total Shoot Count"));
+		// The totals go just before the level loads, once this contact's shots are counted in.
+		Assert.DoesNotContain(GA.Events, e => e.EventName.StartsWith("Player Total"));
 		Assert.False(music.SourceMain.loop);
 		float x = w.Position.x;
 		Engine.Run(0.5f);
@@ -213,6 +218,9 @@ public class StoryTests : System.IDisposable {
 		Assert.True(music.SourceMain.volume < 0.7f);
 
 		Assert.True(PlayerWorld.RunUntil(() => Application.loadedLevelName == "MainMenu", 0.6f));
+		Assert.Equal(3, sent("Player Total Death Count"));
+		Assert.Equal(20, sent("Player Total Jump Count"));
+		Assert.Equal(12, sent("Player Total Shoot Count"));
 		Engine.Run(0.1f);
 		Assert.False(music.SourceMain.isPlaying);
 		Assert.Equal(6, GA.Events.Count);
