@@ -103,13 +103,8 @@ public class AnimationLevel13 : MonoBehaviour {
 					}
 					if(triggerDialog_9_3 != null) {
 						
-						// Delay is started as its own coroutine and does not hold back the next
-						// lines, so dialog 9_3 starts at once.
+						// Dialog 9_3 opens once Delay has waited out the 6 s.
 						StartCoroutine (Delay(6f));
-						
-						if(triggerDialog_9_3.GetComponent<TriggerDialog>() != null) {
-							triggerDialog_9_3.GetComponent<TriggerDialog>().ActivateDialog(triggerDialog_9_3.GetComponent<TriggerDialog>().dialogPath);
-						}
 					}
 				}
 			}
@@ -143,5 +138,8 @@ public class AnimationLevel13 : MonoBehaviour {
 
 	IEnumerator Delay(float waitTime) {
 		yield return new WaitForSeconds(waitTime);
+		if(triggerDialog_9_3.GetComponent<TriggerDialog>() != null) {
+			triggerDialog_9_3.GetComponent<TriggerDialog>().ActivateDialog(triggerDialog_9_3.GetComponent<TriggerDialog>().dialogPath);
+		}
 	}
 }

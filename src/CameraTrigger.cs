@@ -48,15 +48,15 @@ public class CameraTrigger : MonoBehaviour
         }
 
         if (myCamera != null) {
-            // The tween runs on this object; with deleteOnTrigger it is destroyed right away,
-            // which cuts the zoom short.
+            // The tween runs on this object; with deleteOnTrigger it is destroyed once the zoom
+            // has had its time.
             iTween.ValueTo(this.gameObject, iTween.Hash(
                 "from", myCamera.GetComponent<Camera>().orthographicSize, "to", finalOrthoSize, "time", transitionDuration,
                 "onupdatetarget", this.gameObject, "onupdate", "UpdateOrthoSize"));
         }
 
         if (deleteOnTrigger)
-            Destroy(this.gameObject);
+            Destroy(this.gameObject, transitionDuration);
     }
 
 	void OnTriggerEnter(Collider other) {

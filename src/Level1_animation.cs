@@ -33,6 +33,7 @@ public class Level1_animation : MonoBehaviour {
 	public bool grassFade;
 	
 	bool offCine;
+	bool switchedBgm;
 	
 	GameObject MainCamera;
 	// Use this for initialization
@@ -249,7 +250,7 @@ public class Level1_animation : MonoBehaviour {
 				if(guiDialogHandler.GetComponent<GUIDialogHandler>().IsEnded){
 				
 					// IsEnded stays true here, so this block runs every frame until step 8; the
-					// flags keep the summon from restarting.
+					// flags keep the summon and the switch to the second track from restarting.
 					if(!enableSummon){
 						enableSummon = true;
 						player.GetComponent<PlayerAnimation>().StartSummonAnimation();
@@ -278,7 +279,8 @@ public class Level1_animation : MonoBehaviour {
 					}
 				
 					GameObject globalBgm = GameObject.Find("GlobalBgmPlayer");
-					if(globalBgm != null && globalBgm.GetComponent<GlobalBgmPlayer>() != null){
+					if(!switchedBgm && globalBgm != null && globalBgm.GetComponent<GlobalBgmPlayer>() != null){
+						switchedBgm = true;
 						// Only the source that is playing is faded before the second track starts.
 						if(globalBgm.GetComponent<GlobalBgmPlayer>().SourceMain.isPlaying){
 							globalBgm.GetComponent<GlobalBgmPlayer>().FadeoutSourceMain(0.0f);

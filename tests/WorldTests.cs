@@ -556,6 +556,12 @@ public class WorldTests {
 		Engine.SetAxis("Horizontal", 0);
 		Engine.Run(1.05f);
 		Assert.Equal(15, w.camera.camera.orthographicSize);
+		// Set to delete itself, the trigger is gone only once its zoom has run.
+		zoom.deleteOnTrigger = true;
+		zoom.finalOrthoSize = 20;
+		zoom.activateCamera();
+		Assert.True(RunUntil(() => zoom == null, 1.05f));
+		Near(20, w.camera.camera.orthographicSize, 0.01f);
 		Assert.True(crystal == null);
 		Assert.Equal(new Vector3(10, -25, 0), pivot.transform.localPosition);
 
