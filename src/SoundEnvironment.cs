@@ -138,7 +138,7 @@ public class SoundEnvironment : MonoBehaviour
 
 		FadeDoorSFX();
 
-		// Shares DoorSFXTimer with the door fade, so both count on the same timer and neither
+		// Shares DoorSFXTimer with the door fade, which PlayDoorSFX restarts; this count never
 		// resets it.
 		if(isSiriTaken)
 		{
@@ -281,6 +281,8 @@ public class SoundEnvironment : MonoBehaviour
 		AudioSrc[0].rolloffMode = AudioRolloffMode.Linear;
 		AudioSrc[0].panLevel = 0;
 		isDoorSFXPlay = true;
+		DoorSFXTimer = 0;
+		DoorSFXVolume = 1;
 	}
 	
 	public void PlayDoorCloseSFX()
@@ -320,8 +322,7 @@ public class SoundEnvironment : MonoBehaviour
 
 	public void PlayRockHitSFX()
 	{
-		// Random.Range(0, 1) always returns 0, so only sfxRockHit[0] plays.
-		playIndex = UnityEngine.Random.Range(0,1);
+		playIndex = UnityEngine.Random.Range(0,sfxRockHit.Length);
 		if(sfxRockHit[playIndex] != null)
 		{
 			 worldSource.clip = sfxRockHit[playIndex];
@@ -342,9 +343,8 @@ public class SoundEnvironment : MonoBehaviour
 
 	/// <summary>
 	/// Once the door timer passes 0.5 s, volume drops by 0.5 per second, so a full fade from 1
-	/// takes about 2 s. Example: at 60 fps each frame removes about 0.0083. DoorSFXVolume and
-	/// DoorSFXTimer are never restored, so later door sounds fade from where the last fade stopped,
-	/// or stop at once.
+	/// takes about 2 s. Example: at 60 fps each frame removes about 0.0083. PlayDoorSFX restores
+	/// DoorSFXVolume and DoorSFXTimer, so each of its sounds fades afresh.
 	/// </summary>
 	private void FadeDoorSFX()
 	{

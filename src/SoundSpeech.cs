@@ -86,8 +86,6 @@ public class SoundSpeech : MonoBehaviour {
 
 	void IrisSpeechInitialize(){
 		
-		// Ten clips load here, but PlaySpeechSFX draws with an exclusive upper bound of 9, so
-		// index 9 never plays.
 		IrisSpeechClips = new AudioClip[10];
 		IrisAudioSrc = new AudioSource();
 		IrisSpeechGO = new GameObject("IrisSpeech");
@@ -222,7 +220,7 @@ public class SoundSpeech : MonoBehaviour {
 		// plays nothing.
 		if(GetComponent<GUIDialogHandler>().TextName == "Iris")
 		{
-			int index1 = Random.Range(0, 9);
+			int index1 = Random.Range(0, 10);
 			
 			IrisAudioSrc.volume = volume;
 			IrisAudioSrc.clip = IrisSpeechClips[index1];
@@ -238,7 +236,7 @@ public class SoundSpeech : MonoBehaviour {
 		}
 		else if(GetComponent<GUIDialogHandler>().TextName == "Siri")
 		{
-			int index1 = Random.Range(0, 9);
+			int index1 = Random.Range(0, 10);
 			
 			// The cry replaces the chatter only when the dialogue has one line and the first line
 			// is current.
@@ -264,7 +262,7 @@ public class SoundSpeech : MonoBehaviour {
 		else if(GetComponent<GUIDialogHandler>().TextName == "Valerius")
 		{
 
-			int index1 = Random.Range(0, 9);
+			int index1 = Random.Range(0, 10);
 			
 			// The laugh plays only on the first line of a nine-line dialogue.
 			if(GetComponent<GUIDialogHandler>().DialogLength == 9 && GetComponent<GUIDialogHandler>().CurDialogLength == 0){
@@ -287,8 +285,7 @@ public class SoundSpeech : MonoBehaviour {
 
 		}
 		else if(GetComponent<GUIDialogHandler>().TextName == "The Boat"){
-			// Upper bound is exclusive, so only clips 0 to 2 of the four are picked.
-			int index1 = Random.Range(0, 3);
+			int index1 = Random.Range(0, 4);
 
 
 			if(IrisAudioSrc.isPlaying){

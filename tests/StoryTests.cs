@@ -69,6 +69,8 @@ public class StoryTests : System.IDisposable {
 		Assert.Contains("Iris", Engine.Drawn);
 		Assert.Contains("Hello World", Engine.Drawn);
 		Assert.True(Voiced(handler, "WomanBlah"));
+		for (int i = 0; i < 50; i++) handler.GetComponent<SoundSpeech>().PlaySpeechSFX();
+		Assert.True(Voiced(handler, "WomanBlah10"));
 		Assert.True(w.properties.CinematicMode);
 		float x = w.Position.x;
 		Engine.Run(3f);

@@ -566,6 +566,16 @@ public class WorldTests {
 		Assert.True(RunUntil(() => Mathf.Abs(Mathf.DeltaAngle(rotate.transform.eulerAngles.z, 90)) < 0.01f, 0.6f));
 		Assert.True(RunUntil(() => Mathf.Abs(Mathf.DeltaAngle(rotate.transform.eulerAngles.z, 0)) < 0.01f, 0.6f));
 		Assert.True(feedback == null);
+
+		// Rock hits draw from both clips; a door sound after an ended fade plays on.
+		SoundEnvironment world = Sound.GetComponent<SoundEnvironment>();
+		for (int i = 0; i < 20; i++) world.PlayRockHitSFX();
+		Assert.True(Played(Sound, "Rock_Fall2"));
+		world.PlayDoorSFX();
+		Engine.Run(3f);
+		world.PlayDoorSFX();
+		Engine.Run(0.5f);
+		Assert.True(Sound.GetComponentsInChildren<AudioSource>().Any(a => a.isPlaying && a.clip.name == "world0"));
 		NoExceptions();
 	}
 }
