@@ -164,6 +164,7 @@ public class BoatPlatform : MonoBehaviour {
 			if(distancePlayer > maxDistancePlayer)
 			{
 				activate = false;
+				isMove = false;
 				if(player != null && player.GetComponent<PlayerSavePoint>() != null && player.GetComponent<PlayerSavePoint>().BoatSaveActivate)
 				{
 				}

@@ -137,6 +137,7 @@ public class BoatPlatformAdvance : MonoBehaviour {
 			oldPosition = transform.position;
 			rigidbody.velocity = Vector3.zero;
 			moveEnable = false;
+			arrive = false;
 			ActivateBoat(true);
 		}
 		if(isMove)
@@ -177,8 +178,8 @@ public class BoatPlatformAdvance : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other){
 		
-		// Arrival happens once. It gives control back to the player, eases the boat onto the
-		// marker over arriveDuration, and hides the switches again.
+		// Arrival happens once a ride; the return on death clears it. It gives control back to the
+		// player, eases the boat onto the marker over arriveDuration, and hides the switches again.
 		if(!arrive)
 		{
 			if(other.name == "BoatPlatformAdvanceArrive")

@@ -15,6 +15,7 @@ public class CaterpillarAnimationScript : MonoBehaviour
 	private Spine.Skeleton skeleton;
 	private Spine.AnimationStateData stateData;
 	private CaterpillarPart caterpillarHandler;
+	private bool death;
 	public float mixSolveUnSolve = 0.5f;
 	
 	
@@ -46,7 +47,7 @@ public class CaterpillarAnimationScript : MonoBehaviour
 			{	
 				animMainState.SetAnimation("Moving",true);
 				// Flags are consumed after use so each request plays once; correct stays set, so
-				// "Death" is set again every frame.
+				// "Death" is latched to play once.
 				caterpillarHandler.defaultMov = false;
 			}
 			if(caterpillarHandler.beingHit == true)
@@ -56,9 +57,10 @@ public class CaterpillarAnimationScript : MonoBehaviour
 				animMainState.SetAnimation("Moving",false);
 				caterpillarHandler.beingHit = false;
 			}
-			if(caterpillarHandler.correct == true)
+			if(caterpillarHandler.correct == true && !death)
 			{
 				animMainState.SetAnimation("Death",false);
+				death = true;
 			}
 		}
 		animMainState.Update(Time.deltaTime);

@@ -633,9 +633,10 @@ public class PlayerAnimation : MonoBehaviour {
 	
 	private void UpdateOpacityAnimation() {
 		if(puzzleHandler) {
-			if(puzzleHandler.playerDisappear) {
+			if(puzzleHandler.playerDisappear && !playerDisappear) {
 				animMainState.SetAnimation("IdleMoving", true);
 				animSixthState.SetAnimation("Disappear", false);
+				playerDisappear = true;
 			}
 		}
 	}

@@ -40,13 +40,14 @@ public class TikkiAnimation : MonoBehaviour
 			animMainState.Update(Time.deltaTime);
 			if (isMoving) 
 			{
-				// Calling SetAnimation every frame restarts the looping clip each frame.
-				animMainState.SetAnimation("Moving", true);
+				if (animMainState.Animation.Name != "Moving")
+					animMainState.SetAnimation("Moving", true);
 				isMoving = false;
 			}
 			else 
 			{
-				animMainState.SetAnimation("Idle", true);			
+				if (animMainState.Animation.Name != "Idle")
+					animMainState.SetAnimation("Idle", true);			
 			}
 
 			animMainState.Apply(skeleton);

@@ -70,11 +70,21 @@ public class WorldTests {
 		return go;
 	}
 
-	// The animation an animation script plays on one of its (private) tracks.
-	static string Playing (MonoBehaviour script, string track = "animMainState") {
+	// One of an animation script's (private) tracks.
+	static Spine.AnimationState Track (MonoBehaviour script, string track) {
 		FieldInfo f = script.GetType().GetField(track, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		Spine.Animation a = ((Spine.AnimationState)f.GetValue(script)).Animation;
+		return (Spine.AnimationState)f.GetValue(script);
+	}
+
+	// The animation an animation script plays on one of its tracks.
+	static string Playing (MonoBehaviour script, string track = "animMainState") {
+		Spine.Animation a = Track(script, track).Animation;
 		return a == null ? null : a.Name;
+	}
+
+	// How long that animation has played since it was (re)started.
+	static float Elapsed (MonoBehaviour script, string track = "animMainState") {
+		return (float)typeof(Spine.AnimationState).GetField("time", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Track(script, track));
 	}
 
 	static float Alpha (GameObject go) { return go.renderer.material.color.a; }
@@ -209,6 +219,13 @@ public class WorldTests {
 			Near(boat.transform.position.x + 3 * way, focus.transform.position.x, 0.001f);
 		}
 		Assert.True(Played(boat, "shipAccel"));
+		// The rider steps off onto the dock: the boat stops. Back on deck, a shot sends it on.
+		Vector3 deck = w.Position;
+		w.player.transform.position = new Vector3(-4, 1, 0);
+		Engine.Run(0.1f);
+		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
+		w.player.transform.position = deck;
+		ShootAt(boat.transform.FindChild("BoatLeftSwitch").gameObject);
 
 		// It runs into the crab: a wreck is left there and the boat is back at its start, dead.
 		Assert.True(RunUntil(() => GameObject.Find("BoatPlatformDummy(Clone)") != null, 2f));
@@ -261,12 +278,26 @@ public class WorldTests {
 		Assert.True(RunUntil(() => !w.controller.RestrictMovement, 3f));
 		Assert.True(switches.All(s => !s.collider.enabled && Alpha(s) == 0));
 		Assert.True(RunUntil(() => boat.transform.position == new Vector3(16, -0.5f, 0), 1.1f));
+		// After a death the next ride arrives again.
+		w.properties.Die();
+		Assert.True(RunUntil(() => !w.properties.Dead, 1.5f));
+		Engine.SetAxis("Horizontal", 1);
+		Assert.True(RunUntil(() => w.controller.RestrictMovement, 1f));
+		Engine.SetAxis("Horizontal", 0);
+		Engine.Run(1.1f);
+		ShootAt(switches[1]);
+		Assert.True(RunUntil(() => !w.controller.RestrictMovement, 4f));
 		NoExceptions();
 	}
 
 	[Fact]
 	public void J30_OctopusLegsInOrder_ThreeBlocksTurned_CaterpillarPartsTurned_GateTakesPlayerOn () {
 		PlayerWorld w = World();
+		// The caterpillar's gate zone, which the player's animation knows from the start.
+		GameObject caterpillar = Box("PuzzleCaterpillar", "Untagged", Vector3.zero, new Vector3(2, 2, 2), true);
+		caterpillar.GetComponent<BoxCollider>().center = new Vector3(0, 0, 10);
+		caterpillar.AddComponent<PuzzleCaterpillar>().myLevel = "Level3";
+		w.animation.puzzleCaterpillar = caterpillar;
 		// The octopus: legs 1 to 4 bobbing at y 3 (x 6 to 15), a pillar under the ground, and the
 		// trigger at x 3 that closes the area.
 		GameObject octopus = new GameObject("OctopusPuzzle", typeof(AudioSource), typeof(OctopusPuzzle));
@@ -358,11 +389,9 @@ public class WorldTests {
 		// The caterpillar: part 1 turns 1 -> 3 (two shots), part 2 turns 8 -> 1, opposite its 5.
 		// Its gate zone sits around the player, out of reach in z until solved.
 		Engine.AddScene("Level3", () => { });
-		GameObject caterpillar = Box("PuzzleCaterpillar", "Untagged", w.Position, new Vector3(2, 2, 2), true);
-		caterpillar.GetComponent<BoxCollider>().center = new Vector3(0, 0, 10);
+		caterpillar.transform.position = w.Position;
 		caterpillar.AddComponent<AudioSource>();
 		caterpillar.AddComponent<CaterpillarSfx>().clip = new AudioClip[0];
-		caterpillar.AddComponent<PuzzleCaterpillar>().myLevel = "Level3";
 		CaterpillarPart[] parts = new CaterpillarPart[2];
 		for (int i = 0; i < 2; i++) {
 			GameObject part = Skeleton("Part" + i, "Moving", "Death", "BeingAttacked");
@@ -394,12 +423,14 @@ public class WorldTests {
 		ShootAt(parts[1].gameObject);
 		Engine.Run(0.6f);
 		Assert.True(caterpillar.GetComponent<PuzzleCaterpillar>().solved);
+		Assert.True(Elapsed(parts[0].GetComponent<CaterpillarAnimationScript>()) > 0.5f);
 		Assert.Equal("Death", Playing(door));
 		Assert.Equal("Collide", Playing(door, "animThirdState"));
 		Assert.True(Played(Sound, "world7") && Played(Sound, "world8"));
 		// Three seconds in the open gate, then the screen fades out over 2.5 s to the next level.
 		Engine.Run(2.2f);
 		Assert.Equal(0, w.Alpha("FadeScreen"));
+		Assert.True(Playing(w.animation, "animSixthState") == "Disappear" && Elapsed(w.animation, "animSixthState") > 2);
 		Engine.Run(1.5f);
 		Assert.True(w.Alpha("FadeScreen") > 0.5f);
 		Assert.NotEqual("Level3", Application.loadedLevelName);
@@ -501,6 +532,8 @@ public class WorldTests {
 		Assert.Equal("Moving", tikki.animMainState.Animation.Name);
 		Engine.Step();
 		Assert.Equal("Idle", tikki.animMainState.Animation.Name);
+		Engine.Step();
+		Assert.True(Elapsed(tikki) > 0);
 		Assert.Equal("Default", Playing(sanctuary));
 		Assert.Equal(new Vector3(0, 2, 0), minder.transform.position);
 		crab.transform.position = new Vector3(-4, 2, 0);
