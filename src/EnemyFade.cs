@@ -57,6 +57,7 @@ public class EnemyFade : MonoBehaviour
         if (other.CompareTag("Bullet"))
         {
             isActive = true;
+            fadeTimer = 0f;
         }
     }
 }

@@ -79,13 +79,13 @@ public class EnemyHangerMovement : MonoBehaviour
                                                     "time", returnDuration,
                                                     "easetype", iTween.EaseType.linear));
             previousState = enemyState;
+            isMoving = true;
         }
         //Reset everything
         if (transform.position == initPosition)
         {
             enemyState = EnemyState.idleState;
         }
-        isMoving = true;
     }
     
     void Attack()

@@ -121,8 +121,11 @@ public class MuhsroomEffect : MonoBehaviour {
 	{
 		if(StunEffectEnemy)
 		{
-			StartMoveSpeed = gameObject.GetComponent<EnemyGroundMover>().moveSpeed;
-			StartAttackSpeed = gameObject.GetComponent<EnemyGroundMover>().attackMoveSpeed;
+			if(!EnemyIsStunned)
+			{
+				StartMoveSpeed = gameObject.GetComponent<EnemyGroundMover>().moveSpeed;
+				StartAttackSpeed = gameObject.GetComponent<EnemyGroundMover>().attackMoveSpeed;
+			}
 			
 			// Move and attack speed drop to a third, so 200 becomes about 66.7.
 			gameObject.GetComponent<EnemyGroundMover>().attackMoveSpeed /= 3;

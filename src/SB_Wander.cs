@@ -41,9 +41,8 @@ public class SB_Wander : MonoBehaviour {
 		
 		SetAngle(ref displacement, wanderAngle);
 		
-		// Range is 0 to 0.5 times angleChange minus half of it, so the drift is always between
-		// -0.5 and 0 times angleChange and the angle keeps turning one way.
-		wanderAngle += Random.Range(0f, 0.5f)*angleChange - (angleChange * 0.5f);
+		// The drift is between -0.5 and 0.5 times angleChange.
+		wanderAngle += Random.Range(0f, 1f)*angleChange - (angleChange * 0.5f);
 		
 		wanderForce = circleCenter + displacement;
 		

@@ -154,9 +154,7 @@ public class SoundEnemy : MonoBehaviour
 		if(BossAmbientTimer > 5)
 		{
 			BossAmbientTimer = 0;
-			// Random.Range with ints excludes the upper bound, so only indices 0 to 3 come up and
-			// BossAmbientClips[4] is never picked.
-			int rand = Random.Range(0,4);
+			int rand = Random.Range(0,5);
 			AudioSrc_BossAmbient.clip = BossAmbientClips[rand];
 			AudioSrc_BossAmbient.Play();
 		}
@@ -189,7 +187,7 @@ public class SoundEnemy : MonoBehaviour
 	//Enemy hurt (weakpoint hit)
 	public void PlaySoundEnemyIsHurt()
 	{
-		int rand = UnityEngine.Random.Range(0, 3);
+		int rand = UnityEngine.Random.Range(0, 4);
 		
 		AudioSrc_1.clip = WeakPointHitClips[rand];
 		AudioSrc_1.rolloffMode = AudioRolloffMode.Linear;

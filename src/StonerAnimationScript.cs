@@ -46,9 +46,8 @@ public class StonerAnimationScript : MonoBehaviour {
     {
         if(munchHandler)
         {
-            // death is never cleared, so Death restarts from its first frame on every frame while
-            // it stays set.
-            if(munchHandler.death)
+            // EnemyMunch keeps death set, so Death is started only when it is not already playing.
+            if(munchHandler.death && animMainState.Animation.Name != "Death")
             {
                 animMainState.SetAnimation("Death", false);
             }

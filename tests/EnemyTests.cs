@@ -80,6 +80,7 @@ public class EnemyTests {
 		EnemyGhost ghost = Ghost(new Vector3(7, 2.5f, 0), 3);
 		ghost.dropHealth = true;
 		ghost.numHealthDrop = 2;
+		ghost.gameObject.AddComponent<EnemyFade>().fadeDelay = 2.5f; // each arrow restarts its wait
 		Engine.Run(1.1f);
 		Spine.Skeleton spine = ghost.GetComponent<SkeletonAnimation>().skeleton;
 		Assert.False(ghost.isAppear);
@@ -103,6 +104,8 @@ public class EnemyTests {
 		Assert.Equal(2, ghost.health);
 		Assert.NotNull(GameObject.Find("bleedParticle(Clone)"));
 		Assert.Contains(sounds, a => a.played.Any(c => c.StartsWith("EnemyWeakPointHit_")));
+		for (int i = 0; i < 40; i++) ghost.GetComponent<SoundEnemy>().PlaySoundEnemyIsHurt();
+		Assert.Contains(sounds, a => a.played.Contains("EnemyWeakPointHit_4"));
 		Assert.True(ghost.transform.position.x > 7.1f);
 		Engine.Run(0.6f);
 		PlayerWorld.Near(7, ghost.transform.position.x, 0.01f);
@@ -166,6 +169,7 @@ public class EnemyTests {
 		Assert.Equal(2, Object.FindObjectsOfType(typeof(ParticleSystem)).Count(p => p.name == "ElectricParticle(Clone)"));
 		Engine.Run(4.3f);
 		PlayerWorld.Near(1, mover.moveSpeed, 0.001f);
+		Shoot(highWeak); // a second stun inside the five seconds
 		Engine.Run(0.8f);
 		Assert.Equal(3, mover.moveSpeed);
 		Assert.Equal(6, mover.attackMoveSpeed);
@@ -400,7 +404,7 @@ public class EnemyTests {
 		Assert.True(PlayerWorld.RunUntil(() => w.Position.x > 5, 1));
 		Engine.SetAxis("Horizontal", 0);
 		float hangerMinY = 8, wormMaxY = -1.5f;
-		int wormLunges = 0;
+		int wormLunges = 0, hangerMoves = 0;
 		Vector3 leap = Vector3.zero;
 		bool hangerBack = false;
 		for (int i = 0; i < 200; i++) {
@@ -409,6 +413,7 @@ public class EnemyTests {
 			crawl();
 			hangerMinY = Mathf.Min(hangerMinY, hanger.transform.position.y);
 			hangerBack |= hangerMinY < 2.01f && hanger.transform.position.y == 8;
+			hangerMoves += hanger.isMoving ? 1 : 0; hanger.isMoving = false;
 			Assert.Equal(5.5f, hanger.transform.position.x);
 			wormMaxY = Mathf.Max(wormMaxY, worm.transform.position.y);
 			if (was != EnemyWorm.State.ATTACK && worm.curState == EnemyWorm.State.ATTACK) wormLunges++;
@@ -417,6 +422,7 @@ public class EnemyTests {
 		// The hanger drops to a unit above the player's height, hangs, and goes back up.
 		PlayerWorld.Near(2, hangerMinY, 0.01f);
 		Assert.True(hangerBack);
+		Assert.Equal(2, hangerMoves); // Moving is asked for at its start and once as it returns
 		// The worm lunges from its trigger and again each time it is back while the player stays.
 		PlayerWorld.Near(1, wormMaxY, 0.01f);
 		Assert.True(wormLunges >= 2);
@@ -524,6 +530,7 @@ public class EnemyTests {
 		PlayerWorld.Near(2, wander.rigidbody.velocity.magnitude, 0.001f);
 		Assert.True(Vector3.Dot(heading.normalized, wander.rigidbody.velocity.normalized) < 0.98f);
 		Assert.True(Vector3.Distance(new Vector3(-10, 9, 0), wander.transform.position) > 1);
+		Assert.InRange(wander.wanderAngle, 0f, 2f);
 
 		// The player dies on a spike: bee, flower and seeker are back as they were.
 		Engine.SetAxis("Horizontal", -1);
