@@ -105,6 +105,7 @@ public class EnemyFemaleEyeBoss : MonoBehaviour
             {
                 dying_place.GetComponent<DropEye>().dropEye();
             }
+            die = true;
             isOpen = true;
         }
     }
@@ -228,7 +229,6 @@ public class EnemyFemaleEyeBoss : MonoBehaviour
             {
                 dropEye_openDoor();
                 player.GetComponent<PlayerProperties>().CinematicMode = false;
-                die = true;
             }
         }
     }

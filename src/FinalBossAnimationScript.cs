@@ -174,8 +174,8 @@ public class FinalBossAnimationScript : MonoBehaviour {
                     bossFightHandler.attack = false;
                 }
 
-                // Talk is never cleared here; isTalking keeps it from restarting the loop on every
-                // frame until notTalk arrives.
+                // Talk stays set until notTalk clears it; isTalking keeps it from restarting the loop
+                // on every frame until then.
                 if (bossFightHandler.talk && !isTalking)
                 {
                   
@@ -223,6 +223,7 @@ public class FinalBossAnimationScript : MonoBehaviour {
                 isTalking = false;
                 NotTalking();
                 finalBossHandler.notTalk = false;
+                finalBossHandler.talk = false;
                 isNotTalking = true;
             }
 

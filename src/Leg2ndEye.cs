@@ -51,6 +51,7 @@ public class Leg2ndEye : MonoBehaviour
             seq = sequence[curSequence];
             
             StopCoroutine("Move");
+            rigidbody.velocity = Vector3.zero;
             if (activate)
                 StartCoroutine("Move");
             else

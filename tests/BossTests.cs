@@ -133,6 +133,7 @@ public class BossTests {
 			GameObject weak = Child(boss, "Weakpoint", "Weakpoint", new Vector3(12, 1.5f, 0), new Vector3(1.5f, 1.5f, 1), typeof(MeshRenderer), typeof(EnemyWeakpoint));
 			GameObject eye = new GameObject("FemaleEye", typeof(Rigidbody), typeof(MeshRenderer));
 			eye.rigidbody.useGravity = false;
+			new GameObject("V_eye", typeof(Rigidbody)).rigidbody.useGravity = false;
 			GameObject dyingPlace = new GameObject("DyingPlace");
 			dyingPlace.transform.position = new Vector3(12, 5, 0);
 			dyingPlace.AddComponent<DropEye>().eye = eye;
@@ -202,6 +203,7 @@ public class BossTests {
 			Assert.False(w.properties.CinematicMode);
 			PlayerWorld.Near(12, eye.transform.position.x, 0.01f);
 			Assert.True(eye.transform.position.y < 5 && eye.rigidbody.velocity.y < 0);
+			Assert.True(GameObject.Find("V_eye").transform.position.y < boss.transform.position.y - 1);
 			Assert.Equal(1, eye.renderer.material.color.a);
 			Assert.False(ghost.isBoss);
 			PlayerWorld.NoExceptions();
@@ -258,6 +260,7 @@ public class BossTests {
 
 		// The legs have stopped and been lifted away, and the pillars are open again.
 		Assert.True(legs.All(l => !l.Activate && l.transform.position.y > 30));
+		Assert.All(legs, l => Assert.Equal(Vector3.zero, l.rigidbody.velocity));
 		for (int i = 0; i < 2; i++) PlayerWorld.Near(9, pillars[i].transform.position.y, 0.01f);
 		PlayerWorld.NoExceptions();
 	}
@@ -445,6 +448,7 @@ public class BossTests {
 		Assert.Equal("NotTalking", Track(anim, "animSecState"));
 		Assert.True(leftOrb.IsActive() && left.collider.enabled);
 		Engine.Run(2.1f);
+		Assert.Equal("NotTalking", Track(anim, "animSecState"));
 		Assert.Equal(1, ring.renderer.material.color.a);
 		Assert.True(valerius.transform.position.y > 10);
 
