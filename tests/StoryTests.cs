@@ -124,7 +124,7 @@ public class StoryTests {
 	}
 
 	[Fact]
-	public void J16_SolvedPuzzlePlaysLevel3Dialog_ThenWalkOutIntoTeleporter () {
+	public void J16_SolvedPuzzlePlaysLevel3Dialog_ThenTeleporter_Level13DialogsInTurn () {
 		Level3 l = new Level3();
 		float x = l.w.Position.x;
 		Engine.Run(0.5f);
@@ -142,8 +142,8 @@ public class StoryTests {
 		Assert.DoesNotContain(GA.Events, e => e.EventName.StartsWith("Player Total"));
 		PlayerWorld.NoExceptions();
 
-		// Level 13's end: AnimationLevel13 walks the player into dialog 9_2, then plays 9_3, the
-		// chant, 9_4 and the teleporter's next level.
+		// Level 13's end: AnimationLevel13 walks the player into dialog 9_2, then plays 9_3 after a
+		// 6 s wait, the chant, 9_4 and the teleporter's next level.
 		PlayerWorld w = new PlayerWorld();
 		Engine.AddScene("MainMenu", () => { });
 		Scenes.Skeleton(new GameObject("Siri"), Scenes.SkeletonJson(new[] { "root" }, new[] { "default" }, 1, "Default", "Beginning", "Holding",
@@ -158,7 +158,9 @@ public class StoryTests {
 		new GameObject("AnimationLevel13").AddComponent<AnimationLevel13>();
 		GUIDialogHandler dialog = GameObject.Find("GuiDialogHandler").GetComponent<GUIDialogHandler>();
 		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_2.xml" && dialog.Activate, 2f));
-		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_3.xml" && dialog.Activate, 10.1f));
+		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "", 4.1f));
+		Assert.False(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_3.xml", 5.9f)); // 9_3 waits 6 s
+		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_3.xml" && dialog.Activate, 0.2f));
 		Assert.True(PlayerWorld.RunUntil(() => w.MainTrack == "Chanting", 4.1f));
 		Assert.True(PlayerWorld.RunUntil(() => dialog.DialogPath == "Data/Level9_4.xml" && dialog.Activate, 3.1f));
 		Assert.True(PlayerWorld.RunUntil(() => Application.loadedLevelName == "MainMenu", 6f));
