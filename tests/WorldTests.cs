@@ -614,7 +614,7 @@ public class WorldTests {
 		Engine.Run(3f);
 		world.PlayDoorSFX();
 		Engine.Run(0.5f);
-		Assert.True(Sound.GetComponentsInChildren<AudioSource>().Any(a => a.isPlaying && a.clip.name == "world0"));
+		Assert.Contains(Sound.GetComponentsInChildren<AudioSource>(), a => a.isPlaying && a.clip.name == "world0");
 		NoExceptions();
 	}
 }
