@@ -185,6 +185,8 @@ public class BoatPlatformAdvance : MonoBehaviour {
 			if(other.name == "BoatPlatformAdvanceArrive")
 			{
 				arrive = true;
+				isMove = false;
+				rigidbody.velocity = Vector3.zero;
 				if(player != null)
 				{
 					player.GetComponent<PlayerController>().RestrictMovement = false;

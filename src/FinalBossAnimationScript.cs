@@ -174,8 +174,8 @@ public class FinalBossAnimationScript : MonoBehaviour {
                     bossFightHandler.attack = false;
                 }
 
-                // Talk stays set until notTalk clears it; isTalking keeps it from restarting the loop
-                // on every frame until then.
+                // Talk is never cleared here; isTalking keeps it from restarting the loop on every
+                // frame until notTalk arrives.
                 if (bossFightHandler.talk && !isTalking)
                 {
                   
@@ -222,10 +222,10 @@ public class FinalBossAnimationScript : MonoBehaviour {
             {
                 isTalking = false;
                 NotTalking();
-                finalBossHandler.notTalk = false;
                 finalBossHandler.talk = false;
                 isNotTalking = true;
             }
+            finalBossHandler.notTalk = false;
 
             // ShieldDestroyed plays once; HalfMoving is queued after it 2 seconds later, not at
             // once.

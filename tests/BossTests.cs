@@ -451,6 +451,7 @@ public class BossTests {
 
 		// Its end: the second end crystal falls with its ground, and the mini boss comes down.
 		ReadDialog();
+		Assert.Equal("NotTalking", Track(anim, "animSecState"));
 		Assert.True(PlayerWorld.RunUntil(() => grounds[1] == null, 3.5f));
 		Assert.True(stones[1].isPlaying);
 		Assert.True(PlayerWorld.RunUntil(() => miniBoss.transform.position == new Vector3(-243, -3.5f, 0), 3.5f));
@@ -470,6 +471,8 @@ public class BossTests {
 		Assert.True(PlayerWorld.RunUntil(() => Track(anim) == "BeforeDeath", 0.2f));
 		Assert.True(stick == null);
 		Assert.True(PlayerWorld.RunUntil(() => Dialog.DialogPath == "data/Level7_2.xml" && Dialog.Activate, 0.2f));
+		Engine.Run(1f);
+		Assert.Equal("Talking", Track(anim, "animSecState"));
 		ReadDialog();
 		Assert.Equal("Death", Track(anim));
 		Assert.Contains("FinalBossShriekEnd", valerius.audio.played);

@@ -278,6 +278,8 @@ public class WorldTests {
 		Assert.True(RunUntil(() => !w.controller.RestrictMovement, 3f));
 		Assert.True(switches.All(s => !s.collider.enabled && Alpha(s) == 0));
 		Assert.True(RunUntil(() => boat.transform.position == new Vector3(16, -0.5f, 0), 1.1f));
+		Engine.Run(1f);
+		Assert.Equal(new Vector3(16, -0.5f, 0), boat.transform.position);
 		// After a death the next ride arrives again.
 		w.properties.Die();
 		Assert.True(RunUntil(() => !w.properties.Dead, 1.5f));
