@@ -53,8 +53,8 @@ public class CaterpillarAnimationScript : MonoBehaviour
 			if(caterpillarHandler.beingHit == true)
 			{
 				animMainState.SetAnimation("BeingAttacked",false);
-				// The second SetAnimation on one track replaces "BeingAttacked" in the same frame.
-				animMainState.SetAnimation("Moving",false);
+				// Moving is queued, so it loops again once "BeingAttacked" has played.
+				animMainState.AddAnimation("Moving",true);
 				caterpillarHandler.beingHit = false;
 			}
 			if(caterpillarHandler.correct == true && !death)

@@ -145,10 +145,9 @@ public class EnemyAnimationScript : MonoBehaviour {
 				hangerHandler.isMoving = false;
 			}
 			if(hangerHandler.isAttacking) {
-				// In this sequence the later SetAnimation call replaces the earlier one at once,
-				// so Moving follows Attack straight away.
+				// Moving is queued, so it follows once Attack has played.
 				animMainState.SetAnimation("Attack", false);
-				animMainState.SetAnimation("Moving", true);
+				animMainState.AddAnimation("Moving", true);
 	            hangerHandler.isAttacking = false;
 			}
 		}
@@ -160,7 +159,7 @@ public class EnemyAnimationScript : MonoBehaviour {
 			}
 			if(jumperHandler.isAttacking) {
 				animMainState.SetAnimation("Attack", false);
-				animMainState.SetAnimation("Moving", true);
+				animMainState.AddAnimation("Moving", true);
 	            jumperHandler.isAttacking = false;
 			}
 		}
@@ -177,7 +176,7 @@ public class EnemyAnimationScript : MonoBehaviour {
 			}
 			if(miniBossHandler.isAttacking) {
 				animMainState.SetAnimation("Attack", false);
-				animMainState.SetAnimation("Moving", true);
+				animMainState.AddAnimation("Moving", true);
 	            miniBossHandler.isAttacking = false;
 			}
 		}
@@ -198,7 +197,7 @@ public class EnemyAnimationScript : MonoBehaviour {
 		if(combatHandler) {
 			if(combatHandler.isBeingAttacked) {
 				animMainState.SetAnimation("BeingAttacked", false);
-				animMainState.SetAnimation("Moving", true);
+				animMainState.AddAnimation("Moving", true);
 	            combatHandler.isBeingAttacked = false;
 			}
 			if(combatHandler.isDead) {

@@ -44,7 +44,7 @@ public class EnemyTests {
 	}
 
 	static SkeletonAnimation WithSkeleton (GameObject go) {
-		return Scenes.Skeleton(go, Scenes.SkeletonJson(new[] { "root" }, new string[0], 0, enemyAnimations));
+		return Scenes.Skeleton(go, Scenes.SkeletonJson(new[] { "root" }, new string[0], 1, enemyAnimations));
 	}
 
 	static GameObject Child (GameObject parent, string name, string tag, Vector3 local, float size) {
@@ -99,9 +99,10 @@ public class EnemyTests {
 		PlayerWorld.Near(1, spine.A, 0.01f);
 		Assert.Equal(3, ghost.health);
 
-		// A plain arrow on the weak point: one damage, a bleed, a knock back and forth.
+		// A plain arrow on the weak point: one damage, a bleed, a knock back and forth, the hit shown.
 		Shoot(weak);
 		Assert.Equal(2, ghost.health);
+		Assert.Equal("BeingAttacked", WorldTests.Playing(ghost.GetComponent<EnemyAnimationScript>()));
 		Assert.NotNull(GameObject.Find("bleedParticle(Clone)"));
 		Assert.Contains(sounds, a => a.played.Any(c => c.StartsWith("EnemyWeakPointHit_")));
 		for (int i = 0; i < 40; i++) ghost.GetComponent<SoundEnemy>().PlaySoundEnemyIsHurt();
@@ -362,6 +363,8 @@ public class EnemyTests {
 		jumper.AddComponent<Rigidbody>().useGravity = false;
 		jumper.AddComponent<EnemyGhost>();
 		jumper.AddComponent<EnemyJumpAttack>().attackRange = 6;
+		WithSkeleton(jumper);
+		EnemyAnimationScript jumperLook = jumper.AddComponent<EnemyAnimationScript>();
 
 		GameObject rock = new GameObject("Rock");
 		rock.transform.position = new Vector3(-6, 3, 0);
@@ -410,7 +413,7 @@ public class EnemyTests {
 		float hangerMinY = 8, wormMaxY = -1.5f;
 		int wormLunges = 0, hangerMoves = 0;
 		Vector3 leap = Vector3.zero;
-		bool hangerBack = false;
+		bool hangerBack = false, jumperAttackShown = false;
 		for (int i = 0; i < 200; i++) {
 			EnemyWorm.State was = worm.curState;
 			Engine.Step();
@@ -422,6 +425,7 @@ public class EnemyTests {
 			wormMaxY = Mathf.Max(wormMaxY, worm.transform.position.y);
 			if (was != EnemyWorm.State.ATTACK && worm.curState == EnemyWorm.State.ATTACK) wormLunges++;
 			if (leap == Vector3.zero) leap = jumper.rigidbody.velocity;
+			jumperAttackShown |= WorldTests.Playing(jumperLook) == "Attack";
 		}
 		// The hanger drops to a unit above the player's height, hangs, and goes back up.
 		PlayerWorld.Near(2, hangerMinY, 0.01f);
@@ -430,8 +434,10 @@ public class EnemyTests {
 		// The worm lunges from its trigger and again each time it is back while the player stays.
 		PlayerWorld.Near(1, wormMaxY, 0.01f);
 		Assert.True(wormLunges >= 2);
-		// The jumper leaps up toward the player.
+		// The jumper leaps up toward the player, showing its attack before it moves again.
 		Assert.True(leap.x < -1 && leap.y > 8);
+		Assert.True(jumperAttackShown);
+		Assert.Equal("Moving", WorldTests.Playing(jumperLook));
 		// The crawler goes round its rock: every edge, a quarter of its size beyond the rock.
 		Assert.Equal(4, edges.Count);
 		Assert.InRange(crawlMinX, -7.35f, -7.2f);

@@ -77,7 +77,7 @@ public class WorldTests {
 	}
 
 	// The animation an animation script plays on one of its tracks.
-	static string Playing (MonoBehaviour script, string track = "animMainState") {
+	internal static string Playing (MonoBehaviour script, string track = "animMainState") {
 		Spine.Animation a = Track(script, track).Animation;
 		return a == null ? null : a.Name;
 	}
@@ -411,12 +411,16 @@ public class WorldTests {
 		door.puzzleCaterpillar = caterpillar;
 		Engine.Run(0.2f);
 		Assert.Equal("Moving", Playing(door));
-		// One shot turns a part an eighth in its rotateDuration.
+		// One shot turns a part an eighth in its rotateDuration; the hit shows, then it moves on.
 		ShootAt(parts[0].gameObject);
 		Engine.Run(0.6f);
 		Assert.Equal(2, parts[0].currentId);
 		Near(45, parts[0].transform.eulerAngles.z, 0.01f);
 		Assert.True(Played(caterpillar, "CaterpillarSFX"));
+		Assert.Equal("BeingAttacked", Playing(parts[0].GetComponent<CaterpillarAnimationScript>()));
+		Engine.Run(1f);
+		Assert.Equal("Moving", Playing(parts[0].GetComponent<CaterpillarAnimationScript>()));
+		Assert.True(Track(parts[0].GetComponent<CaterpillarAnimationScript>(), "animMainState").Loop);
 		ShootAt(parts[0].gameObject);
 		Engine.Run(0.6f);
 		Assert.True(parts[0].solved);
