@@ -141,8 +141,8 @@ public class BoatPlatform : MonoBehaviour {
 		}
 	}
 	
-	void LateUpdate () {
-		// OnTriggerStay sets gotTarget during physics steps. If a frame passes without a stay
+	void FixedUpdate () {
+		// OnTriggerStay sets gotTarget during physics steps. If a step passes without a stay
 		// contact after one had been seen, the rider is released.
 		if(gotTarget)
 		{
@@ -194,7 +194,7 @@ public class BoatPlatform : MonoBehaviour {
 			}
 		}
 		// Hitting an enemy while ridden leaves a crash dummy for 5 seconds and sends the boat back
-		// to its start. The collider stays off until ActivateBoat(true).
+		// to its start, stopped. The collider stays off until ActivateBoat(true).
 		if(other.CompareTag("Enemy") && activate)
 		{
 			var platformCrash = Instantiate(platformDummy, transform.position, Quaternion.identity) as GameObject;
@@ -202,6 +202,8 @@ public class BoatPlatform : MonoBehaviour {
 			
 			target = null;
 			activate = false;
+			isMove = false;
+			rigidbody.velocity = Vector3.zero;
 			moveEnable = false;
 			death = true;
 			collider.enabled = false;
@@ -218,7 +220,7 @@ public class BoatPlatform : MonoBehaviour {
 		}
 	}
 	
-	void OnTriggerEnd(Collider other){
+	void OnTriggerExit(Collider other){
 		if(other.CompareTag("Player"))
 		{
 			target = null;

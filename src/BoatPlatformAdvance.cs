@@ -130,6 +130,9 @@ public class BoatPlatformAdvance : MonoBehaviour {
 		{
 			transform.position = initPosition;
 			
+			// A rider gets control back for the respawn.
+			if(activate)
+				player.GetComponent<PlayerController>().RestrictMovement = false;
 			target = null;
 			activate = false;
 			isMove = false;
@@ -146,7 +149,7 @@ public class BoatPlatformAdvance : MonoBehaviour {
 		}
 	}
 	
-	void LateUpdate () {
+	void FixedUpdate () {
 		if(gotTarget)
 		{
 			prevTarget = true;
@@ -240,6 +243,10 @@ public class BoatPlatformAdvance : MonoBehaviour {
 			
 			target = null;
 			activate = false;
+			isMove = false;
+			rigidbody.velocity = Vector3.zero;
+			if(player != null)
+				player.GetComponent<PlayerController>().RestrictMovement = false;
 			moveEnable = false;
 			death = true;
 			collider.enabled = false;
@@ -258,7 +265,7 @@ public class BoatPlatformAdvance : MonoBehaviour {
 		}
 	}
 	
-	void OnTriggerEnd(Collider other){
+	void OnTriggerExit(Collider other){
 		if(other.CompareTag("Player"))
 		{
 			target = null;

@@ -35,6 +35,7 @@ public class MovingPlatform : MonoBehaviour {
 		toInit = -toTarget;
 		moveDirection = toTarget;
 		initPosition = transform.position;
+		oldPosition = transform.position;
 		finalPosition = targetPosition;
 		
 		Move();
@@ -47,10 +48,10 @@ public class MovingPlatform : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// If no OnTriggerStay came this frame after one did the frame before, the player has left and
-	/// stops being carried.
+	/// If no OnTriggerStay came in the last physics step after one did in the step before, the
+	/// player has left and stops being carried.
 	/// </summary>
-	void LateUpdate () {
+	void FixedUpdate () {
 		if (gotTarget) {
 			prevTarget	= true;
 			gotTarget	= false;
@@ -77,7 +78,7 @@ public class MovingPlatform : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unity has no OnTriggerEnd message, so this never runs; leaving is found through LateUpdate
+	/// Unity has no OnTriggerEnd message, so this never runs; leaving is found through FixedUpdate
 	/// and CheckTargetDistance.
 	/// </summary>
 	void OnTriggerEnd(Collider other) {

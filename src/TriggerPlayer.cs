@@ -51,7 +51,7 @@ public class TriggerPlayer : MonoBehaviour {
 	}
 	
 	// when the player leaves the trigger, stop detecting the player
-	void OnTriggerEnd(Collider other) 
+	void OnTriggerExit(Collider other) 
 	{
 		if(other.CompareTag("Player"))
 		{

@@ -93,13 +93,13 @@ public class WorldTests {
 	public void J28_PlatformsCarryAndFall_ShotsMoveBreakBridgeAndFadeScenery () {
 		PlayerWorld w = World();
 		// A platform going between x 20 and 26, 4.5 up: a solid top and a trigger over it. The player
-		// drops on it from just above.
+		// stands on it from the start.
 		GameObject moving = Thing("MovingPlatform", new Vector3(20, 4.5f, 0), new Vector3(4, 1, 4), false);
 		AddBox(moving, new Vector3(0, 0.25f, 0), new Vector3(4, 1.5f, 4), true);
 		MovingPlatform mover = moving.AddComponent<MovingPlatform>();
 		mover.targetPosition = new Vector3(26, 4.5f, 0);
 		mover.moveDuration = 1.5f;
-		w.player.transform.position = new Vector3(20, 6.6f, 0);
+		w.player.transform.position = new Vector3(20, 6, 0);
 		// Carried there and back, within half a unit of where it landed (the platform is 4 wide).
 		foreach (float x in new[] { 26f, 20f }) {
 			Engine.Run(1.5f);
@@ -219,8 +219,18 @@ public class WorldTests {
 			Near(boat.transform.position.x + 3 * way, focus.transform.position.x, 0.001f);
 		}
 		Assert.True(Played(boat, "shipAccel"));
-		// The rider steps off onto the dock: the boat stops. Back on deck, a shot sends it on.
+		// The rider jumps off the deck: the boat stops under the jump.
 		Vector3 deck = w.Position;
+		Engine.SetButton("Jump", true);
+		Engine.Step();
+		Engine.SetButton("Jump", false);
+		Engine.Run(0.25f);
+		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
+		Assert.True(RunUntil(() => w.controller.Grounded, 1f));
+		// The rider steps off onto the dock: the boat stops. Back on deck, a shot sends it on.
+		deck = w.Position;
+		ShootAt(boat.transform.FindChild("BoatRightSwitch").gameObject);
+		Assert.True(RunUntil(() => boat.rigidbody.velocity.x > 0, 0.2f));
 		w.player.transform.position = new Vector3(-4, 1, 0);
 		Engine.Run(0.1f);
 		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
@@ -233,6 +243,7 @@ public class WorldTests {
 		Assert.True(platform.death && !platform.Activate && !boat.collider.enabled);
 		Engine.Step();
 		Assert.Equal("Death", Playing(skin));
+		Assert.Equal(new Vector3(7.5f, -0.5f, 0), boat.transform.position);
 		// The player's death brings it back, still and whole.
 		w.properties.Die();
 		Engine.Step();
@@ -245,6 +256,7 @@ public class WorldTests {
 
 		// The advanced boat: boarding takes the player's control and shows its four switches.
 		w = World(5);
+		Prefab("BoatPlatformDummy", typeof(MeshRenderer));
 		string[] names = { "BoatLeftSwitch", "BoatRightSwitch", "BoatUpSwitch", "BoatDownSwitch" };
 		boat = Boat("BoatPlatformAdvance", names);
 		foreach (Transform s in boat.transform) s.gameObject.AddComponent<BoatSwitchAdvance>();
@@ -281,14 +293,30 @@ public class WorldTests {
 		Engine.Run(1f);
 		Assert.Equal(new Vector3(16, -0.5f, 0), boat.transform.position);
 		// After a death the next ride arrives again.
-		w.properties.Die();
-		Assert.True(RunUntil(() => !w.properties.Dead, 1.5f));
-		Engine.SetAxis("Horizontal", 1);
-		Assert.True(RunUntil(() => w.controller.RestrictMovement, 1f));
-		Engine.SetAxis("Horizontal", 0);
+		System.Action dieAndBoard = () => {
+			w.properties.Die();
+			Assert.True(RunUntil(() => !w.properties.Dead, 1.5f));
+			Assert.False(w.controller.RestrictMovement);
+			Engine.SetAxis("Horizontal", 1);
+			Assert.True(RunUntil(() => w.controller.RestrictMovement, 1f));
+			Engine.SetAxis("Horizontal", 0);
+		};
+		dieAndBoard();
 		Engine.Run(1.1f);
 		ShootAt(switches[1]);
 		Assert.True(RunUntil(() => !w.controller.RestrictMovement, 4f));
+		// A death on board gives the player control back after the respawn.
+		Engine.Run(1.1f);
+		dieAndBoard();
+		dieAndBoard();
+		// A crab in the way: the wreck goes back to the start, stopped, and the player has control.
+		Box("Crab", "Enemy", new Vector3(2.5f, -0.75f, 0), new Vector3(1, 0.5f, 4), true);
+		Engine.Run(1.1f);
+		ShootAt(switches[0]);
+		Assert.True(RunUntil(() => !boat.collider.enabled, 2f));
+		Assert.False(w.controller.RestrictMovement);
+		Engine.Run(0.5f);
+		Assert.Equal(new Vector3(7.5f, -0.5f, 0), boat.transform.position);
 		NoExceptions();
 	}
 
