@@ -139,6 +139,9 @@ public class EnemyGroundMover : MonoBehaviour
             // the mode without gravity (vertical movers).
             if (charController.isGrounded || !onGround)
             {
+                // On the ground the fall starts again from zero; a jump below sets it outright.
+                if (onGround)
+                    velocity.y = 0;
                 switch (enemyState)
                 {
                     case EnemyState.moveLeft:
@@ -190,8 +193,8 @@ public class EnemyGroundMover : MonoBehaviour
                 }
             }
 
-            // Gravity keeps piling up while grounded; CharacterController.Move stops at the floor,
-            // and a jump sets velocity.y outright, which drops the built-up value.
+            // Gravity builds up from the last grounded frame; CharacterController.Move stops at the
+            // floor.
             if(onGround)
                 velocity.y -= gravity * Time.deltaTime;
 

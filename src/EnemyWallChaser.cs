@@ -56,8 +56,8 @@ public class EnemyWallChaser : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// Starts Reset every frame while the player is dead and no death is being handled; Reset
-		// does nothing unless dialogEnded.
+		// Starts Reset while the player is dead and no death is being handled; Reset does nothing
+		// unless dialogEnded.
 		if (!isPlayerDeath && player != null && player.GetComponent<PlayerProperties>() != null && player.GetComponent<PlayerProperties>().Dead)
 			StartCoroutine(Reset());
 
@@ -190,6 +190,8 @@ public class EnemyWallChaser : MonoBehaviour
 	{
 		if (dialogEnded)
 		{
+			// Marks the death handled, so Update starts no second reset while it runs.
+			isPlayerDeath = true;
 			isActive = false;
 			rigidbody.velocity = Vector3.zero;
 			yield return new WaitForSeconds(resetDuration);

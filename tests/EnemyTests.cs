@@ -274,6 +274,10 @@ public class EnemyTests {
 		Assert.True(PlayerWorld.RunUntil(() => mover.enemyState == EnemyGroundMover.EnemyState.moveLeft, 2));
 		Engine.Run(30 - Time.time);
 		PlayerWorld.Near(1, still.transform.position.y, 0.001f);
+		// Carried past the ground's end, it falls from rest, not with the speed of its 30 s stand.
+		still.transform.position = new Vector3(-150, 1, 0);
+		Engine.Run(0.5f);
+		Assert.InRange(still.transform.position.y, -3f, 0f);
 		PlayerWorld.NoExceptions();
 	}
 
@@ -602,6 +606,12 @@ public class EnemyTests {
 		Assert.True(PlayerWorld.RunUntil(() => w.Position.x == 0, 1.1f));
 		Assert.True(PlayerWorld.RunUntil(() => chaser.isActive, 1.5f));
 		PlayerWorld.Near(-8, wall.transform.position.x, 0.1f);
+		// A death by other means: the wall waits out one reset behind the player, then chases.
+		w.properties.Die();
+		Assert.True(PlayerWorld.RunUntil(() => !chaser.isActive, 0.1f));
+		Assert.True(PlayerWorld.RunUntil(() => chaser.isActive, 3f));
+		Engine.Run(0.5f);
+		Assert.True(wall.transform.position.x > -7.5f);
 
 		// Into the end trigger: the wall stops, the camera shakes holding the player, and the level
 		// fades to the main menu.
