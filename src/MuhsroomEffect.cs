@@ -171,6 +171,12 @@ public class MuhsroomEffect : MonoBehaviour {
 
 	public void CreateFreezeParticle()
 	{
+		// A freeze left from an earlier stun goes, and the new one starts at the full rate.
+		if(FreezeParticle)
+		{
+			Destroy(FreezeParticle);
+		}
+		ParticleEmissionRate = 200;
 		FreezeParticle = Instantiate(FreezeFX, transform.position, Quaternion.identity) as GameObject;
 		
 		ActivateTimer = true;

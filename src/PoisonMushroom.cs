@@ -111,6 +111,12 @@ public class PoisonMushroom : MonoBehaviour
 			}
 			if(ThisIsStun)
 			{
+				// A freeze left from an earlier hit goes, and the new one starts at the full rate.
+				if(FreezeParticle)
+				{
+					Destroy(FreezeParticle);
+				}
+				ParticleEmissionRate = 200f;
 				FreezeParticle = Instantiate(FreezeFX,BulletObj.transform.position, Quaternion.identity) as GameObject;
 				FreezeParticle.GetComponent<AudioSource>().Play();
 				ActivateStun = true;

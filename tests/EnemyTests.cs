@@ -174,6 +174,9 @@ public class EnemyTests {
 		Engine.Run(0.8f);
 		Assert.Equal(3, mover.moveSpeed);
 		Assert.Equal(6, mover.attackMoveSpeed);
+		// Each freeze dies out, the first replaced by the second.
+		Engine.Run(6f);
+		Assert.Null(GameObject.Find("ElectricParticle(Clone)"));
 		PlayerWorld.NoExceptions();
 	}
 

@@ -614,6 +614,7 @@ public class WorldTests {
 		GameObject stunned = ShootAt(wet.gameObject);
 		Engine.Run(0.2f);
 		Assert.True(stunned.GetComponent<Bullet>().isStunActive && GameObject.Find("ElectricParticle(Clone)").audio.isPlaying);
+		ShootAt(wet.gameObject); // a second one while the first flies on
 
 		// The player walks through the crystal's glow and the camera trigger, which zooms out.
 		Engine.SetAxis("Horizontal", 1);
@@ -649,6 +650,9 @@ public class WorldTests {
 		world.PlayDoorSFX();
 		Engine.Run(0.5f);
 		Assert.Contains(Sound.GetComponentsInChildren<AudioSource>(), a => a.isPlaying && a.clip.name == "world0");
+		// The stunning mushroom's freeze sparks have died out, the first replaced by the second.
+		Engine.Run(1f);
+		Assert.Null(GameObject.Find("ElectricParticle(Clone)"));
 		NoExceptions();
 	}
 }
