@@ -14,8 +14,7 @@ public class CrystalShooterSound : MonoBehaviour
 	private float volume = 1.0f;
 	
 	/// <summary>
-	/// This is fixed at 5 and not taken from the array, so an inspector array shorter than 5 can
-	/// index out of range.
+	/// The number of clips loaded when the inspector leaves the array empty.
 	/// </summary>
 	private int length = 5;
 	// Use this for initialization
@@ -54,7 +53,7 @@ public class CrystalShooterSound : MonoBehaviour
 	{
 		if(source != null)
 		{
-			playIndex = Random.Range(0, length);
+			playIndex = Random.Range(0, shootClip.Length);
 			
 			if(shootClip[playIndex] != null)
 			{

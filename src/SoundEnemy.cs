@@ -163,8 +163,9 @@ public class SoundEnemy : MonoBehaviour
 	//When the enemy is poisoned
 	public void PlaySoundEnemyPoisoned()
 	{
-		// Sets rolloff, volume and pan on every play, so the current effects volume is picked up
-		// each time.
+		// Sets the clip (the stomp shares this source), rolloff, volume and pan on every play, so
+		// the current effects volume is picked up each time.
+		AudioSrc_4.clip = Clip_4;
 		AudioSrc_4.rolloffMode = AudioRolloffMode.Linear;
 		AudioSrc_4.volume = volume;
 		AudioSrc_4.panLevel = 1;
@@ -210,9 +211,8 @@ public class SoundEnemy : MonoBehaviour
 		}
 		else
 		{
-			// Yields 0 to 4, matching the five slots filled by default; an inspector array shorter
-			// than five can index out of range.
-			playIndex = UnityEngine.Random.Range(0,5);
+			// Any of the death clips, however many the inspector gave.
+			playIndex = UnityEngine.Random.Range(0,sfxDeath.Length);
 			// Skips silently when a death clip failed to load.
 			if(sfxDeath[playIndex] != null)
 			{

@@ -36,6 +36,7 @@ public class SoundEnvironment : MonoBehaviour
 	private bool isDoorSFXPlay;
 	private float DoorSFXTimer;
 	private float CutsceneTimer;
+	private float SiriTakenTimer;
 	private bool isSiriTaken;
 	private bool isLevelOneCutscene;
 	private bool isPlayerTeleport;
@@ -138,13 +139,13 @@ public class SoundEnvironment : MonoBehaviour
 
 		FadeDoorSFX();
 
-		// Shares DoorSFXTimer with the door fade, which PlayDoorSFX restarts; this count never
-		// resets it.
+		// Counts on its own timer, which each capture sound restarts, so the door fade keeps its
+		// pace.
 		if(isSiriTaken)
 		{
-			DoorSFXTimer += Time.deltaTime;
+			SiriTakenTimer += Time.deltaTime;
 			
-			if(DoorSFXTimer > 2)
+			if(SiriTakenTimer > 2)
 			{
 				isSiriTaken = false;
 			}
@@ -252,8 +253,8 @@ public class SoundEnvironment : MonoBehaviour
 	
 	public void PlayArrowHitWall()
 	{
-		// Yields 0 to 4, matching the five default arrow clips.
-		playIndex = UnityEngine.Random.Range(0, 5);
+		// Any of the arrow clips, however many there are.
+		playIndex = UnityEngine.Random.Range(0, sfxArrowHit.Length);
 		if(sfxArrowHit[playIndex] != null)
 		{
 			AudioSrc[1].clip = sfxArrowHit[playIndex];
@@ -318,6 +319,7 @@ public class SoundEnvironment : MonoBehaviour
 	public void PlayDoorCloseCutsceneSFX()
 	{
 		isSiriTaken = true;
+		SiriTakenTimer = 0;
 	}
 
 	public void PlayRockHitSFX()

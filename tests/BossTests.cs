@@ -401,6 +401,8 @@ public class BossTests {
 		// A corner shooter held on attack: one move down and back, one crystal.
 		CrystalShooterCorner corner = Scenes.Make("CrystalShooterCorner", null, new Vector3(-40, 10, 0)).AddComponent<CrystalShooterCorner>();
 		corner.attack = true;
+		corner.gameObject.AddComponent<AudioSource>();
+		corner.gameObject.AddComponent<CrystalShooterSound>().shootClip = new[] { new AudioClip { name = "CrystalShoot_a" }, new AudioClip { name = "CrystalShoot_b" } };
 		Engine.Run(0.2f);
 		Assert.Equal("FullMoving", Track(anim));
 		Assert.Equal(-50, valerius.transform.position.y);
@@ -413,6 +415,10 @@ public class BossTests {
 		Engine.Run(2.1f);
 		Assert.Equal(new Vector3(-40, 10, 0), corner.transform.position);
 		Assert.Single(Object.FindObjectsOfType(typeof(Crystal)));
+		Assert.Single(corner.audio.played);
+		// Both of its two inspector clips come up.
+		for (int i = 0; i < 20; i++) corner.GetComponent<CrystalShooterSound>().PlayShootSfx();
+		Assert.Contains("CrystalShoot_b", corner.audio.played);
 		Assert.Equal(fight.ValeriusInitPos, valerius.transform.position);
 		Assert.Equal("Valerius_Appear", valerius.audio.played[0]);
 		Assert.Equal("Talking", Track(anim, "animSecState"));

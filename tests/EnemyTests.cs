@@ -153,6 +153,14 @@ public class EnemyTests {
 		Mushroom(Vector3.Lerp(from, lowWeak, 0.55f), false);
 		Mushroom(Vector3.Lerp(from, highWeak, 0.55f), true);
 		Engine.Run(1.1f);
+		// The enemy has stomped once, on the source its poison sound shares; its two death clips
+		// from the inspector both come up.
+		SoundEnemy voice = low.GetComponent<SoundEnemy>();
+		voice.sfxStomp = new AudioClip { name = "EnemyStomp" };
+		voice.PlaySoundStomp();
+		voice.sfxDeath = new[] { new AudioClip { name = "Enemy_Death_a" }, new AudioClip { name = "Enemy_Death_b" } };
+		for (int i = 0; i < 20; i++) voice.PlaySoundEnemyDied();
+		Assert.Contains(low.GetComponentsInChildren<AudioSource>(), a => a.played.Contains("Enemy_Death_b"));
 
 		// Poison on one weak point splashes every weak point of the group, one damage each.
 		Shoot(lowWeak);

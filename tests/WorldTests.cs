@@ -641,10 +641,14 @@ public class WorldTests {
 		Assert.True(RunUntil(() => Mathf.Abs(Mathf.DeltaAngle(rotate.transform.eulerAngles.z, 0)) < 0.01f, 0.6f));
 		Assert.True(feedback == null);
 
-		// Rock hits draw from both clips; a door sound after an ended fade plays on.
+		// Rock hits draw from both clips, arrow hits from both of two inspector clips; a door sound
+		// after an ended fade plays on.
 		SoundEnvironment world = Sound.GetComponent<SoundEnvironment>();
 		for (int i = 0; i < 20; i++) world.PlayRockHitSFX();
 		Assert.True(Played(Sound, "Rock_Fall2"));
+		world.sfxArrowHit = new[] { new AudioClip { name = "ArrowImpact_a" }, new AudioClip { name = "ArrowImpact_b" } };
+		for (int i = 0; i < 20; i++) world.PlayArrowHitWall();
+		Assert.True(Played(Sound, "ArrowImpact_b"));
 		world.PlayDoorSFX();
 		Engine.Run(3f);
 		world.PlayDoorSFX();
