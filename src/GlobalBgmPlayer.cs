@@ -89,7 +89,8 @@ public class GlobalBgmPlayer : MonoBehaviour
 	
 	void Update()
 	{
-		if(globalSettings != null && globalSettings.GetComponent<GlobalVar>() != null)
+		// The sources take the saved music volume only when it changes, so a fade runs on.
+		if(globalSettings != null && globalSettings.GetComponent<GlobalVar>() != null && volume != globalSettings.GetComponent<GlobalVar>().BGMVolume)
 		{
 			volume = globalSettings.GetComponent<GlobalVar>().BGMVolume;
 			

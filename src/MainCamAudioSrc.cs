@@ -123,6 +123,7 @@ public class MainCamAudioSrc : MonoBehaviour {
 	{
 		BossMusicAudioSrc.Play();
 		TransitionToBoss = true;
+		TransitionToBGM = false;
 			
 	}
 	
@@ -130,6 +131,7 @@ public class MainCamAudioSrc : MonoBehaviour {
 	{
 		BGMAudioSrc.Play();
 		TransitionToBGM = true;
+		TransitionToBoss = false;
 			
 	}
 	

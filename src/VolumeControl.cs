@@ -185,6 +185,11 @@ public class VolumeControl : MonoBehaviour {
                     {
                         GlobalObject.GetComponent<GlobalVar>().SFXVolume = MusicVolume;
                     }
+                    // In the levels the listener follows at once, as Start sets it there.
+                    if (Application.loadedLevel > 1)
+                    {
+                        AudioListener.volume = MusicVolume;
+                    }
                 }
                 else if (ForPauseMenu)
                 {

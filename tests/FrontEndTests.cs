@@ -244,7 +244,8 @@ public class FrontEndTests {
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(new Vector3(0, -1, 0), buttons.transform.position);
 
-		// Options: the music slider sets the saved volume, the level's music and the camera's.
+		// Options: the music slider sets the saved volume, the level's music and the camera's; the
+		// effects slider the saved volume and the listener's.
 		Keys(KeyCode.Escape);
 		Scenes.Click("OptionsBtn");
 		Assert.Equal(new Vector3(0, 2, 0), Local("OptionsBG"));
@@ -253,6 +254,9 @@ public class FrontEndTests {
 		PlayerWorld.Near(0.3f, Scenes.Find<GlobalVar>("GlobalSettings").BGMVolume, 0.001f);
 		PlayerWorld.Near(0.3f, Scenes.Find<GlobalBgmPlayer>("GlobalBgmPlayer").SourceMain.volume, 0.001f);
 		PlayerWorld.Near(0.3f, GameObject.Find("BGM").audio.volume, 0.001f);
+		Slide(0.6f, 50);
+		PlayerWorld.Near(0.6f, Scenes.Find<GlobalVar>("GlobalSettings").SFXVolume, 0.001f);
+		PlayerWorld.Near(0.6f, AudioListener.volume, 0.001f);
 		Scenes.Click("BackButton");
 		Assert.Equal(new Vector3(10, 0, 0), Local("OptionsBG"));
 		Assert.Equal(Vector3.zero, buttons.transform.position);
