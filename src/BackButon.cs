@@ -84,13 +84,17 @@ public class BackButon : MonoBehaviour {
 	{
 		screenHeight = Screen.height;
 		
-		// Only shrinks; at 720 and above the authored inset is left as it is.
+		// Shrinks below 720; at 720 and above the button has its authored size.
 		if(screenHeight < 720)
 		{
 			newHeight = screenHeight * HeightRatio;
 			newWidth = newHeight * textureAspectRatio;
 			
 			guiTexture.pixelInset = new Rect(0, 0, newWidth, newHeight);
+		}
+		else
+		{
+			guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x, guiTexture.pixelInset.y, textureWidth, textureHeight);
 		}
 	}
 

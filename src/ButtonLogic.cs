@@ -111,13 +111,17 @@ public class ButtonLogic : MonoBehaviour {
 		screenAspectRatio = screenWidth / screenHeight;
 	
 		// Below 720 pixels the button keeps its proportions, e.g. a 100x50 inset on a 360-high
-		// screen becomes 50x25.
+		// screen becomes 50x25; at 720 and above it has its authored size.
 		if(screenHeight < 720)
 		{
 			newHeight = screenHeight * HeightRatio;
 			newWidth = newHeight * textureAspectRatio;
 		
 			guiTexture.pixelInset = new Rect(0, 0, newWidth, newHeight);
+		}
+		else
+		{
+			guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x, guiTexture.pixelInset.y, textureWidth, textureHeight);
 		}
 		
 	}

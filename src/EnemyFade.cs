@@ -47,6 +47,11 @@ public class EnemyFade : MonoBehaviour
                         fadeTimer = 0f;
                     }
                 }
+                else if (gameObject.transform.FindChild("EnemyOrb").GetComponent<EnemyOrb>().IsActive())
+                {
+                    // Shown again, the orb's next wait starts from zero.
+                    fadeTimer = 0f;
+                }
             }
         }
     }

@@ -51,14 +51,16 @@ public class EnemyGhostSnake : MonoBehaviour {
 			}
 			// dropTimer persists across activations, so a partial wait carries over.
 			dropTimer = 0f;
-			Instantiate(orb, transform.position, Quaternion.identity);
+			// A wait that the path's end cut short drops nothing.
+			if(activate)
+				Instantiate(orb, transform.position, Quaternion.identity);
 			yield return null;
 		}
 	}
 
 	void MoveComplete() {
 		print("MoveComplete");
-		// Ends the DropOrb loop after its current wait.
+		// Ends the DropOrb loop after its current wait, which drops no orb.
 		activate = false;
 	}
 }

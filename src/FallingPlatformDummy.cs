@@ -22,6 +22,7 @@ public class FallingPlatformDummy : MonoBehaviour
 	{
 		if(other.CompareTag("Ground") && !isDead)
 		{
+			isDead = true;
 			iTween.FadeTo(this.gameObject, 0, deathDuration);
 			// Destroy waits for the whole fade so the fade can finish before the object is
 			// removed.

@@ -268,8 +268,8 @@ public class HealthBar : MonoBehaviour
 		if (AnimateBlink == true)
 		{
 			AnimateBlink = false;
-			// This stops FadeTo tweens on this object only, while the blink runs on HealthSymbol.
-			iTween.Stop(this.gameObject, "FadeTo");
+			// The blink is a FadeTo on HealthSymbol.
+			iTween.Stop(HealthSymbol, "FadeTo");
  			StartCoroutine(DelayTween());
 			
 		}

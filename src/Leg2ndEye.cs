@@ -48,6 +48,7 @@ public class Leg2ndEye : MonoBehaviour
         {
             activate = value;
             curSequence = 0;
+            timer = 0;
             seq = sequence[curSequence];
             
             StopCoroutine("Move");

@@ -32,7 +32,7 @@ public class OctopusLeg : MonoBehaviour
 	public bool isAppear = true;
 	public bool isDead = false;
 	
-	public bool isBeingAttacked = true;
+	public bool isBeingAttacked = false;
 	// Use this for initialization
 	void Start()
 	{

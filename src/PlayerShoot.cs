@@ -211,12 +211,13 @@ public class PlayerShoot : MonoBehaviour
 					}
 				}
 				// Every release clears all charge state, so the next shot starts charging from
-				// zero.
+				// zero and its weak-shot force from 1.
 				newBullet = null;
 				aim = false;
 				fullcharged = false;
 				powerShot = false;
 				chargeTimer = 0f;
+				failArrowForce = 1f;
 			}
 		}
 		if(aim==true)

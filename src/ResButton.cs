@@ -128,12 +128,16 @@ public class ResButton : MonoBehaviour {
     {
         screenHeight = Screen.height;
 
-        // Buttons are only shrunk below 720 pixels high; at 720 and above the last inset is kept.
+        // Buttons are shrunk below 720 pixels high; at 720 and above they have their authored size.
         if (screenHeight < 720.0f)
         {
             newHeight = screenHeight * HeightRatio;
             newWidth = newHeight * textureAspectRatio;
             guiTexture.pixelInset = new Rect(0, 0, newWidth, newHeight);
+        }
+        else
+        {
+            guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x, guiTexture.pixelInset.y, textureWidth, textureHeight);
         }
     }
 

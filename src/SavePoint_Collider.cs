@@ -71,8 +71,7 @@ public class SavePoint_Collider : MonoBehaviour {
                 }
 
 				collided = true;
-				// The collider stays disabled after the timer resets, since nothing here turns it
-				// back on.
+				// Update turns the collider back on once the timer resets.
 				collider.enabled = false;
 		}
 	}
@@ -84,6 +83,7 @@ public class SavePoint_Collider : MonoBehaviour {
 			{
 				timer = 0.0f;
 				collided = false;
+				collider.enabled = true;
 			}
 		}
 	}

@@ -43,12 +43,12 @@ public class Shootable : MonoBehaviour {
 		      	collider.enabled = false; 
 				iTween.Stop(gameObject);
 				
-				// Without the animation script the object is disabled but never destroyed.
+				// The fade needs the animation script; the object goes after deathDuration either way.
 				if(animation != null)
 				{
 		      		iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", deathDuration, "onupdate", "UpdateDeathValue"));
-					Destroy(gameObject, deathDuration);
 				}
+				Destroy(gameObject, deathDuration);
 			}
 		}
 	}

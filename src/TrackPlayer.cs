@@ -44,9 +44,8 @@ public class TrackPlayer : MonoBehaviour
 	public void Reset()
 	{
 		deathCount = 0;
-		// Reset sets startTime to 0, so a later SendData measures time from the start of the game,
-		// not the level.
-		startTime = 0;
+		// A later SendData measures time from this reset.
+		startTime = Time.time;
 		endTime = 0;
 		curTime = 0;
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts a dialog only on the player's first entry; the activate flag blocks repeats.
+/// Starts a dialog only on the player's first entry that it opens; the activate flag blocks repeats.
 /// </summary>
 public class TriggerDialog : MonoBehaviour {
 
@@ -64,6 +64,8 @@ public class TriggerDialog : MonoBehaviour {
 				playerFocus.GetComponent<PlayerFocus>().ResetPosition();
 			}
 			this.ActivateDialog(this.dialogPath);
+			// A request dropped for a running dialog leaves the trigger armed for the next entry.
+			activate = activeLastDialog;
 		}
 	}
 }

@@ -236,7 +236,7 @@ public class VolumeControl : MonoBehaviour {
         screenHeight = Screen.height;
 
         // Below 720 pixels high the slider and its offsets scale down together; the new values
-        // replace OffsetX and OffsetY.
+        // replace OffsetX and OffsetY. At 720 and above they have their authored sizes.
         if (screenHeight < 720.0f)
         {
             newHeight = screenHeight * HeightRatio;
@@ -250,6 +250,13 @@ public class VolumeControl : MonoBehaviour {
 
             sliderHeight = newHeight;
             sliderWidth = newWidth;
+        }
+        else
+        {
+            OffsetY = 720.0f * OffsetHeightRatio;
+            OffsetX = OffsetY * OffsetRatio;
+            sliderHeight = 720.0f * HeightRatio;
+            sliderWidth = sliderHeight * textureAspectRatio;
         }
     }
 

@@ -374,8 +374,7 @@ public class animation_7 : MonoBehaviour {
 	
 	/// <summary>
 	/// Update starts this every frame while animeNo is 1. Until the wait ends, several copies can
-	/// queue. The break and the animeNo change to 11 stop more dialogs from starting after the
-	/// first match.
+	/// queue; only the first to end its wait opens the dialog, as it moves animeNo on to 11.
 	/// </summary>
 	IEnumerator checkifFirstEyeDestroyed(){
 		if(leftEye == null){
@@ -395,7 +394,7 @@ public class animation_7 : MonoBehaviour {
 			yield return new WaitForSeconds(1.0f);
 				
 			foreach(GameObject g in GameObject.FindGameObjectsWithTag("Dialog")){
-				if(g.GetComponent<TriggerDialog>().dialog4){
+				if(animeNo == 1 && g.GetComponent<TriggerDialog>().dialog4){
 					g.GetComponent<TriggerDialog>().ActivateDialog("data/Level7_3.xml");
 					GameObject player = GameObject.Find ("Player");
 					player.GetComponent<PlayerProperties>().CinematicMode = false;
