@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts a dialog only on the player's first entry that it opens; the activate flag blocks repeats.
+/// Starts its dialog on the player's first entry that opens it; the activate flag blocks repeats.
 /// </summary>
 public class TriggerDialog : MonoBehaviour {
 
