@@ -220,7 +220,6 @@ public class WorldTests {
 		}
 		Assert.True(Played(boat, "shipAccel"));
 		// The rider jumps off the deck: the boat stops under the jump.
-		Vector3 deck = w.Position;
 		Engine.SetButton("Jump", true);
 		Engine.Step();
 		Engine.SetButton("Jump", false);
@@ -228,7 +227,7 @@ public class WorldTests {
 		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
 		Assert.True(RunUntil(() => w.controller.Grounded, 1f));
 		// The rider steps off onto the dock: the boat stops. Back on deck, a shot sends it on.
-		deck = w.Position;
+		Vector3 deck = w.Position;
 		ShootAt(boat.transform.FindChild("BoatRightSwitch").gameObject);
 		Assert.True(RunUntil(() => boat.rigidbody.velocity.x > 0, 0.2f));
 		w.player.transform.position = new Vector3(-4, 1, 0);
