@@ -220,7 +220,7 @@ public class BoatPlatform : MonoBehaviour {
 		}
 	}
 	
-	void OnTriggerExit(Collider other){
+	void OnTriggerEnd(Collider other){
 		if(other.CompareTag("Player"))
 		{
 			target = null;

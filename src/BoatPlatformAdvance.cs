@@ -182,18 +182,17 @@ public class BoatPlatformAdvance : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		
 		// Arrival happens once a ride; the return on death clears it. It gives control back to the
-		// player, eases the boat onto the marker over arriveDuration, and hides the switches again.
+		// player, eases the boat onto the marker over arriveDuration, still carrying its rider, stops
+		// it there (StopMove), and hides the switches again.
 		if(!arrive)
 		{
 			if(other.name == "BoatPlatformAdvanceArrive")
 			{
 				arrive = true;
-				isMove = false;
-				rigidbody.velocity = Vector3.zero;
 				if(player != null)
 				{
 					player.GetComponent<PlayerController>().RestrictMovement = false;
-					iTween.MoveTo(gameObject, other.transform.position, arriveDuration);
+					iTween.MoveTo(gameObject, iTween.Hash("position", other.transform.position, "time", arriveDuration, "oncomplete", "StopMove"));
 				}
 				
 				Transform[] transforms = gameObject.transform.GetComponentsInChildren<Transform>();
@@ -265,7 +264,7 @@ public class BoatPlatformAdvance : MonoBehaviour {
 		}
 	}
 	
-	void OnTriggerExit(Collider other){
+	void OnTriggerEnd(Collider other){
 		if(other.CompareTag("Player"))
 		{
 			target = null;
@@ -273,6 +272,12 @@ public class BoatPlatformAdvance : MonoBehaviour {
 			isMove = false;
 			rigidbody.velocity = Vector3.zero;
 		}
+	}
+	
+	void StopMove()
+	{
+		isMove = false;
+		rigidbody.velocity = Vector3.zero;
 	}
 	
 	public void ActivateBoat(bool active)

@@ -219,25 +219,30 @@ public class WorldTests {
 			Near(boat.transform.position.x + 3 * way, focus.transform.position.x, 0.001f);
 		}
 		Assert.True(Played(boat, "shipAccel"));
-		// The rider jumps off the deck: the boat stops under the jump.
+		// The rider walks back onto the dock and on: farther than maxDistancePlayer, the boat stops and
+		// the camera goes back to the player.
+		ShootAt(boat.transform.FindChild("BoatRightSwitch").gameObject);
+		Assert.True(RunUntil(() => boat.rigidbody.velocity.x > 0, 0.2f));
+		Engine.SetAxis("Horizontal", -1);
+		Assert.True(RunUntil(() => w.camera.GetComponent<SmoothCamera2D>().cameraTarget == w.focus.transform, 1.5f));
+		Engine.SetAxis("Horizontal", 0);
+		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
+		// Back at the front of the deck, a shot sends it on. It sails on under a jump, and the rider
+		// lands on the deck.
+		w.player.transform.position = boat.transform.position + new Vector3(1.5f, 1.5f, 0);
+		ShootAt(boat.transform.FindChild("BoatRightSwitch").gameObject);
+		Engine.Run(0.6f);
 		Engine.SetButton("Jump", true);
 		Engine.Step();
 		Engine.SetButton("Jump", false);
 		Engine.Run(0.25f);
-		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
+		Assert.Equal(new Vector3(3, 0, 0), boat.rigidbody.velocity);
 		Assert.True(RunUntil(() => w.controller.Grounded, 1f));
-		// The rider steps off onto the dock: the boat stops. Back on deck, a shot sends it on.
-		Vector3 deck = w.Position;
-		ShootAt(boat.transform.FindChild("BoatRightSwitch").gameObject);
-		Assert.True(RunUntil(() => boat.rigidbody.velocity.x > 0, 0.2f));
-		w.player.transform.position = new Vector3(-4, 1, 0);
-		Engine.Run(0.1f);
-		Assert.Equal(Vector3.zero, boat.rigidbody.velocity);
-		w.player.transform.position = deck;
+		Near(1, w.Position.y, 0.01f);
 		ShootAt(boat.transform.FindChild("BoatLeftSwitch").gameObject);
 
 		// It runs into the crab: a wreck is left there and the boat is back at its start, dead.
-		Assert.True(RunUntil(() => GameObject.Find("BoatPlatformDummy(Clone)") != null, 2f));
+		Assert.True(RunUntil(() => GameObject.Find("BoatPlatformDummy(Clone)") != null, 3f));
 		Assert.Equal(new Vector3(7.5f, -0.5f, 0), boat.transform.position);
 		Assert.True(platform.death && !platform.Activate && !boat.collider.enabled);
 		Engine.Step();
@@ -264,6 +269,7 @@ public class WorldTests {
 		advance.speedUpDuration = 2;
 		advance.playerOffset = new Vector3(0, 1.5f, 0);
 		advance.arriveDuration = 1;
+		new GameObject("BoatFocus");
 		Box("BoatPlatformAdvanceArrive", "Untagged", new Vector3(16, -0.5f, 0), Vector3.one, true);
 		Engine.Run(0.2f);
 		GameObject[] switches = names.Select(n => boat.transform.FindChild(n).gameObject).ToArray();
@@ -291,6 +297,16 @@ public class WorldTests {
 		Assert.True(RunUntil(() => boat.transform.position == new Vector3(16, -0.5f, 0), 1.1f));
 		Engine.Run(1f);
 		Assert.Equal(new Vector3(16, -0.5f, 0), boat.transform.position);
+		Near(16, w.Position.x, 0.1f);
+		// The player walks off onto the bank: the camera goes back to them farther than
+		// maxDistancePlayer, and walking back aboard leaves them their control.
+		Box("Bank", "Ground", new Vector3(22, -1, 0), new Vector3(7, 2, 4), false);
+		Engine.SetAxis("Horizontal", 1);
+		Assert.True(RunUntil(() => w.camera.GetComponent<SmoothCamera2D>().cameraTarget == w.focus.transform, 1.5f));
+		Engine.SetAxis("Horizontal", -1);
+		Assert.True(RunUntil(() => w.Position.x < 16, 1.5f));
+		Engine.SetAxis("Horizontal", 0);
+		Assert.False(w.controller.RestrictMovement);
 		// After a death the next ride arrives again.
 		System.Action dieAndBoard = () => {
 			w.properties.Die();
