@@ -23,16 +23,10 @@ public class CrystalShooterSound : MonoBehaviour
 		if(shootClip.Length == 0)
 		{
 			shootClip = new AudioClip[5];
-			int num = 0;
-			string path = null;
 			for(int i=0 ; i < length ; i++)
 			{
-				num = i + 1;
-				
-				path = "WorldSFX/";
-				path += "CrystalShoot_" + num;
 				// Builds paths CrystalShoot_1 to CrystalShoot_5.
-				shootClip[i] = Resources.Load(path) as AudioClip;
+				shootClip[i] = Resources.Load("WorldSFX/CrystalShoot_" + (i + 1)) as AudioClip;
 			}
 		}
 		

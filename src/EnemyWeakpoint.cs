@@ -130,7 +130,7 @@ public class EnemyWeakpoint : MonoBehaviour {
 		if (isActive && other.CompareTag("Bullet"))
 		{
 		    // Read before DestroyBullet stops the arrow, so the knock back follows its flight.
-		    Vector3 arrowVelocity = other.rigidbody.velocity;
+		    Vector3 knockVec = other.rigidbody.velocity;
 		    if(other.GetComponent<Bullet>() != null)
 		    {
 		        // Only NORMAL_STRONG arrows use the bullet's damage, and other arrows deal 1. The
@@ -167,7 +167,6 @@ public class EnemyWeakpoint : MonoBehaviour {
 					}
 
 
-				    Vector3 knockVec  = arrowVelocity;
 				    if(transform.parent.GetComponent<EnemyGhost>() != null)
 						if (transform.parent.GetComponent<EnemyGhost>().canKnockBack == true)
 				            transform.parent.GetComponent<EnemyGhost>().Knockback(knockVec);
@@ -189,7 +188,6 @@ public class EnemyWeakpoint : MonoBehaviour {
 			        }
 
 
-				    Vector3 knockVec  = arrowVelocity;
 				    if(transform.parent.GetComponent<EnemyGhost>() != null)
 						if (transform.parent.GetComponent<EnemyGhost>().canKnockBack == true)
 				            transform.parent.GetComponent<EnemyGhost>().Knockback(knockVec);

@@ -123,68 +123,38 @@ public class SoundPlayer : MonoBehaviour {
 		// first walk clip is "PlayerSFX/Running/DR1".
 		if(sfxWalk.Length == 0){
 			sfxWalk = new AudioClip[numWalkClip];
-			string locRes1 = null;
-			int index1 = 1;
 			for(int x = 0; x < numWalkClip; x++){
-				index1 = x + 1;
-				locRes1 = "PlayerSFX/Running/";
-				locRes1 = locRes1 + "DR" + index1;
-				sfxWalk[x] = Resources.Load(locRes1) as AudioClip;
+				sfxWalk[x] = Resources.Load("PlayerSFX/Running/DR" + (x + 1)) as AudioClip;
 			}
 		}
 		if(sfxJump.Length == 0){
 			sfxJump = new AudioClip[numJumpClip];
-			string locRes2 = null;
-			int index2 = 1;
 			for(int x = 0; x < numJumpClip; x++){
-				index2 = x + 1;
-				locRes2 = "PlayerSFX/Jump/";
-				locRes2 = locRes2 + "Jump (" + index2 + ")";
-				sfxJump[x] = Resources.Load(locRes2) as AudioClip;
+				sfxJump[x] = Resources.Load("PlayerSFX/Jump/Jump (" + (x + 1) + ")") as AudioClip;
 			}
 		}
 		if(sfxLand.Length == 0){
 			sfxLand = new AudioClip[numLandClip];
-			string locRes3 = null;
-			int index3 = 1;
 			for(int x = 0; x < numLandClip; x++){
-				index3 = x + 1;
-				locRes3 = "PlayerSFX/Land/";
-				locRes3 = locRes3 + "Land (" + index3 + ")";
-				sfxLand[x] = Resources.Load(locRes3) as AudioClip;
+				sfxLand[x] = Resources.Load("PlayerSFX/Land/Land (" + (x + 1) + ")") as AudioClip;
 			}
 		}
 		if(sfxDraw.Length == 0){
 			sfxDraw = new AudioClip[numDrawClip];
-			string locRes4 = null;
-			int index4 = 1;
 			for(int x = 0; x < numDrawClip; x++){
-				index4 = x + 1;
-				locRes4 = "PlayerSFX/Shoot/";
-				locRes4 = locRes4 + "DrawArrow (" + index4 + ")";
-				sfxDraw[x] = Resources.Load(locRes4) as AudioClip;
+				sfxDraw[x] = Resources.Load("PlayerSFX/Shoot/DrawArrow (" + (x + 1) + ")") as AudioClip;
 			}
 		}
 		if(sfxShoot.Length == 0){
 			sfxShoot = new AudioClip[numShootClip];
-			string locRes5 = null;
-			int index5 = 1;
 			for(int x = 0; x < numShootClip; x++){
-				index5 = x + 1;
-				locRes5 = "PlayerSFX/Shoot/";
-				locRes5 = locRes5 + "Shoot (" + index5 + ")";
-				sfxShoot[x] = Resources.Load(locRes5) as AudioClip;
+				sfxShoot[x] = Resources.Load("PlayerSFX/Shoot/Shoot (" + (x + 1) + ")") as AudioClip;
 			}
 		}
 		if(sfxFailShoot.Length == 0){
 			sfxFailShoot = new AudioClip[numFailClip];
-			string locRes6 = null;
-			int index6 = 1;
 			for(int x = 0; x < numFailClip; x++){
-				index6 = x + 1;
-				locRes6 = "PlayerSFX/Shoot/";
-				locRes6 = locRes6 + "FailShoot (" + index6 + ")";
-				sfxFailShoot[x] = Resources.Load(locRes6) as AudioClip;
+				sfxFailShoot[x] = Resources.Load("PlayerSFX/Shoot/FailShoot (" + (x + 1) + ")") as AudioClip;
 			}
 		}
 	}
