@@ -26,7 +26,7 @@ public class Apple : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter (Collider other) {
 		//destroyed by arrow (only those vulnerable)
-		if ((other.CompareTag("Bullet")) && (gameObject.name.ToString() == "stone")) {
+		if ((other.CompareTag("Bullet")) && (gameObject.name == "stone")) {
 				if (stone) {
 					// The particle object is assigned separately, so it can still play after this
 					// object is destroyed.

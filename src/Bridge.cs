@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class Bridge : MonoBehaviour {
 	public bool activated = false;
-	public Vector3 targetPos = (Vector3)Vector2.zero;
-	Vector3 initPos = (Vector3)Vector2.zero;
+	public Vector3 targetPos = Vector3.zero;
+	Vector3 initPos = Vector3.zero;
 	
 	public float duration = 1f;
 

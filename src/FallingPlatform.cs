@@ -28,7 +28,7 @@ public class FallingPlatform : MonoBehaviour
 			timer += Time.deltaTime;
 			// Waits for the dummy to exist, so the fall cannot start before OnTriggerEnter has
 			// made one.
-			if(timer >= fallStartDelay && (bool)platformDummyInst)
+			if(timer >= fallStartDelay && platformDummyInst)
 			{
 				platformDummyInst.rigidbody.useGravity = true;
 				platformDummyInst.collider.isTrigger = true;

@@ -17,7 +17,7 @@ public class MaterialsTextureLoader : TextureLoader {
     /// </summary>
     public void Load (AtlasPage page, string path) {
 		var name = Path.GetFileNameWithoutExtension(path);
-		var material = default(Material);
+		Material material = null;
 		foreach (var m in atlasAsset.materials) {
 			if (m.mainTexture.name == name) {
 				material = m;
@@ -32,8 +32,8 @@ public class MaterialsTextureLoader : TextureLoader {
 		}
 
 		page.rendererObject = material;
-		page.width = (int)material.mainTexture.width;
-		page.height = (int)material.mainTexture.height;
+		page.width = material.mainTexture.width;
+		page.height = material.mainTexture.height;
 	}
 
 	public void Unload (object texture) {
