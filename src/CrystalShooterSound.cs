@@ -22,7 +22,7 @@ public class CrystalShooterSound : MonoBehaviour
 	{		
 		if(shootClip.Length == 0)
 		{
-			shootClip = new AudioClip[5];
+			shootClip = new AudioClip[length];
 			for(int i=0 ; i < length ; i++)
 			{
 				// Builds paths CrystalShoot_1 to CrystalShoot_5.

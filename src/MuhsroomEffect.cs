@@ -51,7 +51,7 @@ public class MuhsroomEffect : MonoBehaviour {
 			StunTimer += Time.deltaTime;
 			
 			//after 5 seconds. Enemy is no longer stunned
-			if(StunTimer > 5)
+			if(StunTimer > StunDuration)
 			{
 				ResetToNormalSpeed();	
 				EnemyIsStunned = false;

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class PlayerProperties : MonoBehaviour {
 	
-	public int health = 10;
+	public int health = MAX_HEALTH;
 	public bool cinematicMode;
 	
 	private const int MAX_HEALTH = 10;
