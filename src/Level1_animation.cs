@@ -21,7 +21,7 @@ public class Level1_animation : MonoBehaviour {
 	float cineTime = 3f, cineTimer, cameraResetZoom = 2f;
 	
 	bool isMoveNeck;
-	float neckTimer;
+	float neckRotation;
 	
 	GameObject player;
 	
@@ -128,19 +128,19 @@ public class Level1_animation : MonoBehaviour {
 			// Swings the neck value up to about 50 at 30 per second and back below 0 at 40 per
 			// second, so one full swing takes roughly 1.7 + 1.25 seconds.
 			if(plus){
-				if(neckTimer > 50){
+				if(neckRotation > 50){
 					plus = false;
 				}
-				neckTimer += Time.deltaTime * 30;
+				neckRotation += Time.deltaTime * 30;
 			} else if(!plus){
-				if(neckTimer < 0){
+				if(neckRotation < 0){
 					plus = true;
 				}
-				neckTimer += -(Time.deltaTime * 40);
+				neckRotation += -(Time.deltaTime * 40);
 			}
 			
 			if(thePlayer2){
-				thePlayer2.GetComponent<PlayerAnimation>().moveNeck(neckTimer);
+				thePlayer2.GetComponent<PlayerAnimation>().moveNeck(neckRotation);
 			} else {
 				print ("player not here");	
 			}
@@ -206,10 +206,10 @@ public class Level1_animation : MonoBehaviour {
 					isMoveNeck = false;
 					// Fixes the neck at 10 once the swinging stops, so the pose does not freeze
 					// mid-swing.
-					neckTimer = 10;
+					neckRotation = 10;
 					GameObject thePlayer3 = GameObject.Find("Player");
 					if(thePlayer3){
-						thePlayer3.GetComponent<PlayerAnimation>().moveNeck(neckTimer);
+						thePlayer3.GetComponent<PlayerAnimation>().moveNeck(neckRotation);
 					}
 				} else{
 					print("siri obj not found");

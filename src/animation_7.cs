@@ -141,8 +141,8 @@ public class animation_7 : MonoBehaviour {
 			GameObject StoneParticle_end1 = GameObject.Find ("StoneParticle_end1");
 			StoneParticle_end1.GetComponent<ParticleSystem>().Play();
 			
-			GameObject Ground5 = GameObject.Find ("Ground_end1");
-			Destroy (Ground5.gameObject);
+			GameObject Ground_end1 = GameObject.Find ("Ground_end1");
+			Destroy (Ground_end1.gameObject);
 			if(soundWorld != null && soundWorld.GetComponent<SoundEnvironment>() != null){
 				soundWorld.GetComponent<SoundEnvironment>().PlayRockHitSFX();
 			}
@@ -150,9 +150,9 @@ public class animation_7 : MonoBehaviour {
 		}
 
 		if(leftEye){
-			GameObject shower1 = GameObject.Find ("CrystalShooterShower2");
-			if(!shower1.GetComponent<CrystalShooterShower>().attack){
-				shower1.GetComponent<CrystalShooterShower>().attack = true;
+			GameObject shower2 = GameObject.Find ("CrystalShooterShower2");
+			if(!shower2.GetComponent<CrystalShooterShower>().attack){
+				shower2.GetComponent<CrystalShooterShower>().attack = true;
 			}
 			if(!firstTimeDrop){
 				yield return new WaitForSeconds(showerTime);
@@ -242,8 +242,8 @@ public class animation_7 : MonoBehaviour {
 			}
 			
 			//remove EnemyStickToGround
-			GameObject Enemy3 = GameObject.Find("EnemyStickToGround");
-			Destroy(Enemy3.gameObject);
+			GameObject enemyStickToGround = GameObject.Find("EnemyStickToGround");
+			Destroy(enemyStickToGround.gameObject);
 
 			GameObject bgmHandler = GameObject.Find ("BgmHandler");
 			if(bgmHandler != null && bgmHandler.GetComponent<BgmHandler>() != null){
@@ -271,15 +271,15 @@ public class animation_7 : MonoBehaviour {
 	/// </summary>
 	IEnumerator summonMiniBoss(){
 		
-		foreach(GameObject crystalLast in GameObject.FindGameObjectsWithTag("CrystalShooter2")){
-			if(crystalLast.name == "Crystal_2"){
+		foreach(GameObject crystal2 in GameObject.FindGameObjectsWithTag("CrystalShooter2")){
+			if(crystal2.name == "Crystal_2"){
 				
-				iTween.ShakePosition(crystalLast.gameObject,iTween.Hash("amount",new Vector3(1.0f,1.0f,1.0f),"time",2.0f,
+				iTween.ShakePosition(crystal2.gameObject,iTween.Hash("amount",new Vector3(1.0f,1.0f,1.0f),"time",2.0f,
 				                                                        "onCompleteTarget",gameObject,"onComplete","dropSideCrystal"));
-				if(crystalLast){
+				if(crystal2){
 					// Removed after 10 s, which leaves time for the 2 s shake and the 3 s lift to
 					// finish.
-					Destroy(crystalLast.gameObject,10);
+					Destroy(crystal2.gameObject,10);
 				}
 				if(soundWorld != null && soundWorld.GetComponent<SoundEnvironment>() != null){
 					soundWorld.GetComponent<SoundEnvironment>().PlayRockShakeSFX();
@@ -507,8 +507,8 @@ public class animation_7 : MonoBehaviour {
 			if(soundWorld != null && soundWorld.GetComponent<SoundEnvironment>() != null){
 				soundWorld.GetComponent<SoundEnvironment>().PlayRockHitSFX();
 			}
-			GameObject Ground12 = GameObject.Find ("Ground_center");
-			Destroy (Ground12.gameObject);
+			GameObject Ground_center = GameObject.Find ("Ground_center");
+			Destroy (Ground_center.gameObject);
 			
 			GameObject StoneParticle_2 = GameObject.Find ("StoneParticle_2");
 			StoneParticle_2.GetComponent<ParticleSystem>().Play();

@@ -31,8 +31,8 @@ public class chaserAnimationScript : MonoBehaviour {
 			GameObject chaser = GameObject.Find ("EnemyGhost_wall_of_flesh");
 			chaser.GetComponent<EnemyGhost>().activateEye = true;
 			anime = 2;
-			GameObject DyingCamera = GameObject.Find ("TriggerDialog");
-			DyingCamera.GetComponent<TriggerDialog>().ActivateDialog ("data/Level12.xml");
+			GameObject triggerDialog = GameObject.Find ("TriggerDialog");
+			triggerDialog.GetComponent<TriggerDialog>().ActivateDialog ("data/Level12.xml");
 		}
 	}
 	
@@ -62,8 +62,8 @@ public class chaserAnimationScript : MonoBehaviour {
 		// The chaser counts as destroyed when Find returns null. The ending dialog and portal
 		// follow.
 		if(Chaser == null){
-			GameObject DyingCamera = GameObject.Find ("TriggerDialog_end");
-			DyingCamera.GetComponent<TriggerDialog>().ActivateDialog ("data/Level12_1.xml");
+			GameObject triggerDialogEnd = GameObject.Find ("TriggerDialog_end");
+			triggerDialogEnd.GetComponent<TriggerDialog>().ActivateDialog ("data/Level12_1.xml");
 			anime = 4;
 		}
 	}
@@ -75,10 +75,10 @@ public class chaserAnimationScript : MonoBehaviour {
 			// the dialog.
 			if(!movePortal){
 				GameObject portal = GameObject.Find("LevelTeleporter");
-				GameObject chaser = GameObject.Find ("Player");
-				portal.transform.position = new Vector3(chaser.transform.position.x,7,0);
+				GameObject player = GameObject.Find ("Player");
+				portal.transform.position = new Vector3(player.transform.position.x,7,0);
 				movePortal = true;
-				iTween.MoveTo(portal.gameObject,new Vector3(chaser.transform.position.x+5,chaser.transform.position.y,0),3);
+				iTween.MoveTo(portal.gameObject,new Vector3(player.transform.position.x+5,player.transform.position.y,0),3);
 				
 			}
 			if(guiDialogHandler.GetComponent<GUIDialogHandler>().IsEnded){
