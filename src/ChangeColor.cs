@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ChangeColor : MonoBehaviour {
 	private GameObject WhitePlane;
-	private Color RedValue;
+	private Color PlaneColor;
 	private float BlueValue;
 	private float GreenValue;
 	private float speed;
@@ -13,7 +13,7 @@ public class ChangeColor : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		WhitePlane = GameObject.Find("Plane");
-		RedValue = WhitePlane.renderer.material.color;
+		PlaneColor = WhitePlane.renderer.material.color;
 		speed = 0.5f;
 		RedDecrease = 1f;
 		BlueDecrease = 1f;
@@ -34,8 +34,8 @@ public class ChangeColor : MonoBehaviour {
 		if(RedDecrease > 0f)
 		{
 			RedDecrease -= Time.deltaTime * speed;
-			RedValue.r = RedDecrease;
-			WhitePlane.renderer.material.color = RedValue;
+			PlaneColor.r = RedDecrease;
+			WhitePlane.renderer.material.color = PlaneColor;
 			print(RedDecrease);
 		}
 		else
@@ -49,8 +49,8 @@ public class ChangeColor : MonoBehaviour {
 		if(BlueDecrease > 0f && ChangeBlue == true)
 		{
 			BlueDecrease -= Time.deltaTime * speed;
-			RedValue.b = BlueDecrease;
-			WhitePlane.renderer.material.color = RedValue;
+			PlaneColor.b = BlueDecrease;
+			WhitePlane.renderer.material.color = PlaneColor;
 			print(BlueDecrease);
 		}
 		else

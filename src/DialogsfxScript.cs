@@ -15,10 +15,10 @@ public class DialogsfxScript : MonoBehaviour
 	{
 		dialog = GetComponent<GUIDialogHandler>();
 		
-		GameObject player = GameObject.Find("MainCamera");
-		if(player != null)
+		GameObject mainCamera = GameObject.Find("MainCamera");
+		if(mainCamera != null)
 		{
-			audioSrc = player.GetComponent<AudioSource>();
+			audioSrc = mainCamera.GetComponent<AudioSource>();
 		}
 		
 		if(clickClip == null)

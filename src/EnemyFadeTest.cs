@@ -7,7 +7,7 @@ public class EnemyFadeTest : MonoBehaviour
 {
     private bool TestFade = false;
     private float AlphaValue = 1.0f;
-    private bool Increment = true;
+    private bool Decrement = true;
     public float MaxFadeValue = 0.9f;
     public float MinFadeValue = 0.1f;
     public float FadeSpeed = 0.5f;
@@ -39,23 +39,22 @@ public class EnemyFadeTest : MonoBehaviour
 
     private void FadeInFadeOut()
     {
-        // Increment == false means rising. The naming is inverted, and AlphaValue starts at 1 and
-        // falls first.
-        if (Increment == false)
+        // AlphaValue starts at 1 and falls first.
+        if (Decrement == false)
         {
             // At FadeSpeed 0.5, one sweep from 0.1 to 0.9 takes about 1.6 s.
             AlphaValue += FadeSpeed * Time.deltaTime;
             if (AlphaValue > MaxFadeValue)
             {
-                Increment = true;
+                Decrement = true;
             }
         }
-        else if (Increment == true)
+        else if (Decrement == true)
         {
             AlphaValue -= FadeSpeed * Time.deltaTime;
             if (AlphaValue < MinFadeValue)
             {
-                Increment = false;
+                Decrement = false;
             }
         }
     }

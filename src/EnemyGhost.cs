@@ -241,8 +241,8 @@ public class EnemyGhost : MonoBehaviour {
 						finalHealthPush = Vector3.up;
 						// Each orb gets an upward push between healthDropForceMin and
 						// healthDropForceMax, e.g. 50 to 60 with the defaults.
-						randForceDir = Random.Range(healthDropForceMin, healthDropForceMax);
-						finalHealthPush *= randForceDir;
+						randForce = Random.Range(healthDropForceMin, healthDropForceMax);
+						finalHealthPush *= randForce;
 						orbHealth.rigidbody.AddForce(finalHealthPush);
 						orbHealth.GetComponent<OrbHealthDrop>().isActive = false;
 					}
@@ -508,6 +508,6 @@ public class EnemyGhost : MonoBehaviour {
 		}
 	}
 	
-	private float randForceDir = 1f;
+	private float randForce = 1f;
 	private Vector3 finalHealthPush = Vector3.zero;
 }

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class EnemySpineFade : MonoBehaviour {
 
-	private SkeletonAnimation SkeletonData;
+	private SkeletonAnimation skeletonAnimation;
 	public float fadeDuration = 1;
 
 	// Use this for initialization
 	void Start () {
-		SkeletonData = this.GetComponent<SkeletonAnimation>();
+		skeletonAnimation = this.GetComponent<SkeletonAnimation>();
 	}
 	
 	// Update is called once per frame
@@ -17,12 +17,12 @@ public class EnemySpineFade : MonoBehaviour {
 	 	{
 			// F fades the skeleton out and G fades it back in, each starting from the current
 			// alpha so an interrupted fade carries on from there.
-			iTween.ValueTo(gameObject, iTween.Hash( "from", SkeletonData.skeleton.A, "to", 0.0f, "onupdate", "UpdateFromValue", "time", fadeDuration));
+			iTween.ValueTo(gameObject, iTween.Hash( "from", skeletonAnimation.skeleton.A, "to", 0.0f, "onupdate", "UpdateFromValue", "time", fadeDuration));
 		}
 
 		if (Input.GetKeyDown (KeyCode.G))
 	 	{
-			iTween.ValueTo(gameObject, iTween.Hash( "from", SkeletonData.skeleton.A, "to", 1.0f, "onupdate", "UpdateFromValue", "time", fadeDuration));
+			iTween.ValueTo(gameObject, iTween.Hash( "from", skeletonAnimation.skeleton.A, "to", 1.0f, "onupdate", "UpdateFromValue", "time", fadeDuration));
 		}
 	}
 
@@ -31,6 +31,6 @@ public class EnemySpineFade : MonoBehaviour {
 	/// </summary>
 	private void UpdateFromValue(float newValue) {
 		
-		SkeletonData.skeleton.A = newValue;
+		skeletonAnimation.skeleton.A = newValue;
 	}
 }

@@ -9,9 +9,9 @@ public class HangingCrystal : MonoBehaviour
 	void Start ()
 	{
 		ParentObj = transform.parent.gameObject;
-		Vector3 ToPosition = new Vector3(0, 0, 20);
+		Vector3 ToRotation = new Vector3(0, 0, 20);
 		// The parent swings to 20 degrees on the z axis and back, in a continuous ping-pong.
-		iTween.RotateTo(ParentObj, iTween.Hash("rotation", ToPosition, "time", 1.0f, "easetype", "easeInOutQuad", "looptype", "pingPong"));	
+		iTween.RotateTo(ParentObj, iTween.Hash("rotation", ToRotation, "time", 1.0f, "easetype", "easeInOutQuad", "looptype", "pingPong"));	
 	}
 	
 	// Update is called once per frame

@@ -74,13 +74,13 @@ public class QuitSplash : MonoBehaviour {
     {
         SplashGroup.GetComponent<MenuIntro>().RevealButtons();
         Vector3 HiddenPos = new Vector3(12, -4, -2);
-        Vector3 HiddenPosText = new Vector3(1, 0.125f, 1);      
+        Vector3 HiddenScaleText = new Vector3(1, 0.125f, 1);      
 
         iTween.FadeTo(YesBtn, 0, 0.50f);
         iTween.FadeTo(NoBtn, 0, 0.50f);
         iTween.FadeTo(MenuGameObj, iTween.Hash("delay", 0.50f, "easetype", "linear", "alpha", 0.0f, "time", 1.00f));
 
-        iTween.ScaleTo(this.gameObject, iTween.Hash("delay", 0.50f, "easetype", "linear", "scale", HiddenPosText, "time", 1.00f));
+        iTween.ScaleTo(this.gameObject, iTween.Hash("delay", 0.50f, "easetype", "linear", "scale", HiddenScaleText, "time", 1.00f));
         // A zero-time move with a delay is used so the jump off screen waits until the shrink has
         // finished.
         iTween.MoveTo(this.gameObject, iTween.Hash("delay", 1.50f, "position", HiddenPos, "time", 0.00f));
@@ -89,10 +89,10 @@ public class QuitSplash : MonoBehaviour {
     void ResetText()
     {
         Vector3 HiddenPosBG = new Vector3(16, -9, -1);
-        Vector3 HiddenPosText = new Vector3(1, 0.125f, 1);
+        Vector3 HiddenScaleText = new Vector3(1, 0.125f, 1);
         // Same shrunken scale that HideConfirmation ends on, so every open starts from the same
         // state.
-        transform.localScale = HiddenPosText;
+        transform.localScale = HiddenScaleText;
 
         Vector3 HiddenPos = new Vector3(12, -4, -2);
         transform.position = HiddenPos;

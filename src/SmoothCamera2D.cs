@@ -32,12 +32,10 @@ public class SmoothCamera2D : MonoBehaviour
 		
 		if(cameraTarget == null)
 		{
-			// This local shadows the player field, so the field keeps whatever was found as
-			// "Player".
-			GameObject player = GameObject.Find("PlayerFocus");
-			if(player != null)
+			GameObject playerFocus = GameObject.Find("PlayerFocus");
+			if(playerFocus != null)
 			{
-				cameraTarget = player.transform;
+				cameraTarget = playerFocus.transform;
 			}
 		}
 	}
