@@ -169,8 +169,6 @@ namespace UnityEngine {
 			if (a != null && a.playOnAwake && a.enabled) a.Play();
 			ParticleSystem ps = c as ParticleSystem;
 			if (ps != null && !ps.playOnAwake) ps.Stop();
-			ParticleSystem p = c as ParticleSystem;
-			if (p != null && !p.playOnAwake) p.Stop();
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || mb.awoken) return;
 			mb.awoken = true;
